@@ -1,0 +1,29 @@
+using System;
+
+namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
+{
+    /// <summary>
+    /// One operator table row, returned as Item.
+    /// </summary>
+    public class APIGetOperatorTableRowResponse : APIBaseResponse
+    {
+        public APIGetOperatorTableRowResponse(int errorCodeValue) : base(errorCodeValue)
+        {
+        }
+
+        /// <summary>
+        /// A null baseResponse leaves ErrorCode 99 and an empty ErrorDescription; Item stays null.
+        /// </summary>
+        public APIGetOperatorTableRowResponse(APIBaseResponse baseResponse) : base(99)
+        {
+            ErrorCode = baseResponse == null ? 99 : baseResponse.ErrorCode;
+            ErrorDescription = baseResponse == null ? String.Empty : baseResponse.ErrorDescription;
+        }
+
+        public APIOperator Item
+        {
+            get;
+            set;
+        }
+    }
+}

@@ -1,0 +1,24 @@
+namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
+{
+	/// <summary>
+	/// Reply carrying one parameter as raw bytes; decoding the bytes is left to the caller.
+	/// </summary>
+	public class APIGetPrinterParamValueResponse : APIBaseResponse
+	{
+		public APIGetPrinterParamValueResponse(int errorCodeValue) : base(errorCodeValue)
+		{
+
+		}
+		/// <summary>
+		/// A null baseResponse yields error code 99 and an empty description.
+		/// </summary>
+		public APIGetPrinterParamValueResponse(APIBaseResponse baseResponse) : base(99)
+		{
+			ErrorCode = baseResponse == null ? 99 : baseResponse.ErrorCode;
+			ErrorDescription = baseResponse == null ? string.Empty : baseResponse.ErrorDescription;
+		}
+
+		public byte[] Value { get; set; }
+
+	}
+}

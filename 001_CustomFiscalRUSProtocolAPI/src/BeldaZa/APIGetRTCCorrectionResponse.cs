@@ -1,0 +1,23 @@
+namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
+{
+	/// <summary>
+	/// Reply carrying the real-time clock correction value read from the printer.
+	/// </summary>
+	public class APIGetRTCCorrectionResponse : APIBaseResponse
+	{
+		public APIGetRTCCorrectionResponse(int errorCodeValue) : base(errorCodeValue)
+		{
+
+		}
+		/// <summary>
+		/// A null baseResponse yields error code 99 and an empty description.
+		/// </summary>
+		public APIGetRTCCorrectionResponse(APIBaseResponse baseResponse) : base(99)
+		{
+			ErrorCode = baseResponse == null ? 99 : baseResponse.ErrorCode;
+			ErrorDescription = baseResponse == null ? string.Empty : baseResponse.ErrorDescription;
+		}
+
+		public int RTCCorrection { get; set; }
+	}
+}

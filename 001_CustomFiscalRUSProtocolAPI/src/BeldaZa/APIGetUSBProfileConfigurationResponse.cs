@@ -1,0 +1,28 @@
+using Custom.Fiscal.RUSProtocolAPI.Enums;
+
+namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
+{
+	/// <summary>
+	/// Reply holding the USB profile selected on the printer.
+	/// </summary>
+	public class APIGetUSBProfileConfigurationResponse : APIBaseResponse
+	{
+		public APIGetUSBProfileConfigurationResponse(int errorCodeValue) : base(errorCodeValue)
+		{
+
+		}
+		/// <summary>
+		/// A null baseResponse yields error code 99 and an empty description.
+		/// </summary>
+		public APIGetUSBProfileConfigurationResponse(APIBaseResponse baseResponse) : base(99)
+		{
+			ErrorCode = baseResponse == null ? 99 : baseResponse.ErrorCode;
+			ErrorDescription = baseResponse == null ? string.Empty : baseResponse.ErrorDescription;
+		}
+
+		/// <summary> 
+		/// Профиль USB. 
+		/// </summary>
+		public UsbProfileEnum Profile { get; set; }
+	}
+}

@@ -1,0 +1,27 @@
+namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
+{
+    /// <summary>
+    /// Raw result bytes of a hardware test.
+    /// </summary>
+    public class APITestHardwareResponse : APIBaseResponse
+    {
+        public APITestHardwareResponse(int errorCodeValue) : base(errorCodeValue)
+        {
+
+        }
+
+        /// <summary>
+        /// A null baseResponse leaves error code 99 and an empty description, and Value stays null.
+        /// </summary>
+        public APITestHardwareResponse(APIBaseResponse baseResponse) : base(99)
+        {
+            this.ErrorCode = baseResponse == null ? 99 : baseResponse.ErrorCode;
+            this.ErrorDescription = baseResponse == null ? string.Empty : baseResponse.ErrorDescription;
+        }
+
+        /// <summary>
+        /// Null unless it is set, so check before reading its length.
+        /// </summary>
+        public byte[] Value { get; set; }
+    }
+}

@@ -1,0 +1,61 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Management;
+using System.Windows.Forms;
+
+using Custom.Fiscal;
+using Custom.Fiscal.Interfaces;
+
+namespace Custom.Fiscal.RUSProtocolTEST
+{
+	public partial class PrinterParamsForm : Multilang.BaseForm
+	{
+		private void ShowSaveDialog()
+		{
+			// Show Save File Dialog
+			var localPictureBoxTicketPreviewHeader = pictureBoxTicketPreviewHeader;
+			var localSaveFileDialog = new SaveFileDialog();
+			// The filter offers bmp and jpg, but SaveImage always writes PNG data whatever
+			// extension is chosen.
+			localSaveFileDialog.Filter = "Images|*.png;*.bmp;*.jpg";
+			
+			if (localSaveFileDialog.ShowDialog() == DialogResult.OK)
+			{
+				string fileName = localSaveFileDialog.FileName;
+				string fileExtension = Path.GetExtension(fileName);
+				
+				// Save image
+				if (localPictureBoxTicketPreviewHeader != null && fileName != null)
+					SaveImage(localPictureBoxTicketPreviewHeader.Image, fileName);
+			}
+		}
+		
+		private static void SaveImage(Image im, string destPath)
+		{
+			// Save image
+			im.Save(destPath, ImageFormat.Png);
+		}
+		
+		private void PreviewCheckMenuCopy_Click(object sender, EventArgs e)
+		{
+			// Copy to clipboard
+			Image img = new Bitmap(pictureBoxTicketPreviewHeader.Width, pictureBoxTicketPreviewHeader.Height);
+			// Copies screen pixels, so anything covering the preview is captured too.
+			Graphics gr = Graphics.FromImage(img);
+			// PointToScreen is called on the form, so the picture box location is read in form
+			// client coordinates; this only matches if the box sits directly on the form.
+			gr.CopyFromScreen(PointToScreen(pictureBoxTicketPreviewHeader.Location),
+						new Point(0, 0), new Size(pictureBoxTicketPreviewHeader.Width, pictureBoxTicketPreviewHeader.Height));
+			Clipboard.SetImage(img);
+			gr.Dispose();
+		}
+
+		private void PreviewCheckMenuSave_Click(object sender, EventArgs e)
+		{
+			// Show Save File Dialog
+			ShowSaveDialog();
+		}
+	}
+}
