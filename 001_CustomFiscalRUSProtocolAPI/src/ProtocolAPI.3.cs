@@ -1,6 +1,4 @@
 using Custom.Fiscal.RUSProtocolAPI.BeldaZa;
-using Custom.Fiscal.RUSProtocolAPI.ESCPOS;
-using Custom.Fiscal.RUSProtocolAPI.Interfaces;
 using Custom.Fiscal.RUSProtocolAPI.PrinterCodePages;
 using RJCP.IO.Ports;
 using System;

@@ -3,8 +3,6 @@ using Custom.Fiscal.RUSProtocolAPI;
 using Custom.Fiscal.RUSProtocolAPI.Enums;
 using Custom.Fiscal.RUSProtocolAPI.Log;
 using Custom.Fiscal.RUSProtocolAPI.BeldaZa;
-using Custom.Fiscal.RUSProtocolAPI.Models;
-using Custom.Fiscal.RUSProtocolAPI.Settings;
 using Custom.Fiscal.RUSProtocolAPI.PrinterCodePages;
 using Custom.Fiscal.RUSProtocolAPI.Utils;
 using System.Collections.Generic;

@@ -6,12 +6,11 @@ namespace Custom.Fiscal.RUSProtocolAPI
     using System.Collections.Generic;
     using System.Linq;
     using Custom.Fiscal.RUSProtocolAPI.BeldaZa;
-    using Custom.Fiscal.RUSProtocolAPI.FileCommError;
     using Custom.Fiscal.RUSProtocolAPI.Log;
     using Custom.Fiscal.RUSProtocolAPI.PrinterCodePages;
     using System.Collections;
     using Custom.Fiscal.RUSProtocolAPI.Utils;
-    using static Custom.Fiscal.RUSProtocolAPI.Enums;
+    using Custom.Fiscal.RUSProtocolAPI.Enums;
     #endregion
 
     /// <summary>

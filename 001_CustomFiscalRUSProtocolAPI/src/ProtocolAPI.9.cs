@@ -8,7 +8,6 @@ using System.Linq;
 using System.Collections;
 using System.Collections.Generic;
 using RJCP.IO.Ports;
-using Custom.Fiscal.RUSProtocolAPI.SerialPortRJ;
 using System.Text;
 using Custom.Fiscal.RUSProtocolAPI.Utils;
 

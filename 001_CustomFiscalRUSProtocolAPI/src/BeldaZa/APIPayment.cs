@@ -23,5 +23,13 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
         /// Index of another payment slot. Nothing here checks that it refers to an existing slot.
         /// </summary>
         public int PaymentIndexRedirection { get; set; }
+
+        /// <summary>
+        /// Holds raw setting bytes for APIGetPrinterParamValue.
+        /// </summary>
+        public class ValueContainer
+        {
+            public byte[] Data { get; set; }
+        }
     }
 }

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Custom.Fiscal.RUSProtocolAPI.Multilang;
-using Custom.Fiscal.RUSProtocolAPI.Exceptions;
 using Custom.Fiscal.RUSProtocolAPI.BeldaZa;
-using Custom.Fiscal.RUSProtocolAPI.Utilities;
 using Custom.Fiscal.RUSProtocolAPI.Log;
 using Custom.Fiscal.RUSProtocolAPI.Enums;
 
