@@ -72,6 +72,10 @@ namespace Custom.Fiscal.RUSProtocolAPI
         public const int E_SVELTA_ERROR_1 = 0x0b;
         public const int E_SVELTA_ERROR_2 = 0x0C;
         /// <summary>
+        /// The device's answer to a parameter family it does not support; no other code uses 0x0A.
+        /// </summary>
+        public const int E_UNSUPPORTED_COMMAND = 0x0A;
+        /// <summary>
         /// Hex 0x968 is decimal 2408.
         /// </summary>
         public const int E_DATA_END_ERROR = 0x968;

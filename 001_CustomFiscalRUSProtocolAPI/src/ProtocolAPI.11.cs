@@ -29,7 +29,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 {
                     if (iconNumber != 255) //Bar code test
                     {
-                        response = new BeldaZa.APIBaseResponse(ErrorCodeEnum.PARAMETER_OUT_OF_RANGE) { ErrorDescription = "iconNumber out of bound" };
+                        response = new BeldaZa.APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "iconNumber out of bound" };
                     }
                 }
             }
@@ -40,7 +40,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             {
                 if (windowHeight < 0)
                 {
-                    response = new BeldaZa.APIBaseResponse(ErrorCodeEnum.PARAMETER_OUT_OF_RANGE) { ErrorDescription = "windowHeight negative" };
+                    response = new BeldaZa.APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "windowHeight negative" };
                 }
             }
 
@@ -48,7 +48,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             {
                 if (startX < 0)
                 {
-                    response = new BeldaZa.APIBaseResponse(ErrorCodeEnum.PARAMETER_OUT_OF_RANGE) { ErrorDescription = "startX negative" };
+                    response = new BeldaZa.APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "startX negative" };
                 }
             }
 
@@ -56,7 +56,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             {
                 if (startY < 0)
                 {
-                    response = new BeldaZa.APIBaseResponse(ErrorCodeEnum.PARAMETER_OUT_OF_RANGE) { ErrorDescription = "statY negative" };
+                    response = new BeldaZa.APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "statY negative" };
                 }
             }
 
@@ -66,7 +66,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // 12 is rejected.
                 if (startX % 8 != 0)
                 {
-                    response = new BeldaZa.APIBaseResponse(ErrorCodeEnum.PARAMETER_OUT_OF_RANGE) { ErrorDescription = "startX must be multiple of 8" };
+                    response = new BeldaZa.APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "startX must be multiple of 8" };
                 }
             }
 
@@ -460,7 +460,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             {
                 if (documentNumber < 0)
                 {
-                    response = new BeldaZa.APIFMResponse(ErrorCodeEnum.PARAMETER_OUT_OF_RANGE) { ErrorDescription = "documentNumber negative" };
+                    response = new BeldaZa.APIFMResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "documentNumber negative" };
                 }
                 else
                 {
@@ -491,7 +491,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // 255.
                 if (param1 < 0)
                 {
-                    response = new BeldaZa.APIFMResponse(ErrorCodeEnum.PARAMETER_OUT_OF_RANGE) { ErrorDescription = "param1 negative" };
+                    response = new BeldaZa.APIFMResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "param1 negative" };
                 }
                 else
                 {
@@ -522,11 +522,11 @@ namespace Custom.Fiscal.RUSProtocolAPI
             {
                 if (param1 < 0)
                 {
-                    response = new BeldaZa.APIFMResponse(ErrorCodeEnum.PARAMETER_OUT_OF_RANGE) { ErrorDescription = "param1 negative" };
+                    response = new BeldaZa.APIFMResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "param1 negative" };
                 }
                 else if (param2 < 0)
                 {
-                    response = new BeldaZa.APIFMResponse(ErrorCodeEnum.PARAMETER_OUT_OF_RANGE) { ErrorDescription = "param2 negative" };
+                    response = new BeldaZa.APIFMResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "param2 negative" };
                 }
                 else
                 {
@@ -557,7 +557,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // send at least one parameter byte.
                 if (paramData == null || paramData.Length == 0)
                 {
-                    response = new BeldaZa.APIFMResponse(ErrorCodeEnum.PARAMETER_OUT_OF_RANGE) { ErrorDescription = "paramData null oe empty" };
+                    response = new BeldaZa.APIFMResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "paramData null oe empty" };
                 }
                 else
                 {
@@ -829,7 +829,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             {
                 if (registrationNumber < 0)
                 {
-                    response = new BeldaZa.APIFMResponse(ErrorCodeEnum.PARAMETER_OUT_OF_RANGE) { ErrorDescription = "registrationNumber out of bound" };
+                    response = new BeldaZa.APIFMResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "registrationNumber out of bound" };
                 }
             }
 
@@ -839,7 +839,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // the one-byte registration number.
                 if (tvlTag < 1000 || tvlTag > 19999)
                 {
-                    response = new BeldaZa.APIFMResponse(ErrorCodeEnum.PARAMETER_OUT_OF_RANGE) { ErrorDescription = "tvlTag out of bound" };
+                    response = new BeldaZa.APIFMResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "tvlTag out of bound" };
                 }
             }
 

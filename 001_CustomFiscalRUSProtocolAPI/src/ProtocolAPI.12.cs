@@ -11,14 +11,14 @@ namespace Custom.Fiscal.RUSProtocolAPI
     {
         public APIGetOFDConfigurationResponse GetOFDConfiguration(string operatorPassword)
         {
-            var rawResponse = GetParamValue(operatorPassword, PrinterParamType.OFDData);
+            var rawResponse = GetParamValue(operatorPassword, GlobalConst.FAMILY_OFD_PARAMS);
             if (rawResponse != null && rawResponse.ErrorCode == 0)
             {
                 // The four length ranges do not overlap, so at most one branch matches. Changing a
                 // bound moves replies between layouts and shifts every offset after byte 130.
                 if (rawResponse.Value != null && rawResponse.Value.Length >= 140 && rawResponse.Value.Length < 142)
                 {
-                    return new APIGetOFDConfigurationResponse((int)ErrorCodeEnum.NoError) {
+                    return new APIGetOFDConfigurationResponse((int)GlobalConst.E_SUCCESS) {
                         FDOWebSiteUrl = GarraVio.GetUnicodeStringFromBytes(rawResponse.Value.Skip(0).Take(128).ToArray()),
                         FDOWebSitePort = BitConverter.ToUInt16(rawResponse.Value.Skip(128).Take(2).ToArray(), 0),
                         TimerFN = BitConverter.ToInt16(rawResponse.Value.Skip(130).Take(2).ToArray(), 0),
@@ -32,7 +32,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // ends at 141.
                 if (rawResponse.Value != null && rawResponse.Value.Length >= 142 && rawResponse.Value.Length < 391)
                 {
-                    return new APIGetOFDConfigurationResponse((int)ErrorCodeEnum.NoError) {
+                    return new APIGetOFDConfigurationResponse((int)GlobalConst.E_SUCCESS) {
                         FDOWebSiteUrl = GarraVio.GetUnicodeStringFromBytes(rawResponse.Value.Skip(0).Take(128).ToArray()),
                         FDOWebSitePort = BitConverter.ToUInt16(rawResponse.Value.Skip(128).Take(2).ToArray(), 0),
                         FDOChannel = (FDOChannelEnum)Convert.ToInt16(rawResponse.Value[130].ToString()),
@@ -47,7 +47,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // The last field ends at offset 408 (274 + 128 + 2 + 2 + 2).
                 if (rawResponse.Value != null && rawResponse.Value.Length >= 391 && rawResponse.Value.Length < 410)
                 {
-                    return new APIGetOFDConfigurationResponse((int)ErrorCodeEnum.NoError) {
+                    return new APIGetOFDConfigurationResponse((int)GlobalConst.E_SUCCESS) {
                         FDOWebSiteUrl = GarraVio.GetUnicodeStringFromBytes(rawResponse.Value.Skip(0).Take(128).ToArray()),
                         FDOWebSitePort = BitConverter.ToUInt16(rawResponse.Value.Skip(128).Take(2).ToArray(), 0),
                         TimerFN = BitConverter.ToInt16(rawResponse.Value.Skip(130).Take(2).ToArray(), 0),
@@ -69,7 +69,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // the last timeout ends at 409.
                 if (rawResponse.Value != null && rawResponse.Value.Length >= 410)
                 {
-                    return new APIGetOFDConfigurationResponse((int)ErrorCodeEnum.NoError) {
+                    return new APIGetOFDConfigurationResponse((int)GlobalConst.E_SUCCESS) {
                         FDOWebSiteUrl = GarraVio.GetUnicodeStringFromBytes(rawResponse.Value.Skip(0).Take(128).ToArray()),
                         FDOWebSitePort = BitConverter.ToUInt16(rawResponse.Value.Skip(128).Take(2).ToArray(), 0),
                         FDOChannel = (FDOChannelEnum)Convert.ToInt16(rawResponse.Value[130].ToString()),
@@ -89,7 +89,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 }
                 // A successful read whose value is null or shorter than 140 bytes is reported as a
                 // communication error, not as an empty configuration.
-                return new APIGetOFDConfigurationResponse((int)ErrorCodeEnum.PrinterCommunicationError) {
+                return new APIGetOFDConfigurationResponse((int)GlobalConst.E_PROTOCOL_ERROR) {
                     ErrorDescription = "Response malformed"
                 };
             }
@@ -100,14 +100,14 @@ namespace Custom.Fiscal.RUSProtocolAPI
         }
         public APIGetCommunicationConfigurationResponse GetCommunicationConfiguration(string operatorPassword)
         {
-            var rawResponse = GetParamValue(operatorPassword, PrinterParamType.CommunicationsData);
+            var rawResponse = GetParamValue(operatorPassword, GlobalConst.FAMILY_COMM_PARAMS);
             if (rawResponse != null && rawResponse.ErrorCode == 0)
             {
                 // This is a fixed 12-byte layout. It holds a protocol byte, a 4-byte baudrate at
                 // offsets 1–4, and then seven one-byte settings at offsets 5–11.
                 if (rawResponse.Value != null && rawResponse.Value.Length >= 12)
                 {
-                    return new APIGetCommunicationConfigurationResponse((int)ErrorCodeEnum.NoError) {
+                    return new APIGetCommunicationConfigurationResponse((int)GlobalConst.E_SUCCESS) {
                         Protocol = (ProtocolEnum)Convert.ToInt16(rawResponse.Value[0]),
                         Baudrate = BitConverter.ToInt32(rawResponse.Value.Skip(1).Take(4).ToArray(), 0),
                         BitNumber = Convert.ToInt16(rawResponse.Value[5]),
@@ -119,7 +119,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                         PaperMissing = (PaperMissingEnum)Convert.ToInt16(rawResponse.Value[11]),
                     };
                 }
-                return new APIGetCommunicationConfigurationResponse((int)ErrorCodeEnum.PrinterCommunicationError) {
+                return new APIGetCommunicationConfigurationResponse((int)GlobalConst.E_PROTOCOL_ERROR) {
                     ErrorDescription = "Response malformed"
                 };
             }
@@ -131,17 +131,17 @@ namespace Custom.Fiscal.RUSProtocolAPI
         {
             // Each RS232 setting has its own parameter request. All five requests are sent before
             // any of them is checked, and only the first byte of each value is used.
-            var rawResponse = GetParamValue(operatorPassword, PrinterParamType.RS232Baudrate);
-            var rawResponse1 = GetParamValue(operatorPassword, PrinterParamType.RS232DataLength);
-            var rawResponse2 = GetParamValue(operatorPassword, PrinterParamType.RS232Parity);
-            var rawResponse3 = GetParamValue(operatorPassword, PrinterParamType.RS232Handshake);
-            var rawResponse4 = GetParamValue(operatorPassword, PrinterParamType.RS232BusyCondition);
+            var rawResponse = GetParamValue(operatorPassword, GlobalConst.FAMILY_RS232_BR);
+            var rawResponse1 = GetParamValue(operatorPassword, GlobalConst.FAMILY_RS232_DATA_LENGTH);
+            var rawResponse2 = GetParamValue(operatorPassword, GlobalConst.FAMILY_RS232_PARITY);
+            var rawResponse3 = GetParamValue(operatorPassword, GlobalConst.FAMILY_RS232_HANDSHAKING);
+            var rawResponse4 = GetParamValue(operatorPassword, GlobalConst.FAMILY_RS232_BUSY_CONDITION);
             if (rawResponse != null && rawResponse.ErrorCode == 0)
             {
                 // The length and error checks here look only at the baudrate reply.
                 if (rawResponse.Value != null && rawResponse.Value.Length >= 4)
                 {
-                    return new APIGetTK302RS232ConfigurationResponse((int)ErrorCodeEnum.NoError) {
+                    return new APIGetTK302RS232ConfigurationResponse((int)GlobalConst.E_SUCCESS) {
                         Baudrate = Convert.ToInt16(rawResponse.Value[0]),
                         DataLength = Convert.ToInt16(rawResponse1.Value[0]),
                         Parity = Convert.ToInt16(rawResponse2.Value[0]),
@@ -149,7 +149,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                         BusyCondition = Convert.ToInt16(rawResponse4.Value[0]),
                     };
                 }
-                return new APIGetTK302RS232ConfigurationResponse((int)ErrorCodeEnum.PrinterCommunicationError) {
+                return new APIGetTK302RS232ConfigurationResponse((int)GlobalConst.E_PROTOCOL_ERROR) {
                     ErrorDescription = "Response malformed"
                 };
             }
@@ -161,18 +161,18 @@ namespace Custom.Fiscal.RUSProtocolAPI
         {
             // The USB address and class are read with two separate requests. Only the first byte
             // of each value is used.
-            var rawResponse = GetParamValue(operatorPassword, PrinterParamType.UsbVcpAddress);
-            var rawResponse1 = GetParamValue(operatorPassword, PrinterParamType.UsbClass);
+            var rawResponse = GetParamValue(operatorPassword, GlobalConst.FAMILY_USB_ADDRESS_NUMBER);
+            var rawResponse1 = GetParamValue(operatorPassword, GlobalConst.FAMILY_USB_CLASS);
             if (rawResponse != null && rawResponse.ErrorCode == 0)
             {
                 if (rawResponse.Value != null && rawResponse.Value.Length >= 4)
                 {
-                    return new APIGetTK302USBConfigurationResponse((int)ErrorCodeEnum.NoError) {
+                    return new APIGetTK302USBConfigurationResponse((int)GlobalConst.E_SUCCESS) {
                         UsbAddress = Convert.ToInt16(rawResponse.Value[0]),
                         UsbClass = (TK302UsbClassEnum)Convert.ToInt16(rawResponse1.Value[0]),
                     };
                 }
-                return new APIGetTK302USBConfigurationResponse((int)ErrorCodeEnum.PrinterCommunicationError) {
+                return new APIGetTK302USBConfigurationResponse((int)GlobalConst.E_PROTOCOL_ERROR) {
                     ErrorDescription = "Response malformed"
                 };
             }
@@ -184,16 +184,16 @@ namespace Custom.Fiscal.RUSProtocolAPI
         {
             // Each paper setting is fetched with its own request. The first byte of each value is
             // the setting. The cutter counts as enabled when that byte is nonzero.
-            var rawResponse = GetParamValue(operatorPassword, PrinterParamType.PaperCutterEnable);
-            var rawResponse1 = GetParamValue(operatorPassword, PrinterParamType.PaperWidth);
-            var rawResponse2 = GetParamValue(operatorPassword, PrinterParamType.PaperHeadTemperature);
-            var rawResponse3 = GetParamValue(operatorPassword, PrinterParamType.PaperCharsInch);
-            var rawResponse4 = GetParamValue(operatorPassword, PrinterParamType.PaperSpeed);
+            var rawResponse = GetParamValue(operatorPassword, GlobalConst.FAMILY_CUTTER);
+            var rawResponse1 = GetParamValue(operatorPassword, GlobalConst.FAMILY_PAPER_WIDTH);
+            var rawResponse2 = GetParamValue(operatorPassword, GlobalConst.FAMILY_PRINT_DENSITY);
+            var rawResponse3 = GetParamValue(operatorPassword, GlobalConst.FAMILY_CHAR_INCH);
+            var rawResponse4 = GetParamValue(operatorPassword, GlobalConst.FAMILY_SPEED_QUALITY);
             if (rawResponse != null && rawResponse.ErrorCode == 0)
             {
                 if (rawResponse.Value != null && rawResponse.Value.Length >= 4)
                 {
-                    return new APIGetTK302PaperConfigurationResponse((int)ErrorCodeEnum.NoError) {
+                    return new APIGetTK302PaperConfigurationResponse((int)GlobalConst.E_SUCCESS) {
                         CutterEnabled = Convert.ToInt16(rawResponse.Value[0]) > 0,
                         PaperWidth = Convert.ToInt16(rawResponse1.Value[0]),
                         PrintDensity = Convert.ToInt16(rawResponse2.Value[0]),
@@ -201,7 +201,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                         Speed = Convert.ToInt16(rawResponse4.Value[0]),
                     };
                 }
-                return new APIGetTK302PaperConfigurationResponse((int)ErrorCodeEnum.PrinterCommunicationError) {
+                return new APIGetTK302PaperConfigurationResponse((int)GlobalConst.E_PROTOCOL_ERROR) {
                     ErrorDescription = "Response malformed"
                 };
             }
@@ -211,7 +211,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         }
         public APIGetEthernetConfigurationResponse GetEthernetConfiguration(string operatorPassword)
         {
-            var rawResponse = GetParamValue(operatorPassword, PrinterParamType.EthernetData);
+            var rawResponse = GetParamValue(operatorPassword, GlobalConst.FAMILY_ETH_PARAMS);
             if (rawResponse != null && rawResponse.ErrorCode == 0)
             {
                 // The layout is one DHCP flag byte, then four 4-byte IPv4 addresses (IP, mask,
@@ -219,7 +219,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // 19 and onward.
                 if (rawResponse.Value != null && rawResponse.Value.Length >= 24)
                 {
-                    var result = new APIGetEthernetConfigurationResponse((int)ErrorCodeEnum.NoError);
+                    var result = new APIGetEthernetConfigurationResponse((int)GlobalConst.E_SUCCESS);
                     result.DHCPEnabled = rawResponse.Value[0] > 0;
                     result.IPAddress = string.Format("{0}.{1}.{2}.{3}",
                         Convert.ToInt16(rawResponse.Value[1]),
@@ -261,7 +261,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                     }
                     return result;
                 }
-                return new APIGetEthernetConfigurationResponse((int)ErrorCodeEnum.PrinterCommunicationError) {
+                return new APIGetEthernetConfigurationResponse((int)GlobalConst.E_PROTOCOL_ERROR) {
                     ErrorDescription = "Response malformed"
                 };
             }
@@ -273,22 +273,22 @@ namespace Custom.Fiscal.RUSProtocolAPI
         {
             // This model returns each network setting as its own parameter, so nine requests are
             // sent. Most of them come back as text, not as raw address bytes.
-            var rawResponse = GetParamValue(operatorPassword, PrinterParamType.EthernetDHCPEnable);
-            var rawResponse1 = GetParamValue(operatorPassword, PrinterParamType.EthernetIPAddress);
-            var rawResponse2 = GetParamValue(operatorPassword, PrinterParamType.EthernetNetMask);
-            var rawResponse3 = GetParamValue(operatorPassword, PrinterParamType.EthernetGateway);
-            var rawResponse5 = GetParamValue(operatorPassword, PrinterParamType.EthernetPort);
-            var rawResponse6 = GetParamValue(operatorPassword, PrinterParamType.EthernetMACAddr);
-            var rawResponse7 = GetParamValue(operatorPassword, PrinterParamType.EthernetDHCPDefaultGateway);
-            var rawResponse8 = GetParamValue(operatorPassword, PrinterParamType.EthernetDHCPDefaultDNS);
-            var rawResponse9 = GetParamValue(operatorPassword, PrinterParamType.EthernetPrinterHostname);
+            var rawResponse = GetParamValue(operatorPassword, GlobalConst.FAMILY_DHCP_CLIENT);
+            var rawResponse1 = GetParamValue(operatorPassword, GlobalConst.FAMILY_IP_ADDRESS);
+            var rawResponse2 = GetParamValue(operatorPassword, GlobalConst.FAMILY_IP_MASK);
+            var rawResponse3 = GetParamValue(operatorPassword, GlobalConst.FAMILY_IP_GATEWAY);
+            var rawResponse5 = GetParamValue(operatorPassword, GlobalConst.FAMILY_IP_PORT);
+            var rawResponse6 = GetParamValue(operatorPassword, GlobalConst.FAMILY_MAC);
+            var rawResponse7 = GetParamValue(operatorPassword, GlobalConst.FAMILY_DNS1);
+            var rawResponse8 = GetParamValue(operatorPassword, GlobalConst.FAMILY_DNS2);
+            var rawResponse9 = GetParamValue(operatorPassword, GlobalConst.FAMILY_PRINTER_NAME);
             if (rawResponse != null && rawResponse.ErrorCode == 0)
             {
                 // Only the DHCP reply's error code and length are checked before the other replies
                 // are read.
                 if (rawResponse.Value != null && rawResponse.Value.Length >= 4)
                 {
-                    return new APIGetTK302EthernetConfigurationResponse((int)ErrorCodeEnum.NoError) {
+                    return new APIGetTK302EthernetConfigurationResponse((int)GlobalConst.E_SUCCESS) {
                         DHCPEnabled = rawResponse.Value[0] > 0,
                         IPAddress = GarraVio.GetUnicodeStringFromBytes(rawResponse1.Value.Skip(0).Take(rawResponse1.Value.Length - 1).ToArray()),
                         NetMask = GarraVio.GetUnicodeStringFromBytes(rawResponse2.Value.Skip(0).Take(rawResponse2.Value.Length - 1).ToArray()),
@@ -300,7 +300,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                         printerName = GarraVio.GetUnicodeStringFromBytes(rawResponse9.Value.Skip(0).Take(rawResponse9.Value.Length - 1).ToArray()),
                     };
                 }
-                return new APIGetTK302EthernetConfigurationResponse((int)ErrorCodeEnum.PrinterCommunicationError) {
+                return new APIGetTK302EthernetConfigurationResponse((int)GlobalConst.E_PROTOCOL_ERROR) {
                     ErrorDescription = "Response malformed"
                 };
             }

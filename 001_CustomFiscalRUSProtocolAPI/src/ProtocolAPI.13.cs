@@ -18,45 +18,45 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// </summary>
         public BeldaZa.APIBaseResponse SetPrinterParameters(string operatorPassword, int printEnergy, int printSpeed, int bottomLineFeed, int interlineCompression, uint ticketFormat, int cutterEnabled, DirectoryConfigurationEnum directoryConfiguration, FilenameConfigurationEnum filenameConfiguration, FilenameExtensionEnum filenameExtension)
         {
-            APIBaseResponse apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_NO_ERROR);
+            APIBaseResponse apiReturn = new APIBaseResponse(GlobalConst.E_SUCCESS);
 
             #region PARAMETERS CHECK
             // Each check runs only while no error has been set, so the first failing parameter
             // decides the ErrorDescription and later values are not looked at.
             if (printEnergy < 0 || printEnergy > 12)
             {
-                apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "printEnergy out of bound" };
+                apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "printEnergy out of bound" };
             }
             // Only the three listed speeds are accepted here; the overloads that take file options
             // accept every step of 5 from 55 to 100.
-            if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR && (printSpeed != 55 && printSpeed != 70 && printSpeed != 100))
+            if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS && (printSpeed != 55 && printSpeed != 70 && printSpeed != 100))
             {
-                apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "printSpeed out of bound" };
+                apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "printSpeed out of bound" };
             }
-            if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR)
+            if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 if (bottomLineFeed < 0 || bottomLineFeed > 20)
                 {
-                    apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "bottomLineFeed out of bound" };
+                    apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "bottomLineFeed out of bound" };
                 }
             }
-            if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR)
+            if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 if (interlineCompression < 0 || interlineCompression > 2)
                 {
-                    apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "interlineCompression out of bound" };
+                    apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "interlineCompression out of bound" };
                 }
             }
-            if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR)
+            if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 if (cutterEnabled < 0 || cutterEnabled > 1)
                 {
-                    apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "cutterEnabled out of bound" };
+                    apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "cutterEnabled out of bound" };
                 }
             }
             #endregion
 
-            if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR)
+            if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 List<byte> paramData = new List<byte>();
 
@@ -87,41 +87,41 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// </summary>
         public BeldaZa.APIBaseResponse SetPrinterParameters(string operatorPassword, int printEnergy, int printSpeed, int bottomLineFeed, int interlineCompression, uint ticketFormat, uint ticketFormat2, int cutterEnabled)
         {
-            APIBaseResponse apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_NO_ERROR);
+            APIBaseResponse apiReturn = new APIBaseResponse(GlobalConst.E_SUCCESS);
 
             #region PARAMETERS CHECK
             if (printEnergy < 0 || printEnergy > 12)
             {
-                apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "printEnergy out of bound" };
+                apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "printEnergy out of bound" };
             }
-            if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR && (printSpeed != 55 && printSpeed != 70 && printSpeed != 100))
+            if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS && (printSpeed != 55 && printSpeed != 70 && printSpeed != 100))
             {
-                apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "printSpeed out of bound" };
+                apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "printSpeed out of bound" };
             }
-            if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR)
+            if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 if (bottomLineFeed < 0 || bottomLineFeed > 20)
                 {
-                    apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "bottomLineFeed out of bound" };
+                    apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "bottomLineFeed out of bound" };
                 }
             }
-            if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR)
+            if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 if (interlineCompression < 0 || interlineCompression > 2)
                 {
-                    apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "interlineCompression out of bound" };
+                    apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "interlineCompression out of bound" };
                 }
             }
-            if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR)
+            if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 if (cutterEnabled < 0 || cutterEnabled > 1)
                 {
-                    apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "cutterEnabled out of bound" };
+                    apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "cutterEnabled out of bound" };
                 }
             }
             #endregion
 
-            if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR)
+            if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 List<byte> paramData = new List<byte>();
 
@@ -138,7 +138,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // answer is what the caller gets.
                 apiReturn = SetParamValue(operatorPassword, 17, paramData.ToArray());
 
-                if (apiReturn.ErrorCode == APIBaseResponse.ERROR_3G_DEVICE_UNSUPPORTED_COMMAND)
+                if (apiReturn.ErrorCode == GlobalConst.E_UNSUPPORTED_COMMAND)
                 {
                     // The retry reuses the payload unchanged, so block 18 on such a device
                     // receives the 13-byte layout built for block 17.
@@ -155,34 +155,34 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// </summary>
         public BeldaZa.APIBaseResponse SetPrinterParameters(string operatorPassword, int printEnergy, int printSpeed, int bottomLineFeed, int interlineCompression, uint ticketFormat, uint ticketFormat2)
         {
-            APIBaseResponse apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_NO_ERROR);
+            APIBaseResponse apiReturn = new APIBaseResponse(GlobalConst.E_SUCCESS);
 
             #region PARAMETERS CHECK
             if (printEnergy < 0 || printEnergy > 12)
             {
-                apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "printEnergy out of bound" };
+                apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "printEnergy out of bound" };
             }
-            if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR && (printSpeed != 55 && printSpeed != 70 && printSpeed != 100))
+            if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS && (printSpeed != 55 && printSpeed != 70 && printSpeed != 100))
             {
-                apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "printSpeed out of bound" };
+                apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "printSpeed out of bound" };
             }
-            if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR)
+            if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 if (bottomLineFeed < 0 || bottomLineFeed > 20)
                 {
-                    apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "bottomLineFeed out of bound" };
+                    apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "bottomLineFeed out of bound" };
                 }
             }
-            if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR)
+            if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 if (interlineCompression < 0 || interlineCompression > 2)
                 {
-                    apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "interlineCompression out of bound" };
+                    apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "interlineCompression out of bound" };
                 }
             }
             #endregion
 
-            if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR)
+            if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 List<byte> paramData = new List<byte>();
 
@@ -195,7 +195,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
 
                 apiReturn = SetParamValue(operatorPassword, 17, paramData.ToArray());
 
-                if (apiReturn.ErrorCode == APIBaseResponse.ERROR_3G_DEVICE_UNSUPPORTED_COMMAND)
+                if (apiReturn.ErrorCode == GlobalConst.E_UNSUPPORTED_COMMAND)
                 {
                     apiReturn = SetParamValue(operatorPassword, 18, paramData.ToArray());
                 }
@@ -211,15 +211,15 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// </summary>
         public BeldaZa.APIBaseResponse SetPrinterParameters(string operatorPassword, int printEnergy, int printSpeed, int bottomLineFeed, int interlineCompression, uint ticketFormat, uint ticketFormat2, DirectoryConfigurationEnum directoryConfiguration, FilenameConfigurationEnum filenameConfiguration, FilenameExtensionEnum filenameExtension)
         {
-            APIBaseResponse apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_NO_ERROR);
+            APIBaseResponse apiReturn = new APIBaseResponse(GlobalConst.E_SUCCESS);
 
             #region PARAMETERS CHECK
             if (printEnergy < 0 || printEnergy > 12)
             {
-                apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "printEnergy out of bound" };
+                apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "printEnergy out of bound" };
             }
             // A speed such as 57 or 105 fails here; any multiple of 5 between 55 and 100 passes.
-            if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR && (
+            if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS && (
                 printSpeed != 55 &&
                 printSpeed != 60 &&
                 printSpeed != 65 &&
@@ -232,25 +232,25 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 printSpeed != 100
                 ))
             {
-                apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "printSpeed out of bound" };
+                apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "printSpeed out of bound" };
             }
-            if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR)
+            if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 if (bottomLineFeed < 0 || bottomLineFeed > 20)
                 {
-                    apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "bottomLineFeed out of bound" };
+                    apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "bottomLineFeed out of bound" };
                 }
             }
-            if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR)
+            if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 if (interlineCompression < 0 || interlineCompression > 2)
                 {
-                    apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "interlineCompression out of bound" };
+                    apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "interlineCompression out of bound" };
                 }
             }
             #endregion
 
-            if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR)
+            if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 List<byte> paramData = new List<byte>();
 
@@ -266,7 +266,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
 
                 apiReturn = SetParamValue(operatorPassword, 17, paramData.ToArray());
 
-                if (apiReturn.ErrorCode == APIBaseResponse.ERROR_3G_DEVICE_UNSUPPORTED_COMMAND)
+                if (apiReturn.ErrorCode == GlobalConst.E_UNSUPPORTED_COMMAND)
                 {
                     apiReturn = SetParamValue(operatorPassword, 18, paramData.ToArray());
                 }
@@ -281,14 +281,14 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// </summary>
         public BeldaZa.APIBaseResponse SetPrinterParameters(string operatorPassword, int printEnergy, int printSpeed, int bottomLineFeed, int interlineCompression, uint ticketFormat, uint ticketFormat2, int cutterEnabled, DirectoryConfigurationEnum directoryConfiguration, FilenameConfigurationEnum filenameConfiguration, FilenameExtensionEnum filenameExtension)
         {
-            APIBaseResponse apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_NO_ERROR);
+            APIBaseResponse apiReturn = new APIBaseResponse(GlobalConst.E_SUCCESS);
 
             #region PARAMETERS CHECK
             if (printEnergy < 0 || printEnergy > 12)
             {
-                apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "printEnergy out of bound" };
+                apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "printEnergy out of bound" };
             }
-            if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR && (
+            if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS && (
                 printSpeed != 55 &&
                 printSpeed != 60 &&
                 printSpeed != 65 &&
@@ -301,32 +301,32 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 printSpeed != 100
                 ))
             {
-                apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "printSpeed out of bound" };
+                apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "printSpeed out of bound" };
             }
-            if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR)
+            if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 if (bottomLineFeed < 0 || bottomLineFeed > 20)
                 {
-                    apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "bottomLineFeed out of bound" };
+                    apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "bottomLineFeed out of bound" };
                 }
             }
-            if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR)
+            if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 if (interlineCompression < 0 || interlineCompression > 2)
                 {
-                    apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "interlineCompression out of bound" };
+                    apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "interlineCompression out of bound" };
                 }
             }
-            if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR)
+            if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 if (cutterEnabled < 0 || cutterEnabled > 1)
                 {
-                    apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "cutterEnabled out of bound" };
+                    apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "cutterEnabled out of bound" };
                 }
             }
             #endregion
 
-            if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR)
+            if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 List<byte> paramData = new List<byte>();
 
@@ -345,7 +345,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // overloads.
                 apiReturn = SetParamValue(operatorPassword, 17, paramData.ToArray());
 
-                if (apiReturn.ErrorCode == APIBaseResponse.ERROR_3G_DEVICE_UNSUPPORTED_COMMAND)
+                if (apiReturn.ErrorCode == GlobalConst.E_UNSUPPORTED_COMMAND)
                 {
                     apiReturn = SetParamValue(operatorPassword, 18, paramData.ToArray());
                 }
@@ -376,11 +376,11 @@ namespace Custom.Fiscal.RUSProtocolAPI
             bool saveTicketBmp
         )
         {
-            APIBaseResponse apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_NO_ERROR);
+            APIBaseResponse apiReturn = new APIBaseResponse(GlobalConst.E_SUCCESS);
 
             // With no checks before it, this condition is always true; it keeps the same layout as
             // the other setters.
-            if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR)
+            if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 List<byte> paramData = new List<byte>();
 
@@ -413,12 +413,12 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// </summary>
         public BeldaZa.APIBaseResponse SetPrinterGeneralConfiguration(string operatorPassword, int deviceModel, int mandatorySubtotal, int NegativeCashDrawer, int cashDrawerVoltage, int fpuMode, int ExtraInfo, int displayBacklight, int displayContrast)
         {
-            APIBaseResponse apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_NO_ERROR);
+            APIBaseResponse apiReturn = new APIBaseResponse(GlobalConst.E_SUCCESS);
 
             // This read happens before the model is checked, so an unknown model still costs one
             // device round trip before "model not set" comes back. Its error code is not checked;
             // only the returned Value is used.
-            APIGetPrinterParamValueResponse paramValue = GetParamValue(operatorPassword, (int)DeviceParameterEnum.CUSTOM_FISCAL_DEVICE_PRINTER_PARAM);
+            APIGetPrinterParamValueResponse paramValue = GetParamValue(operatorPassword, (int)GlobalConst.FAMILY_GENERAL_CONFIG);
 
             // The Cronus branch ignores displayBacklight and displayContrast and does not validate
             // them.
@@ -427,41 +427,41 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 #region PARAMETERS CHECK
                 if (mandatorySubtotal < 0 || mandatorySubtotal > 1)
                 {
-                    apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "mandatorySubtotal out of bound" };
+                    apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "mandatorySubtotal out of bound" };
                 }
-                if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR)
+                if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS)
                 {
                     if (cashDrawerVoltage < 0 || cashDrawerVoltage > 2)
                     {
-                        apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "cashDrawerVoltage out of bound" };
+                        apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "cashDrawerVoltage out of bound" };
                     }
                 }
-                if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR)
+                if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS)
                 {
                     if (fpuMode < 0 || fpuMode > 3)
                     {
-                        apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "fpuMode out of bound" };
+                        apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "fpuMode out of bound" };
                     }
                 }
-                if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR)
+                if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS)
                 {
                     // ExtraInfo is limited to 0 to 255 so that Convert.ToByte below cannot
                     // overflow.
                     if (ExtraInfo < 0 || ExtraInfo > 255)
                     {
-                        apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "extraInfo out of bound" };
+                        apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "extraInfo out of bound" };
                     }
                 }
-                if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR)
+                if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS)
                 {
                     if (NegativeCashDrawer < 0 || NegativeCashDrawer > 1)
                     {
-                        apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "NegativeCashDrawer out of bound" };
+                        apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "NegativeCashDrawer out of bound" };
                     }
                 }
                 #endregion
 
-                if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR)
+                if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS)
                 {
                     List<byte> paramData = new List<byte>();
 
@@ -481,7 +481,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                     paramData.Add(Convert.ToByte(fpuMode));
                     paramData.Add(Convert.ToByte(ExtraInfo));
 
-                    apiReturn = SetParamValue(operatorPassword, (int)DeviceParameterEnum.CUSTOM_FISCAL_DEVICE_PRINTER_PARAM, paramData.ToArray());
+                    apiReturn = SetParamValue(operatorPassword, (int)GlobalConst.FAMILY_GENERAL_CONFIG, paramData.ToArray());
                 }
 
                 return apiReturn;
@@ -493,55 +493,55 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 #region PARAMETERS CHECK
                 if (mandatorySubtotal < 0 || mandatorySubtotal > 1)
                 {
-                    apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "mandatorySubtotal out of bound" };
+                    apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "mandatorySubtotal out of bound" };
                 }
-                if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR)
+                if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS)
                 {
                     if (cashDrawerVoltage < 0 || cashDrawerVoltage > 2)
                     {
-                        apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "cashDrawerVoltage out of bound" };
+                        apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "cashDrawerVoltage out of bound" };
                     }
                 }
-                if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR)
+                if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS)
                 {
                     if (fpuMode < 0 || fpuMode > 3)
                     {
-                        apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "fpuMode out of bound" };
+                        apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "fpuMode out of bound" };
                     }
                 }
-                if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR)
+                if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS)
                 {
                     if (ExtraInfo < 0 || ExtraInfo > 255)
                     {
-                        apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "extraInfo out of bound" };
+                        apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "extraInfo out of bound" };
                     }
                 }
-                if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR)
+                if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS)
                 {
                     if (NegativeCashDrawer < 0 || NegativeCashDrawer > 1)
                     {
-                        apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "NegativeCashDrawer out of bound" };
+                        apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "NegativeCashDrawer out of bound" };
                     }
                 }
                 // Only the KX branch checks the display values, because only it sends them.
                 // Contrast is allowed from 0 to 9 and backlight from 0 to 100.
-                if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR)
+                if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS)
                 {
                     if (displayContrast < 0 || displayContrast > 9)
                     {
-                        apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "displayContrast out of bound" };
+                        apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "displayContrast out of bound" };
                     }
                 }
-                if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR)
+                if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS)
                 {
                     if (displayBacklight < 0 || displayBacklight > 100)
                     {
-                        apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "displayBacklight out of bound" };
+                        apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "displayBacklight out of bound" };
                     }
                 }
                 #endregion
 
-                if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR)
+                if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS)
                 {
                     List<byte> paramData = new List<byte>();
 
@@ -563,7 +563,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                     paramData.Add(Convert.ToByte(displayBacklight));
                     paramData.Add(Convert.ToByte(displayContrast));
 
-                    apiReturn = SetParamValue(operatorPassword, (int) DeviceParameterEnum.CUSTOM_FISCAL_DEVICE_PRINTER_PARAM, paramData.ToArray());
+                    apiReturn = SetParamValue(operatorPassword, (int) GlobalConst.FAMILY_GENERAL_CONFIG, paramData.ToArray());
                 }
 
                 return apiReturn;
@@ -575,39 +575,39 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 #region PARAMETERS CHECK
                 if (mandatorySubtotal < 0 || mandatorySubtotal > 1)
                 {
-                    apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "mandatorySubtotal out of bound" };
+                    apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "mandatorySubtotal out of bound" };
                 }
-                if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR)
+                if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS)
                 {
                     if (cashDrawerVoltage < 0 || cashDrawerVoltage > 2)
                     {
-                        apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "cashDrawerVoltage out of bound" };
+                        apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "cashDrawerVoltage out of bound" };
                     }
                 }
-                if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR)
+                if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS)
                 {
                     if (fpuMode < 0 || fpuMode > 3)
                     {
-                        apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "fpuMode out of bound" };
+                        apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "fpuMode out of bound" };
                     }
                 }
-                if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR)
+                if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS)
                 {
                     if (ExtraInfo < 0 || ExtraInfo > 255)
                     {
-                        apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "extraInfo out of bound" };
+                        apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "extraInfo out of bound" };
                     }
                 }
-                if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR)
+                if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS)
                 {
                     if (NegativeCashDrawer < 0 || NegativeCashDrawer > 1)
                     {
-                        apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "NegativeCashDrawer out of bound" };
+                        apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "NegativeCashDrawer out of bound" };
                     }
                 }
                 #endregion
 
-                if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR)
+                if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS)
                 {
                     List<byte> paramData = new List<byte>();
 
@@ -626,7 +626,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                     paramData.Add(Convert.ToByte(fpuMode));
                     paramData.Add(Convert.ToByte(ExtraInfo));
 
-                    apiReturn = SetParamValue(operatorPassword, (int)DeviceParameterEnum.CUSTOM_FISCAL_DEVICE_PRINTER_PARAM, paramData.ToArray());
+                    apiReturn = SetParamValue(operatorPassword, (int)GlobalConst.FAMILY_GENERAL_CONFIG, paramData.ToArray());
                 }
 
                 return apiReturn;
@@ -635,7 +635,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             {
                 // Any deviceModel other than the three manufacturers is rejected without writing
                 // anything.
-                apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "model not set" };
+                apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "model not set" };
                 return apiReturn;
             }
 
@@ -652,17 +652,17 @@ namespace Custom.Fiscal.RUSProtocolAPI
             BeldaZa.APITkRow[] items
             )
         {
-            APIBaseResponse apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_NO_ERROR);
+            APIBaseResponse apiReturn = new APIBaseResponse(GlobalConst.E_SUCCESS);
 
             // Exactly nine rows are required; null, eight or ten rows are all rejected before
             // anything is sent. A null element inside the array would throw when its LayoutType is
             // read.
             if (items == null || items.Length != 9)
             {
-                apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "items null or out of bound" };
+                apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "items null or out of bound" };
             }
 
-            if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR)
+            if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 List<byte> paramData = new List<byte>();
 
@@ -685,7 +685,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                     }
                 }
 
-                apiReturn = SetParamValue(operatorPassword, (int)DeviceParameterEnum.CUSTOM_FISCAL_DEVICE_HEADER, paramData.ToArray());
+                apiReturn = SetParamValue(operatorPassword, (int)GlobalConst.FAMILY_HEADER, paramData.ToArray());
             }
 
             return apiReturn;
@@ -700,14 +700,14 @@ namespace Custom.Fiscal.RUSProtocolAPI
             BeldaZa.APITkRow[] items
             )
         {
-            APIBaseResponse apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_NO_ERROR);
+            APIBaseResponse apiReturn = new APIBaseResponse(GlobalConst.E_SUCCESS);
 
             if (items == null || items.Length != 9)
             {
-                apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "items null or out of bound" };
+                apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "items null or out of bound" };
             }
 
-            if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR)
+            if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 List<byte> paramData = new List<byte>();
 
@@ -748,7 +748,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                     }
                 }
 
-                apiReturn = SetParamValue(operatorPassword, (int)DeviceParameterEnum.CUSTOM_FISCAL_DEVICE_HEADER_V2, paramData.ToArray());
+                apiReturn = SetParamValue(operatorPassword, (int)GlobalConst.FAMILY_HEADER_V2, paramData.ToArray());
             }
 
             return apiReturn;
@@ -764,16 +764,16 @@ namespace Custom.Fiscal.RUSProtocolAPI
             BeldaZa.APITkRow[] items
             )
         {
-            APIBaseResponse apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_NO_ERROR);
+            APIBaseResponse apiReturn = new APIBaseResponse(GlobalConst.E_SUCCESS);
 
             // Exactly nine rows are required here too; any other count, or null, returns an error
             // without writing.
             if (items == null || items.Length != 9)
             {
-                apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "items null or out of bound" };
+                apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "items null or out of bound" };
             }
 
-            if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR)
+            if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 List<byte> paramData = new List<byte>();
 
@@ -793,7 +793,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                     }
                 }
 
-                apiReturn = SetParamValue(operatorPassword, (int)DeviceParameterEnum.CUSTOM_FISCAL_DEVICE_FOOTER, paramData.ToArray());
+                apiReturn = SetParamValue(operatorPassword, (int)GlobalConst.FAMILY_FOOTER, paramData.ToArray());
             }
 
             return apiReturn;
@@ -808,14 +808,14 @@ namespace Custom.Fiscal.RUSProtocolAPI
             BeldaZa.APITkRow[] items
             )
         {
-            APIBaseResponse apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_NO_ERROR);
+            APIBaseResponse apiReturn = new APIBaseResponse(GlobalConst.E_SUCCESS);
 
             if (items == null || items.Length != 9)
             {
-                apiReturn = new APIBaseResponse(APIBaseResponse.ERROR_CODE_INPUT_PARAMETER_MISSING_OR_WRONG) { ErrorDescription = "items null or out of bound" };
+                apiReturn = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "items null or out of bound" };
             }
 
-            if (apiReturn.ErrorCode == APIBaseResponse.ERROR_CODE_NO_ERROR)
+            if (apiReturn.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 List<byte> paramData = new List<byte>();
 
@@ -854,7 +854,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
 
                 }
 
-                apiReturn = SetParamValue(operatorPassword, (int)DeviceParameterEnum.CUSTOM_FISCAL_DEVICE_FOOTER_V2, paramData.ToArray());
+                apiReturn = SetParamValue(operatorPassword, (int)GlobalConst.FAMILY_FOOTER_V2, paramData.ToArray());
             }
 
             return apiReturn;

@@ -54,7 +54,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
 
             // Everything below runs only when the password guard did not replace the starting
             // response.
-            if (response.ErrorCode == ErrorCode.NoError)
+            if (response.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 // Commands 0x4C and 0x4D are left out of the command log here and at the two later
                 // log points. This line honours logenable; the later log lines in this method do
@@ -153,7 +153,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 case 0xDD:
                                 case 0xDE:
                                 case 0xDF:
-                                    response = new APIBaseResponse(ErrorCode.NoError);
+                                    response = new APIBaseResponse(GlobalConst.E_SUCCESS);
                                     // An empty Data array leaves OperatorCode at its default and
                                     // still reports NoError.
                                     if (responseMex.Data.Length >= 1)
@@ -165,7 +165,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 // KMId_2101 keeps its text form, and every other field must parse
                                 // as int.
                                 case 0x93:
-                                    response = new APICheckMKResponse(ErrorCode.NoError);
+                                    response = new APICheckMKResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 1)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -182,7 +182,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 // IsDayOpen uses bool.Parse, so Data[1] must render as "True" or
                                 // "False". A numeric flag such as "1" throws FormatException.
                                 case 0x40:
-                                    response = new APIXReportResponse(ErrorCode.NoError);
+                                    response = new APIXReportResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 3)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -192,7 +192,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     break;
                                 // Data[1] is handed over as the raw byte array, without decoding.
                                 case 0x2f:
-                                    response = new APITestHardwareResponse(ErrorCode.NoError);
+                                    response = new APITestHardwareResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 2)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -202,7 +202,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 // Layout: [0] operator, [1] document number, [2] fiscal signature,
                                 // read as long.
                                 case 0x1D:
-                                    response = new APIRegistrationOpenResponse(ErrorCode.NoError);
+                                    response = new APIRegistrationOpenResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 3)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -214,7 +214,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 // signature (long), [4] cashier name text. The 0xD9 and 0x41
                                 // replies below use the same five-element order.
                                 case 0x1E:
-                                    response = new APIRegistrationCloseResponse(ErrorCode.NoError);
+                                    response = new APIRegistrationCloseResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 3)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -225,7 +225,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     break;
                                 case 0xD9:
-                                    response = new APIOpenFiscalDayResponse(ErrorCode.NoError);
+                                    response = new APIOpenFiscalDayResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 3)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -236,7 +236,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     break;
                                 case 0x41:
-                                    response = new APIZReportResponse(ErrorCode.NoError);
+                                    response = new APIZReportResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 3)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -247,7 +247,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     break;
                                 case 0x1F:
-                                    response = new APIGetReportPaymentResponse(ErrorCode.NoError);
+                                    response = new APIGetReportPaymentResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 3)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -259,7 +259,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 // [1] through-document number, [2] cash in drawer (long).
                                 case 0x50:
                                 case 0x51:
-                                    response = new APIDWResponse(ErrorCode.NoError);
+                                    response = new APIDWResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 3)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -270,7 +270,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 // Layout: [0] operator, [1] subtotal (long), [2] session, [3]
                                 // document.
                                 case 0x84:
-                                    response = new APIEntryReverseResponse(ErrorCode.NoError);
+                                    response = new APIEntryReverseResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 4)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -283,7 +283,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 // (all long), [4] session, [5] document. The 0x90 reply below uses
                                 // the same order.
                                 case 0x91:
-                                    response = new APIItemModifierResponse(ErrorCode.NoError);
+                                    response = new APIItemModifierResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 6)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -295,7 +295,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     break;
                                 case 0x90:
-                                    response = new APISubtotalModifierResponse(ErrorCode.NoError);
+                                    response = new APISubtotalModifierResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 6)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -309,7 +309,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 // Layout: [0] operator, [1] subtotal (long), [2] session, [3]
                                 // document.
                                 case 0x89:
-                                    response = new APICheckSubtotalResponse(ErrorCode.NoError);
+                                    response = new APICheckSubtotalResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 4)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -322,7 +322,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 // number, [4] document, [5] fiscal signature (long), [6] cashier,
                                 // [7] QR code text.
                                 case 0x85:
-                                    response = new APICheckClosingResponse(ErrorCode.NoError);
+                                    response = new APICheckClosingResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 7)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -339,7 +339,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 // automatic follow-up below reads the same layout but is skipped
                                 // for this command.
                                 case 0xd7:
-                                    response = new APILastErrorResponse(ErrorCode.NoError);
+                                    response = new APILastErrorResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 3)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -355,7 +355,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 case 0xe0:
                                     if (responseMex.Data.Length >= 2)
                                     {
-                                        response = new APIFMStatusResponse(ErrorCode.NoError);
+                                        response = new APIFMStatusResponse(GlobalConst.E_SUCCESS);
                                         // The offsets used below need at least 30 bytes in FMData.
                                         // Bytes 0 to 4 are single-byte states. Bytes 5 to 9 are
                                         // year, month, day, hour and minute. Bytes 10 to 25 hold
@@ -392,7 +392,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 case 0xE1:
                                     if (responseMex.Data.Length >= 2)
                                     {
-                                        response = new APIFMSerialNumberResponse(ErrorCode.NoError);
+                                        response = new APIFMSerialNumberResponse(GlobalConst.E_SUCCESS);
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
                                         (response as APIFMSerialNumberResponse).FMData = (byte[])responseMex.Data[1];
                                         (response as APIFMSerialNumberResponse).FMSerialNumber = GarraVio.GetUnicodeStringFromBytes((response as APIFMSerialNumberResponse).FMData.Skip(0).Take(16).ToArray());
@@ -406,7 +406,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                         // Layout of FMData: [0] year offset from 2000, [1] month,
                                         // [2] day, [3] available registrations, [4] performed
                                         // registrations. At least 5 bytes are needed.
-                                        response = new APIFMExpireResponse(ErrorCode.NoError);
+                                        response = new APIFMExpireResponse(GlobalConst.E_SUCCESS);
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
                                         (response as APIFMExpireResponse).FMData = (byte[])responseMex.Data[1];
                                         (response as APIFMExpireResponse).FMAvailableRegs = int.Parse((response as APIFMExpireResponse).FMData[3].ToString());
@@ -428,7 +428,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                         // document number as Int32, [8..12] year, month, day,
                                         // hour, minute. At least 13 bytes are needed. Bytes 0x05
                                         // 0x00 at [2..3] give a count of 5.
-                                        response = new APIFMOFDStatusResponse(ErrorCode.NoError);
+                                        response = new APIFMOFDStatusResponse(GlobalConst.E_SUCCESS);
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
                                         (response as APIFMOFDStatusResponse).FMData = (byte[])responseMex.Data[1];
                                         (response as APIFMOFDStatusResponse).FMDataExchangeStatus = int.Parse((response as APIFMOFDStatusResponse).FMData[0].ToString());
@@ -452,7 +452,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                         // Layout of FMData: [0] session state, [1..2] session
                                         // number, [3..4] document number. Both numbers are Int16
                                         // in machine byte order, so 5 bytes are needed.
-                                        response = new APIFMRecentSessionParamsResponse(ErrorCode.NoError);
+                                        response = new APIFMRecentSessionParamsResponse(GlobalConst.E_SUCCESS);
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
                                         (response as APIFMRecentSessionParamsResponse).FMData = (byte[])responseMex.Data[1];
                                         (response as APIFMRecentSessionParamsResponse).FMSessionState = int.Parse((response as APIFMRecentSessionParamsResponse).FMData[0].ToString());
@@ -468,7 +468,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                         // [0..3] and [4..7] are Int32 values in machine byte
                                         // order. MCResource is read only when a ninth byte is
                                         // present; with exactly 8 bytes it keeps its default.
-                                        response = new APIFMGetFreeMemoryResponse(ErrorCode.NoError);
+                                        response = new APIFMGetFreeMemoryResponse(GlobalConst.E_SUCCESS);
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
                                         (response as APIFMGetFreeMemoryResponse).FMData = (byte[])responseMex.Data[1];
                                         (response as APIFMGetFreeMemoryResponse).FM5YearsResource_NUM = BitConverter.ToInt32((response as APIFMGetFreeMemoryResponse).FMData.Skip(0).Take(4).ToArray(), 0);
@@ -486,7 +486,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     {
                                         // The version text is bytes 0 to 15 and the type is byte
                                         // 16, so FMData needs at least 17 bytes.
-                                        response = new APIFMVersionResponse(ErrorCode.NoError);
+                                        response = new APIFMVersionResponse(GlobalConst.E_SUCCESS);
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
                                         (response as APIFMVersionResponse).FMData = (byte[])responseMex.Data[1];
                                         (response as APIFMVersionResponse).FMVersion = GarraVio.GetUnicodeStringFromBytes((response as APIFMVersionResponse).FMData.Skip(0).Take(16).ToArray());
@@ -502,7 +502,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     {
                                         // The count of unacknowledged documents is an Int16 from
                                         // the first two bytes.
-                                        response = new APIFMGetNACKCountResponse(ErrorCode.NoError);
+                                        response = new APIFMGetNACKCountResponse(GlobalConst.E_SUCCESS);
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
                                         (response as APIFMGetNACKCountResponse).FMData = (byte[])responseMex.Data[1];
                                         (response as APIFMGetNACKCountResponse).FMNotACKEDDocs = BitConverter.ToInt16((response as APIFMGetNACKCountResponse).FMData.Skip(0).Take(2).ToArray(), 0);
@@ -517,7 +517,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     // FFDVersionEnum.
                                     if (responseMex.Data.Length >= 2)
                                     {
-                                        response = new APIFMGetFormatResponse(ErrorCode.NoError);
+                                        response = new APIFMGetFormatResponse(GlobalConst.E_SUCCESS);
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
                                         (response as APIFMGetFormatResponse).FMData = (byte[])responseMex.Data[1];
                                         (response as APIFMGetFormatResponse).FMCurrentFFD = int.Parse((response as APIFMGetFormatResponse).FMData[0].ToString());
@@ -533,7 +533,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                         // Bytes 0 to 5 are single-byte states and counters. Bytes
                                         // 6 and 7 form an Int16 queue count, so 8 bytes are
                                         // needed.
-                                        response = new APIFMStatusMCResponse(ErrorCode.NoError);
+                                        response = new APIFMStatusMCResponse(GlobalConst.E_SUCCESS);
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
                                         (response as APIFMStatusMCResponse).FMData = (byte[])responseMex.Data[1];
                                         (response as APIFMStatusMCResponse).FMStateOfMCVerification = int.Parse((response as APIFMStatusMCResponse).FMData[0].ToString());
@@ -555,7 +555,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                         // number but read as Int16 from [3..4], [7..11] date and
                                         // time, [12] fill percentage. At least 13 bytes are
                                         // needed.
-                                        response = new APIFMNotificationsMCResponse(ErrorCode.NoError);
+                                        response = new APIFMNotificationsMCResponse(GlobalConst.E_SUCCESS);
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
                                         (response as APIFMNotificationsMCResponse).FMData = (byte[])responseMex.Data[1];
                                         (response as APIFMNotificationsMCResponse).FMStateOfMCNotificationsTransmission = int.Parse((response as APIFMNotificationsMCResponse).FMData[0].ToString());
@@ -598,7 +598,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 case 0xef:
                                     if (responseMex.Data.Length >= 2)
                                     {
-                                        response = new APIFMResponse(ErrorCode.NoError);
+                                        response = new APIFMResponse(GlobalConst.E_SUCCESS);
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
                                         (response as APIFMResponse).FMData = (byte[])responseMex.Data[1];
                                         break;
@@ -610,7 +610,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                         // This response is created before the length check. A
                                         // reply with fewer than two elements returns NoError with
                                         // no date set.
-                                        response = new APIGetDateResponse(ErrorCode.NoError);
+                                        response = new APIGetDateResponse(GlobalConst.E_SUCCESS);
                                         if (responseMex.Data.Length >= 2)
                                         {
                                             response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -637,7 +637,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                 case 0xf1:
                                     {
-                                        response = new APIPrinterStatusResponse(ErrorCode.NoError);
+                                        response = new APIPrinterStatusResponse(GlobalConst.E_SUCCESS);
                                         if (responseMex.Data.Length >= 4)
                                         {
                                             response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -684,7 +684,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                         // Layout: [0] operator, [1] status, [2] number, [3] date
                                         // bytes. The date bytes are read only when the status is
                                         // non-zero.
-                                        response = new APIShiftStatusResponse(ErrorCode.NoError);
+                                        response = new APIShiftStatusResponse(GlobalConst.E_SUCCESS);
                                         if (responseMex.Data.Length >= 4)
                                         {
                                             response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -718,7 +718,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 // Layout: [0] operator, [1] fiscal receipt flag, [2] non-fiscal
                                 // receipt flag, [3] step. Any non-zero flag value counts as true.
                                 case 0xf3:
-                                    response = new APIReceiptStatusResponse(ErrorCode.NoError);
+                                    response = new APIReceiptStatusResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 4)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -729,7 +729,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     break;
                                 case 0xf4:
                                     {
-                                        response = new APILastReceiptDataResponse(ErrorCode.NoError);
+                                        response = new APILastReceiptDataResponse(GlobalConst.E_SUCCESS);
                                         if (responseMex.Data.Length >= 4)
                                         {
                                             response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -754,7 +754,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     {
                                         // With fewer than 63 elements, this plain base response is
                                         // returned with NoError and no counters.
-                                        response = new APIBaseResponse(ErrorCode.NoError);
+                                        response = new APIBaseResponse(GlobalConst.E_SUCCESS);
 
                                         // Two layouts are told apart by element count. From 63 to
                                         // 70 elements there are five payment types. Each block of
@@ -764,7 +764,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                         // change to the field order must keep these offsets.
                                         if (responseMex.Data.Length >= 63 && responseMex.Data.Length < 71)
                                         {
-                                            response = new APIGrandTotalStatusResponse(ErrorCode.NoError);
+                                            response = new APIGrandTotalStatusResponse(GlobalConst.E_SUCCESS);
                                             response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
                                             (response as APIGrandTotalStatusResponse).OperationTotalCount = int.Parse(responseMex.Data[1].ToString());
                                             (response as APIGrandTotalStatusResponse).SaleTicketCount = int.Parse(responseMex.Data[2].ToString());
@@ -839,7 +839,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                             // Corrections move to 62 to 70, and 1 + 4 × 15 + 9 =
                                             // 70. Every index after Data[8] differs from the
                                             // shorter layout.
-                                            response = new APIGrandTotalStatusApplicationResponse(ErrorCode.NoError);
+                                            response = new APIGrandTotalStatusApplicationResponse(GlobalConst.E_SUCCESS);
                                             response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
                                             (response as APIGrandTotalStatusApplicationResponse).OperationTotalCount = int.Parse(responseMex.Data[1].ToString());
                                             (response as APIGrandTotalStatusApplicationResponse).SaleTicketCount = int.Parse(responseMex.Data[2].ToString());
@@ -921,12 +921,12 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     {
                                         // Same rule as the grand total: under 63 elements the
                                         // caller gets a plain base response with no counters.
-                                        response = new APIBaseResponse(ErrorCode.NoError);
+                                        response = new APIBaseResponse(GlobalConst.E_SUCCESS);
                                         // The shift counters use exactly the grand-total layout,
                                         // with 13-field blocks and corrections at 54 to 62.
                                         if (responseMex.Data.Length >= 63 && responseMex.Data.Length < 71)
                                         {
-                                            response = new APIDayTotalStatusResponse(ErrorCode.NoError);
+                                            response = new APIDayTotalStatusResponse(GlobalConst.E_SUCCESS);
                                             response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
                                             (response as APIDayTotalStatusResponse).OperationTotalCount = int.Parse(responseMex.Data[1].ToString());
                                             (response as APIDayTotalStatusResponse).SaleTicketCount = int.Parse(responseMex.Data[2].ToString());
@@ -998,7 +998,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                             // The seven-payment shift layout matches the
                                             // grand-total one, with 15-field blocks and
                                             // corrections at 62 to 70.
-                                            response = new APIDayTotalStatusApplicationResponse(ErrorCode.NoError);
+                                            response = new APIDayTotalStatusApplicationResponse(GlobalConst.E_SUCCESS);
                                             response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
                                             (response as APIDayTotalStatusApplicationResponse).OperationTotalCount = int.Parse(responseMex.Data[1].ToString());
                                             (response as APIDayTotalStatusApplicationResponse).SaleTicketCount = int.Parse(responseMex.Data[2].ToString());
@@ -1079,7 +1079,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     {
                                         // Created before the length check, so a reply with fewer
                                         // than 10 elements returns NoError with empty counters.
-                                        response = new APINotTrasmittedCounterStatusResponse(ErrorCode.NoError);
+                                        response = new APINotTrasmittedCounterStatusResponse(GlobalConst.E_SUCCESS);
                                         // [1] total not transmitted, then four pairs of ticket
                                         // count and long amount: sale, sale return, purchase,
                                         // purchase return.
@@ -1100,7 +1100,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                 case 0xfa:
                                     {
-                                        response = new APIDrawerCounterStatusResponse(ErrorCode.NoError);
+                                        response = new APIDrawerCounterStatusResponse(GlobalConst.E_SUCCESS);
                                         // [1] cash (long), then 14 pairs of count and long amount
                                         // from Data[2] to Data[29]. That makes 30 elements.
                                         if (responseMex.Data.Length >= 30)
@@ -1140,7 +1140,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                 case 0xfb:
                                     {
-                                        response = new APIStatisticReportResponse(ErrorCode.NoError);
+                                        response = new APIStatisticReportResponse(GlobalConst.E_SUCCESS);
                                         // Four pairs of count and long amount from Data[1] to
                                         // Data[8]. The 0xfc reply below uses the same layout.
                                         if (responseMex.Data.Length >= 9)
@@ -1159,7 +1159,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                 case 0xfc:
                                     {
-                                        response = new APIStatisticDiscountReportResponse(ErrorCode.NoError);
+                                        response = new APIStatisticDiscountReportResponse(GlobalConst.E_SUCCESS);
                                         if (responseMex.Data.Length >= 9)
                                         {
                                             response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -1176,7 +1176,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                 case 0xFE:
                                     {
-                                        response = new APIStatisticAllowedDataResponse(ErrorCode.NoError);
+                                        response = new APIStatisticAllowedDataResponse(GlobalConst.E_SUCCESS);
                                         // The eight values are parsed with byte.Parse, so each
                                         // must render as 0 to 255. A larger value throws
                                         // OverflowException.
@@ -1196,7 +1196,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                 case 0xf7: //Запрос состояния чека
                                     {
-                                        response = new APITicketTotalStatusResponse(ErrorCode.NoError);
+                                        response = new APITicketTotalStatusResponse(GlobalConst.E_SUCCESS);
                                         // Indices 1 to 6 are long amounts, [7] is the document
                                         // number, and [8] must render as "True" or "False" for
                                         // bool.Parse.
@@ -1216,7 +1216,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                 case 0xf8: //Запрос расширенного состояния ККМ
                                     {
-                                        response = new APITicketInfoResponse(ErrorCode.NoError);
+                                        response = new APITicketInfoResponse(GlobalConst.E_SUCCESS);
                                         // Layout: [0] operator, [1] ticket type, [2] tickets in
                                         // the day, [3] documents in the day, [4] last document
                                         // number, [5] its fiscal signature (long), [6] refusal
@@ -1239,7 +1239,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                         // first reads up to Data[12]. The second adds VersionMD5
                                         // at [13] and three long counters at [14] to [16]. The
                                         // third also reads NumberOfOperators at [17].
-                                        response = new APIPrinterInfoResponse(ErrorCode.NoError);
+                                        response = new APIPrinterInfoResponse(GlobalConst.E_SUCCESS);
                                         if (responseMex.Data.Length <= 12)
                                         {
                                             response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -1298,7 +1298,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                         break;
                                     }
                                 case 0x48:
-                                    response = new APIDiskInfoResponse(ErrorCode.NoError);
+                                    response = new APIDiskInfoResponse(GlobalConst.E_SUCCESS);
                                     // VolumeFreeKb is bytes per sector × sectors per cluster ×
                                     // free clusters ÷ 1024: 512 × 8 × 10000 / 1024 = 40000. The
                                     // product is computed in int before the division, so free
@@ -1316,7 +1316,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     break;
                                 case 0x26:
-                                    response = new APIServerStatusResponse(ErrorCode.NoError);
+                                    response = new APIServerStatusResponse(GlobalConst.E_SUCCESS);
                                     // Data[1] to Data[8] are parsed with ushort.Parse, so a
                                     // negative value or one above 65535 throws. Data[9] to
                                     // Data[11] are ints.
@@ -1340,7 +1340,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 // caller decodes them according to the parameter it asked for.
                                 case 0x04:
                                 case 0x09:
-                                    response = new APIGetPrinterParamValueResponse(ErrorCode.NoError);
+                                    response = new APIGetPrinterParamValueResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 2)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -1350,7 +1350,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 // The size is parsed as long, so files larger than int.MaxValue
                                 // bytes still fit.
                                 case 0x4A:
-                                    response = new APIFileGetSizeResponse(ErrorCode.NoError);
+                                    response = new APIFileGetSizeResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 2)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -1361,7 +1361,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 // bytes. Command 0x4C is also left out of the logging in this
                                 // method.
                                 case 0x4C:
-                                    response = new APIFileReadResponse(ErrorCode.NoError);
+                                    response = new APIFileReadResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 2)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -1377,7 +1377,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                             // query does not start another last-error query. The check relies on
                             // the printer's error code, not on the transport result alone. A reply
                             // that arrived cleanly but carries an error still gets this follow-up.
-                            if (requestMex.Command != 0xD7 && sendOperationresult.OperationIsOK && responseMex.ErrorCode != ErrorCode.NoError)
+                            if (requestMex.Command != 0xD7 && sendOperationresult.OperationIsOK && responseMex.ErrorCode != GlobalConst.E_SUCCESS)
                             {
                                 // The follow-up is a second exchange on the same port. It starts
                                 // 50 ms after the first reply, and the thread blocks for that

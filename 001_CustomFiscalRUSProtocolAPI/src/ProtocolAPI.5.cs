@@ -21,13 +21,13 @@ namespace Custom.Fiscal.RUSProtocolAPI
             // Every later check is skipped once an earlier one fails, so the first error found is
             // the one returned.
             BeldaZa.APIBaseResponse response = CheckOperatorPassword(operatorPassword);
-            if (response.ErrorCode == ProtocolErrorEnum.Success)
+            if (response.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 // Null or empty is accepted here, but the bytes are written as-is with no length
                 // prefix, so the device relies on a fixed three-character field.
                 if (!string.IsNullOrEmpty(codeCountryProducer) && codeCountryProducer.Length > 3)
                 {
-                    response = new BeldaZa.APIBaseResponse(ProtocolErrorEnum.InvalidParameterValue)
+                    response = new BeldaZa.APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "code of country producer out of bound"
                     };
@@ -36,7 +36,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // below the 5-byte ceiling of 1099511627775.
                 if (quantity < 0 || quantity > 9999999999)
                 {
-                    response = new BeldaZa.APIBaseResponse(ProtocolErrorEnum.InvalidParameterValue)
+                    response = new BeldaZa.APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "quantity out of bound"
                     };
@@ -45,102 +45,102 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // limit rather than a byte-width limit.
                 if (amount < 0 || amount > 9999999999)
                 {
-                    response = new BeldaZa.APIBaseResponse(ProtocolErrorEnum.InvalidParameterValue)
+                    response = new BeldaZa.APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "amount out of bound"
                     };
                 }
                 if (excise < 0 || excise > 9999999999)
                 {
-                    response = new BeldaZa.APIBaseResponse(ProtocolErrorEnum.InvalidParameterValue)
+                    response = new BeldaZa.APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "excise out of bound"
                     };
                 }
             }
-            if (response.ErrorCode == ProtocolErrorEnum.Success)
+            if (response.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 // Department numbers run from 0 to 16 inclusive and are written as a single byte.
                 if ((deptNumber < 0) || (deptNumber > 16))
                 {
-                    response = new BeldaZa.APIBaseResponse(ProtocolErrorEnum.InvalidParameterValue)
+                    response = new BeldaZa.APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "deptNumber out of bound"
                     };
                 }
             }
-            if (response.ErrorCode == ProtocolErrorEnum.Success)
+            if (response.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 // Discount type flags are 0 or 1 because each becomes a single bit of the discount
                 // flag byte.
                 if ((discountAddonType1 < 0) || (discountAddonType1 > 1))
                 {
-                    response = new BeldaZa.APIBaseResponse(ProtocolErrorEnum.InvalidParameterValue)
+                    response = new BeldaZa.APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "discountAddonType1 out of bound"
                     };
                 }
             }
-            if (response.ErrorCode == ProtocolErrorEnum.Success)
+            if (response.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 if ((discountAddonType2 < 0) || (discountAddonType2 > 1))
                 {
-                    response = new BeldaZa.APIBaseResponse(ProtocolErrorEnum.InvalidParameterValue)
+                    response = new BeldaZa.APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "discountAddonType2 out of bound"
                     };
                 }
             }
-            if (response.ErrorCode == ProtocolErrorEnum.Success)
+            if (response.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 // The text fields below are dereferenced without a null check, so callers must
                 // pass empty strings rather than null.
                 if (text.Length > 128)
                 {
-                    response = new BeldaZa.APIBaseResponse(ProtocolErrorEnum.InvalidParameterValue)
+                    response = new BeldaZa.APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "text too long"
                     };
                 }
             }
-            if (response.ErrorCode == ProtocolErrorEnum.Success)
+            if (response.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 if (paymentSubjectText.Length > 64)
                 {
-                    response = new BeldaZa.APIBaseResponse(ProtocolErrorEnum.InvalidParameterValue)
+                    response = new BeldaZa.APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "paymentSubjectText too long"
                     };
                 }
             }
-            if (response.ErrorCode == ProtocolErrorEnum.Success)
+            if (response.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 // A GTIN is at most 14 characters.
                 if (goodsAssortmentGTIN.Length > 14)
                 {
-                    response = new BeldaZa.APIBaseResponse(ProtocolErrorEnum.InvalidParameterValue)
+                    response = new BeldaZa.APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "goodsAssortmentGTIN too long"
                     };
                 }
             }
-            if (response.ErrorCode == ProtocolErrorEnum.Success)
+            if (response.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 // The 256-character limit covers both the readable serial and the hex text used
                 // for OFD data.
                 if (goodsAssortmentSerial.Length > 256)
                 {
-                    response = new BeldaZa.APIBaseResponse(ProtocolErrorEnum.InvalidParameterValue)
+                    response = new BeldaZa.APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "goodsAssortmentSerial too long"
                     };
                 }
             }
-            if (response.ErrorCode == ProtocolErrorEnum.Success)
+            if (response.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 if (numberCustomsDeclarationText.Length > 32)
                 {
-                    response = new BeldaZa.APIBaseResponse(ProtocolErrorEnum.InvalidParameterValue)
+                    response = new BeldaZa.APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "numberCustomsDeclarationText too long"
                     };
@@ -152,13 +152,13 @@ namespace Custom.Fiscal.RUSProtocolAPI
             // yet it runs on every call.
             bool isHexOnly = checkHexStr(goodsAssortmentSerial);
 
-            if (response.ErrorCode == ProtocolErrorEnum.Success)
+            if (response.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 // OFD data is sent as raw bytes parsed from pairs of hex digits, so any non-hex
                 // character is rejected here before parsing.
                 if ((!isHexOnly) && (goodsType == CodeOfGoodsEnum.ofd_data))
                 {
-                    response = new BeldaZa.APIBaseResponse(ProtocolErrorEnum.InvalidParameterValue)
+                    response = new BeldaZa.APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "OFD Data format not correct"
                     };
@@ -166,7 +166,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 }
             };
 
-            if (response.ErrorCode == ProtocolErrorEnum.Success)
+            if (response.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 // Bit 0 of the first flag byte is hasDiscountAddon, and each following bool takes
                 // the next bit; the last two bits are always clear.
@@ -383,7 +383,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                         }
                                         else
                                         {
-                                            response = new BeldaZa.APIBaseResponse(ProtocolErrorEnum.InvalidParameterValue)
+                                            response = new BeldaZa.APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                                             {
                                                 ErrorDescription = "Error in MK_Code, probably missing 0x1D <GS>"
                                             };
@@ -400,7 +400,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                         }
                                         else
                                         {
-                                            response = new BeldaZa.APIBaseResponse(ProtocolErrorEnum.InvalidParameterValue)
+                                            response = new BeldaZa.APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                                             {
                                                 ErrorDescription = "Error in MK_Code, probably missing 0x1D <GS>"
                                             };
@@ -416,7 +416,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                         }
                                         else
                                         {
-                                            response = new BeldaZa.APIBaseResponse(ProtocolErrorEnum.InvalidParameterValue)
+                                            response = new BeldaZa.APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                                             {
                                                 ErrorDescription = "Error in MK_Code, probably missing 0x1D <GS>"
                                             };
@@ -550,7 +550,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 Log.AppLog.LogMessageOnFile("requestMex.Data -> {0}", requestMex.Data);
                 // The command is built and logged even when an MK error was found, but it is sent
                 // only when no error was recorded.
-                if (response.ErrorCode == ProtocolErrorEnum.Success)
+                if (response.ErrorCode == GlobalConst.E_SUCCESS)
                     response = SendCommandToPrinter(passwordBytes, requestMex);
             }
             return response;

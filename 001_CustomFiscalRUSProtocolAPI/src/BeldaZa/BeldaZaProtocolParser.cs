@@ -3798,7 +3798,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
             // ErrorCode with the 16-bit value at length-4..length-3, and only the serial fallback
             // branch takes its code from length-3..length-2. Ethernet returns a fixed 99 for any
             // marker it does not recognise.
-            if (port == ComunicationTypeEnum.SerialPort)
+            if (port == ComunicationTypeEnum.RS232)
             {
                 if (data != null && data.Length >= 1)
                 {

@@ -82,7 +82,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.Log
         public static void LogMessageOnFile(string message)
         {
             message = String.Format("{0} -> {1}{2}", DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss.fffff"), message, Environment.NewLine);
-            if (LogLevel != LogLevelEnum.Off)
+            if (LogLevel != LogLevelEnum.None)
             {
                 try
                 {
