@@ -1,0 +1,81 @@
+using System.Linq;
+using Custom.Fiscal.RUSProtocolAPI;
+using Custom.Fiscal.RUSProtocolAPI.BeldaZa;
+using Custom.Fiscal.RUSProtocolAPI.Enums;
+using Xunit;
+
+namespace Tests
+{
+    [Collection("StandIn")]
+    public class ReportTests
+    {
+        readonly StandIn standIn;
+        readonly ProtocolAPI api = new ProtocolAPI();
+
+        public ReportTests(StandIn standIn)
+        {
+            this.standIn = standIn;
+            Assert.True(api.Open(ComunicationTypeEnum.Ethernet, standIn.Port, "127.0.0.1"));
+        }
+
+        [Fact]
+        public void ConnectAndDisconnect()
+        {
+            ProtocolAPI other = new ProtocolAPI();
+            Assert.True(other.Open(ComunicationTypeEnum.Ethernet, standIn.Port, "127.0.0.1"));
+            Assert.True(other.Close());
+            Assert.Equal(5, other.XReport("0000", false).ErrorCode);
+        }
+
+        [Fact]
+        public void XReportTellsTheOpenShift()
+        {
+            APIXReportResponse report = api.XReport("1234", true, true);
+            Assert.Equal(0, report.ErrorCode);
+            Assert.Equal(2, report.OperatorCode);
+            Assert.True(report.IsDayOpen);
+            Assert.Equal(standIn.Printer.Session, report.SessionNumber);
+            Assert.Equal(new byte[] { 0x31, 0x32, 0x33, 0x34, 0x00, 0x48 }, standIn.Last(0x40).Skip(4).Take(6));
+        }
+
+        [Fact]
+        public void ZReportClosesTheShiftAndTheNextOpensAnother()
+        {
+            int session = api.XReport("0000", false).SessionNumber;
+            APIZReportResponse z = api.ZReport("0000", true, false, true);
+            Assert.Equal(0, z.ErrorCode);
+            Assert.Equal(session, z.SessionNumber);
+            Assert.Equal(standIn.Printer.DocumentNumber, z.DocumentNumber);
+            Assert.Equal("Кассир 1", z.CashierName);
+            Assert.Equal(session + 1, api.XReport("0000", false).SessionNumber);
+        }
+
+        [Fact]
+        public void StatisticReportsSendTheReportCode()
+        {
+            Assert.Equal(0, api.StatisticReportNoZeroing("0000", StatisticReportEnum.VAT).ErrorCode);
+            Assert.Equal(new byte[] { 0x33, 0x00 }, standIn.Last(0x42).Skip(8).Take(2));
+            Assert.Equal(0, api.StatisticReportZeroing("0000", StatisticReportEnum.GeneralInfo).ErrorCode);
+            Assert.NotNull(standIn.Last(0x43));
+        }
+
+        [Fact]
+        public void DepositAndWithdrawalMoveTheCashInTheDrawer()
+        {
+            long cash = api.Deposit("0000", 10000).CashInDrawer;
+            APIDWResponse withdrawal = api.Withdrawal("0000", false, false, false, 2500);
+            Assert.Equal(0, withdrawal.ErrorCode);
+            Assert.Equal(cash - 2500, withdrawal.CashInDrawer);
+            Assert.Equal(standIn.Printer.DocumentNumber, withdrawal.ThroughDocumentNumber);
+        }
+
+        [Fact]
+        public void PrinterRefusalArrivesThroughTheLastErrorFollowUp()
+        {
+            APIXReportResponse report = api.XReport("9999", false);
+            Assert.Equal(0x0102, report.ErrorCode);
+            Assert.StartsWith("Неверный пароль", report.ErrorDescription);
+            Assert.Equal(0xD7, standIn.Last(0xD7)[3]);
+        }
+    }
+}
