@@ -6,7 +6,6 @@ using System.Management;
 using System.Windows.Forms;
 
 using Custom.Fiscal;
-using Custom.Fiscal.Interfaces;
 
 namespace Custom.Fiscal.RUSProtocolTEST
 {

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.Security.Cryptography;
-using Custom.Fiscal.RUSProtocolTEST.Localization;
 using Custom.Fiscal.RUSProtocolTEST.Multilang;
 using Custom.Fiscal.RUSProtocolTEST.Properties;
 using Custom.Fiscal.RUSProtocolAPI;
