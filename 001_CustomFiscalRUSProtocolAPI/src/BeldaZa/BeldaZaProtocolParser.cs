@@ -1301,15 +1301,11 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                                     }
                                 }
 
-                                // The position of the second text's prefix depends on both the
-                                // first prefix value and the decoded character count. For example,
-                                // a prefix of 4 with a 4-character text puts the second prefix at
-                                // offset 22 + 4 + 4 = 30. If the first text is absent, text1 is
-                                // empty and posItem is 0, so both the test and the offset start
-                                // from 22.
-                                if (length >= (22 + posItem + text1.Length))
+                                // The second text's prefix follows the first text, at 30 plus the
+                                // first prefix value. For example, a prefix of 4 puts it at 34.
+                                if (length >= (25 + posItem))
                                 {
-                                    int off = 22 + posItem + text1.Length;
+                                    int off = 30 + posItem;
                                     posItem = BitConverter.ToInt16(data.Skip(off).Take(2).ToArray(), 0);
 
                                     if (posItem > 0)

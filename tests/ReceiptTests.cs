@@ -1,0 +1,156 @@
+using System;
+using System.Linq;
+using Custom.Fiscal.RUSProtocolAPI;
+using Custom.Fiscal.RUSProtocolAPI.BeldaZa;
+using Custom.Fiscal.RUSProtocolAPI.Enums;
+using Custom.Fiscal.RUSProtocolAPI.Utils;
+using Xunit;
+
+namespace Tests
+{
+    [Collection("StandIn")]
+    public class ReceiptTests
+    {
+        const string GS = "\u001d";
+        const string Key = "AAECAwQFBgcICQoLDA0ODxAREhMUFRYXGBkaGxwdHh8=";
+        static readonly string Code = "010460043993125621JgXJ5.T112000" + GS + "91EE06" + GS + "92" + Key;
+        static readonly byte[] CodeBytes = Code.Select(c => (byte)c).ToArray();
+        static readonly DateTime Day = new DateTime(2024, 1, 1);
+        const PaymentWayEnum Full = PaymentWayEnum.CompletePayment;
+        const PaymentSubjectEnum Goods = PaymentSubjectEnum.GoodsForSelling;
+        readonly StandIn standIn;
+        readonly ProtocolAPI api = new ProtocolAPI();
+
+        public ReceiptTests(StandIn standIn)
+        {
+            this.standIn = standIn;
+            Assert.True(api.Open(ComunicationTypeEnum.Ethernet, standIn.Port, "127.0.0.1"));
+        }
+
+        // A little-endian field of the last request with this command, at an offset of DATA after the password.
+        long At(byte cmd, int offset, int n) => BitConverter.ToInt64(standIn.Last(cmd).Skip(8 + offset).Take(n).Concat(new byte[8]).Take(8).ToArray(), 0);
+
+        bool Sent(byte cmd, byte[] bytes) => BitConverter.ToString(standIn.Last(cmd)).Contains(BitConverter.ToString(bytes));
+
+        APIBaseResponse Sell(long quantity, long amount, int dept = 1, string text = "Хлеб") =>
+            api.PrintRecItem("0000", ReceiptItemTypeEnum.Sale, false, false, false, false, false, Full, Goods, "643", quantity, amount, 0, dept, 0, 0, 0, text, "", CodeOfGoodsEnum.MK, "", "", "", false, 0, 0, 0, false, false, false, 0, 0, "", 0, 0, 0, 0, 0, 0, "", Day, "", "");
+
+        APICheckClosingResponse PayCash(long cash) => api.CheckClosing("0000", cash, 0, 0, 0, 0, false, "", false, "", false, "", false);
+
+        [Fact]
+        public void L7_ItemsGoOutUnderTheirCommandWithAmountsAndMarkingCode()
+        {
+            Assert.Equal(0, Sell(2000, 15050).ErrorCode);
+            Assert.Equal(0, api.PrintRecItem("0000", ReceiptItemTypeEnum.Purchase, false, false, true, false, false, Full, Goods, "643", 1000, 30000, 0, 2, 0, 0, 0, "Обувь", "", CodeOfGoodsEnum.MK, "", "", "", false, 0, 0, 0, false, false, false, 2, Code.Length, Code, 0, 0, 0, false, 0, 0, 0, "", Day, "", "", false).ErrorCode);
+            Assert.Equal(0, api.PrintRecItem("0000", ReceiptItemTypeEnum.SaleReturn, false, false, true, false, false, Full, Goods, "643", 1500, true, 1000, 0, 3, 0, 0, 0, "Вода", "", CodeOfGoodsEnum.MK, "", "", "", false, 0, 0, 0, false, false, false, 0, Code.Length, Code, 0, 0, 0, false, 0, 0, 0, "", Day, "", "", false).ErrorCode);
+            APIBaseResponse last = api.PrintRecItem("0000", ReceiptItemTypeEnum.PurchaseReturn, false, false, false, false, false, Full, Goods, "643", 3000, 500, 0, 4, 0, 0, 0, "Соль", "", CodeOfGoodsEnum.MK, "", "", "", false, 0, 0, 0, false, false, false, 0, 0, "", 0, 0, 0, false, 0, 0, 0, "", Day, "", "", false, false);
+            Assert.Equal(0, last.ErrorCode);
+            Assert.Equal(1, last.OperatorCode);
+            // command per item type; quantity (5 bytes, bit 39 = extended) and amount after the country code; department
+            var expected = new[] { new long[] { 0x80, 2000, 15050, 1 }, new long[] { 0x81, 1000, 30000, 2 }, new long[] { 0x82, 1500 + 0x8000000000, 1000, 3 }, new long[] { 0x83, 3000, 500, 4 } };
+            foreach (long[] item in expected)
+                Assert.Equal(item, new[] { standIn.Last((byte)item[0])[3], At((byte)item[0], 7, 5), At((byte)item[0], 12, 8), At((byte)item[0], 28, 1) });
+            // the marking code: flag bit 2 and the 0x33 block (type, length, code) for the purchase and the return only
+            Assert.Equal(new long[] { 0, 4, 4, 0 }, new byte[] { 0x80, 0x81, 0x82, 0x83 }.Select(c => At(c, 0, 1)));
+            Assert.True(Sent(0x81, new byte[] { 0x33, 2, (byte)Code.Length }.Concat(CodeBytes).ToArray()));
+            Assert.True(Sent(0x82, new byte[] { 0x33, 0, (byte)Code.Length }.Concat(CodeBytes).ToArray()));
+            Assert.False(Sent(0x80, CodeBytes) || Sent(0x83, CodeBytes));
+            Assert.Equal(0, PayCash(10000000).ErrorCode);
+        }
+
+        [Fact]
+        public void L8_EntryReverseTakesTheEntryOffTheSubtotal()
+        {
+            long total = standIn.Printer.Total;
+            Sell(2000, 10000);
+            APIEntryReverseResponse storno = api.EntryReverse("0000", 1000, 10000, 1, "Хлеб");
+            Assert.Equal(0, storno.ErrorCode);
+            Assert.Equal(total + 10000, storno.SubtotalAmount);
+            Assert.Equal(standIn.Printer.Session, storno.SessionNumber);
+            Assert.Equal(standIn.Printer.DocumentNumber, storno.DocumentNumber);
+            Assert.Equal(new long[] { 1000, 10000, 1 }, new[] { At(0x84, 0, 5), At(0x84, 5, 8), At(0x84, 13, 1) });
+            PayCash(10000000);
+        }
+
+        [Fact]
+        public void L9_MarkingCodeChecksSendTheCodeAndReadTheAnswer()
+        {
+            APICheckMKResponse mk = api.CheckMK("0000", CodeOfGoodsEnum.MK, false, 1, 2, Code.Length, Code, 0, 0, 0, false, 0, 0, 0, ReceiptTypeEnum.SaleReturn);
+            Assert.Equal(new object[] { 0, 1305, 2, "010460043993125621JgXJ5.T112000" }, new object[] { mk.ErrorCode, mk.TypeOfCode_13XX, mk.KMCodeType_2100, mk.KMId_2101 });
+            Assert.True(Sent(0x93, new byte[] { 0x33, 2, (byte)Code.Length }.Concat(CodeBytes).Concat(new byte[] { 0xFF, 0xFF }).ToArray()));
+            Assert.Equal(0x82, standIn.Last(0x93).Reverse().Skip(1).First());
+            mk = api.CheckMK("0000", true, CodeOfGoodsEnum.MK, false, 1, 0, 29, "04600439931256JgXJ5.T1120EE06", 0, 0, 0, false, false, "", false, 0, 0, 0, 0, false, 0, "", 0, false, 0, "", 0);
+            Assert.Equal(new object[] { 0, 1306, 0, "04600439931256JgXJ5.T1120EE06" }, new object[] { mk.ErrorCode, mk.TypeOfCode_13XX, mk.KMCodeType_2100, mk.KMId_2101 });
+            Assert.Equal(4, At(0x93, 0, 1));
+            int document = standIn.Printer.DocumentNumber;
+            Assert.Equal(0, api.CheckKM("0000", "Обувь", "", false, 0, Code.Length, Code, 0, 0, 0, false, 0, 0, 0).ErrorCode);
+            // a sale item layout with the check flag 0x10, one piece at 10.00, the code in its block; nothing registered
+            Assert.Equal(new long[] { 4, 0x10, 1000, 1000 }, new[] { At(0x80, 0, 1), At(0x80, 1, 1), At(0x80, 7, 5), At(0x80, 12, 8) });
+            Assert.True(Sent(0x80, CodeBytes));
+            Assert.Equal(document, standIn.Printer.DocumentNumber);
+        }
+
+        [Fact]
+        public void L10_ClosingPaysTheTotalAndGivesChangeCashierAndQr()
+        {
+            Func<APICheckClosingResponse>[] closings =
+            {
+                () => PayCash(15000),
+                () => api.CheckClosing("0000", 0, false, 10000, 0, 0, 0, RoundingEnum.NoRounding, false, "", false, "", false, "", false, "", ""),
+                () => api.CheckClosing("0000", 5000, false, 7000, 0, 0, 0, RoundingEnum.NoRounding, false, "", false, "", false, "", false, "", "", false, "", false, ""),
+                () => api.CheckClosing("0000", 20000, false, 0, 0, 0, 0, RoundingEnum.NoRounding, false, "", false, "", false, "", false, "", "", false, "", false, "", false, false, ""),
+                () => api.CheckClosing("0000", 0, false, 0, 0, 0, 10000, RoundingEnum.NoRounding, false, 0, false, "", false, "", false, "", false, "", "", false, "", false, "", false, false, ""),
+            };
+            long[] change = { 5000, 0, 2000, 10000, 0 };
+            for (int i = 0; i < closings.Length; i++)
+            {
+                long total = standIn.Printer.Total + 10000;
+                Sell(1000, 10000);
+                int document = standIn.Printer.DocumentNumber;
+                APICheckClosingResponse closing = closings[i]();
+                Assert.Equal(0, closing.ErrorCode);
+                Assert.Equal(change[i] + 10000 - total, closing.ChangeAmount);
+                Assert.Equal(document, closing.DocumentNumber);
+                Assert.Equal(standIn.Printer.Session, closing.SessionNumber);
+                Assert.Equal(standIn.Printer.Cashier, closing.CashierName);
+                Assert.Equal($"s={total / 100}.{total % 100:00}&i={document}&n=1", closing.QRcode);
+                Assert.Equal(change[i] + 10000, Enumerable.Range(0, 5).Sum(p => At(0x85, 2 + 8 * p, 8)));
+            }
+        }
+
+        [Fact]
+        public void LocalChecksRefuseBeforeAnythingIsSent()
+        {
+            void Refused(byte cmd, Func<APIBaseResponse> call)
+            {
+                byte[] last = standIn.Last(cmd);
+                Assert.Equal(3, call().ErrorCode);
+                Assert.Same(last, standIn.Last(cmd));
+            }
+            Refused(0x80, () => Sell(1000, 100, dept: 17));
+            Refused(0x80, () => Sell(1000, 100, text: new string('x', 129)));
+            Refused(0x81, () => api.PrintRecItem("0000", ReceiptItemTypeEnum.Purchase, false, false, true, false, false, Full, Goods, "643", 1000, 100, 0, 1, 0, 0, 0, "", "", CodeOfGoodsEnum.MK, "", "", "", false, 0, 0, 0, false, false, false, 2, 3, "ABC", 0, 0, 0, false, 0, 0, 0, "", Day, "", "", false));
+            Refused(0x93, () => api.CheckMK("0000", CodeOfGoodsEnum.MK, false, 1, 2, 3, "ABC", 0, 0, 0, false, 0, 0, 0, ReceiptTypeEnum.Sale));
+            Refused(0x80, () => api.CheckKM("0000", new string('x', 129), "", false, 0, 3, "ABC", 0, 0, 0, false, 0, 0, 0));
+            Refused(0x84, () => api.EntryReverse("0000", 1000, 100, 17, ""));
+            Refused(0x85, () => api.CheckClosing("0000", 100, 0, 0, 0, 0, false, "", false, "", true, "1234567890123", false));
+        }
+
+        [Fact]
+        public void L20_ParseMKSplitsGS1ShortAndEanCodes()
+        {
+            foreach (string code in new[] { Code, Code.Replace(GS, "\\u001d"), Code.Replace(GS, "]") })
+            {
+                Assert.True(MKParser.ParseMK(code, true, 29));
+                Assert.Equal(new object[] { "04600439931256", "JgXJ5.T112000", "EE06", Key, 1305, "010460043993125621JgXJ5.T112000", 32, 39 },
+                    new object[] { MKParser.MK.gtin, MKParser.MK.serial, MKParser.MK.ai91, MKParser.MK.ai92, MKParser.MK.MKCodeType, MKParser.MK.MKtag2101, MKParser.MK.offset91, MKParser.MK.offset92 });
+            }
+            Assert.True(MKParser.ParseMK("04600439931256JgXJ5.T1120EE06", false, 29));
+            Assert.Equal(new object[] { 1306, "JgXJ5.T1120", "EE06" }, new object[] { MKParser.MK.MKCodeType, MKParser.MK.serial, MKParser.MK.key });
+            Assert.True(MKParser.ParseMK("4006381333931", false, 29));
+            Assert.Equal(1302, MKParser.MK.MKCodeType);
+            Assert.False(MKParser.ParseMK("ABC", true, 29));
+            Assert.Equal(new object[] { 1300, "", "Unknown" }, new object[] { MKParser.MK.MKCodeType, MKParser.MK.gtin, MKParser.MK.MKCodeIs });
+        }
+    }
+}
