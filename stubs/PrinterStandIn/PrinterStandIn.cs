@@ -142,7 +142,9 @@ namespace Stubs
                             payload.SetLength(0);
                         }
                     }
-                    Send(stream, cmd, status, payload.ToArray());
+                    // An information printout answers in the extended format (FiscalMemory.cs).
+                    if (extReply != null) { Console.WriteLine("   ext {0}", Hex(extReply)); stream.Write(extReply, 0, extReply.Length); extReply = null; }
+                    else Send(stream, cmd, status, payload.ToArray());
                 }
             }
             catch (Exception e) { Console.WriteLine("connection ends: " + e.Message); }
@@ -182,12 +184,12 @@ namespace Stubs
 
         static string Hex(byte[] bytes) { return BitConverter.ToString(bytes).Replace('-', ' '); }
 
-        // Every document (X and Z reports, deposits, withdrawals, receipts) takes the next number and
-        // opens a shift if none is open.
+        // Every document (X and Z reports, deposits, withdrawals, receipts) takes the next number,
+        // opens a shift if none is open and is recorded in the fiscal memory (FiscalMemory.cs).
         public int NewDocument()
         {
             if (!DayOpen) { Session++; DayOpen = true; }
-            return ++DocumentNumber;
+            return Record(++DocumentNumber);
         }
 
         // i16 byte count, then the CP866 text.
