@@ -14,17 +14,16 @@ namespace Tests
     {
         readonly StandIn standIn;
         readonly Stubs.PrinterStandIn p;
-        readonly ProtocolAPI api = new ProtocolAPI();
+        readonly ProtocolAPI api;
 
         public FiscalMemoryTests(StandIn standIn)
         {
             this.standIn = standIn;
             p = standIn.Printer;
-            Assert.True(api.Open(ComunicationTypeEnum.Ethernet, standIn.Port, "127.0.0.1"));
+            api = standIn.Connect();
         }
 
-        // DATA after the password "0000" of the last request with this command.
-        byte[] Args(byte cmd) { byte[] f = standIn.Last(cmd); return f.Skip(8).Take(f.Length - 9).ToArray(); }
+        byte[] Args(byte cmd) => standIn.Args(cmd);
 
         static string Minute(DateTime t) => t.ToString("yyMMddHHmm");
 

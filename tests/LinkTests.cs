@@ -17,8 +17,7 @@ namespace Tests
         [Fact]
         public void PasswordOutsideTheRuleIsRefusedAndNothingIsSent()
         {
-            ProtocolAPI api = new ProtocolAPI();
-            Assert.True(api.Open(ComunicationTypeEnum.Ethernet, standIn.Port, "127.0.0.1"));
+            ProtocolAPI api = standIn.Connect();
             byte[] last = standIn.Last(0x40);
             foreach (string password in new[] { null, "", "1234567", "12-4" })
                 Assert.Equal(3, api.XReport(password, false).ErrorCode);

@@ -19,16 +19,16 @@ namespace Tests
         const PaymentWayEnum Full = PaymentWayEnum.CompletePayment;
         const PaymentSubjectEnum Goods = PaymentSubjectEnum.GoodsForSelling;
         readonly StandIn standIn;
-        readonly ProtocolAPI api = new ProtocolAPI();
+        readonly ProtocolAPI api;
 
         public ReceiptTests(StandIn standIn)
         {
             this.standIn = standIn;
-            Assert.True(api.Open(ComunicationTypeEnum.Ethernet, standIn.Port, "127.0.0.1"));
+            api = standIn.Connect();
         }
 
         // A little-endian field of the last request with this command, at an offset of DATA after the password.
-        long At(byte cmd, int offset, int n) => BitConverter.ToInt64(standIn.Last(cmd).Skip(8 + offset).Take(n).Concat(new byte[8]).Take(8).ToArray(), 0);
+        long At(byte cmd, int offset, int n) => BitConverter.ToInt64(standIn.Args(cmd).Skip(offset).Take(n).Concat(new byte[8]).Take(8).ToArray(), 0);
 
         bool Sent(byte cmd, byte[] bytes) => BitConverter.ToString(standIn.Last(cmd)).Contains(BitConverter.ToString(bytes));
 

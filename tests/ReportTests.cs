@@ -10,19 +10,18 @@ namespace Tests
     public class ReportTests
     {
         readonly StandIn standIn;
-        readonly ProtocolAPI api = new ProtocolAPI();
+        readonly ProtocolAPI api;
 
         public ReportTests(StandIn standIn)
         {
             this.standIn = standIn;
-            Assert.True(api.Open(ComunicationTypeEnum.Ethernet, standIn.Port, "127.0.0.1"));
+            api = standIn.Connect();
         }
 
         [Fact]
         public void ConnectAndDisconnect()
         {
-            ProtocolAPI other = new ProtocolAPI();
-            Assert.True(other.Open(ComunicationTypeEnum.Ethernet, standIn.Port, "127.0.0.1"));
+            ProtocolAPI other = standIn.Connect();
             Assert.True(other.Close());
             Assert.Equal(5, other.XReport("0000", false).ErrorCode);
         }

@@ -71,12 +71,12 @@ namespace Stubs
                     Block(reply, 354, w => { w.Write((short)Session); w.Write(scope.Count()); w.Write(scope.Sum(d => d.Amount)); });
                     return true;
                 case 0xC1:
-                    var receipts = all.Where(d => (args[0] != 0 || d.Session == Session) && OperationType(d) != 0);
+                    var receipts = all.Where(d => (args[0] != 0 || d.Session == Session) && OperationType(d.Command) != 0);
                     reply.Write((short)receipts.Count());
                     Receipts(reply, receipts);
                     return true;
                 case 0xC2:
-                    var kind = all.Where(d => (args[0] != 0 || d.Session == Session) && OperationType(d) == args[1]);
+                    var kind = all.Where(d => (args[0] != 0 || d.Session == Session) && OperationType(d.Command) == args[1]);
                     Block(reply, 86, w => { w.Write(kind.Count()); w.Write(kind.Sum(d => d.Amount)); });
                     return true;
                 case 0xC3:
@@ -213,15 +213,15 @@ namespace Stubs
             return null;
         }
 
-        // Receipts by operation type (1 sale, 2 sale return, 3 purchase, 4 purchase return; their first item's command).
-        static int OperationType(Document d) { return d.Command >= 0x80 && d.Command <= 0x83 ? new[] { 1, 3, 2, 4 }[d.Command - 0x80] : 0; }
+        // Operation type of a receipt by its first item's command: 1 sale, 2 sale return, 3 purchase, 4 purchase return.
+        static int OperationType(byte command) { return command >= 0x80 && command <= 0x83 ? new[] { 1, 3, 2, 4 }[command - 0x80] : 0; }
 
         static void Receipts(BinaryWriter w, IEnumerable<Document> documents)
         {
             for (int type = 1; type <= 4; type++)
             {
-                w.Write((short)documents.Count(d => OperationType(d) == type));
-                w.Write(documents.Where(d => OperationType(d) == type).Sum(d => d.Amount));
+                w.Write((short)documents.Count(d => OperationType(d.Command) == type));
+                w.Write(documents.Where(d => OperationType(d.Command) == type).Sum(d => d.Amount));
             }
         }
 

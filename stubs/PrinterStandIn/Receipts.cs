@@ -50,7 +50,7 @@ namespace Stubs
                     if (Receipt == 0) throw new Refusal(0x0104, "Чек не открыт");
                     long paid = Enumerable.Range(0, 5).Sum(i => BitConverter.ToInt64(args, 2 + 8 * i));
                     if (paid < Total) throw new Refusal(0x0105, "Оплата меньше итога");
-                    Qr = string.Format("s={0}.{1:00}&i={2}&n={3}", Total / 100, Total % 100, Receipt, new[] { 1, 3, 2, 4 }[receiptType - 0x80]);
+                    Qr = string.Format("s={0}.{1:00}&i={2}&n={3}", Total / 100, Total % 100, Receipt, OperationType(receiptType));
                     reply.Write(paid - Total);
                     reply.Write((short)Session);
                     reply.Write((short)checkNumber);
