@@ -84,8 +84,7 @@ namespace Tests
             byte[] notSent = api.FMNotTrasminttedCounter("0000").FMData;
             Assert.Equal((all.Count, sales), (BitConverter.ToInt32(notSent, 0), (int)BitConverter.ToInt16(notSent, 4)));
             Assert.Equal(all.Count * 21, BitConverter.ToInt32(api.FMGetTotalDataSize("0000").FMData, 4));
-            // the library sends the year as 23 whatever the date
-            Assert.Equal((p.FmExpiry - new DateTime(2023, 6, 1)).Days, BitConverter.ToUInt16(api.FMRemainedValidity("0000", new DateTime(2026, 6, 1, 10, 30, 0)).FMData, 0));
+            Assert.Equal((p.FmExpiry - new DateTime(2026, 6, 1)).Days, BitConverter.ToUInt16(api.FMRemainedValidity("0000", new DateTime(2026, 6, 1, 10, 30, 0)).FMData, 0));
             byte[] serialTlv = new byte[] { 0x11, 0x04, 16, 0 }.Concat(Cp(p.FmSerial)).ToArray();
             Assert.Equal(serialTlv, api.FMGetRegistrationDocumentTVL("0000").FMData.Take(20));
             Assert.Equal(serialTlv, api.FMGetFiscalizationSTVL("0000", 1, 1041).FMData);
@@ -111,6 +110,10 @@ namespace Tests
                 text(api.GetFDbyNumber("0000", 0, document, document, LastFiscalDocumentEnum.FullReport)));
             Assert.Equal($"ФД {document}: нет квитанции ОФД", text(api.GetOFDConfirmation("0000", 0, document, document)));
             Assert.Equal(new byte[] { 0x13, 0x03 }, Args(0x04).Take(2));
+            // a refused password comes back as the check's error, not null
+            foreach (APIAdvancedResponse refused in new[] { api.GetFMInfo("ab$", 0, FMInfoEnum.FMStatus), api.GetECRInfo("ab$", 0), api.GetECRInfoNoImg("ab$", 0),
+                api.GetFDbyNumber("ab$", 0, document, document, LastFiscalDocumentEnum.FullReport), api.GetOFDConfirmation("ab$", 0, document, document) })
+                Assert.Equal(3, refused.ErrorCode);
         }
 
         [Fact]

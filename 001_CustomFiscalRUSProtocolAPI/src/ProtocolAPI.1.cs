@@ -129,7 +129,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// </summary>
         private byte[] FormatOperatorPassword(string operatorPassword)
         {
-            return Encoding.ASCII.GetBytes(operatorPassword);
+            return Encoding.ASCII.GetBytes(operatorPassword ?? string.Empty);
         }
 
         /// <summary>

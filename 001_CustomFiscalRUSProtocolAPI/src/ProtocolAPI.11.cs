@@ -634,9 +634,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         {
             List<byte> paramData = new List<byte>();
 
-            // The year byte is fixed at 23 and not taken from date.Year, so the result depends
-            // only on month, day, hour and minute.
-            paramData.Add(Convert.ToByte(23));
+            paramData.Add(Convert.ToByte(date.Year - 2000));
             paramData.Add(Convert.ToByte(date.Month));
             paramData.Add(Convert.ToByte(date.Day));
             paramData.Add(Convert.ToByte(date.Hour));

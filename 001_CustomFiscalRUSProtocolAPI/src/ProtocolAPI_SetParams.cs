@@ -90,8 +90,8 @@ namespace Custom.Fiscal.RUSProtocolAPI {
           dep.Price = BitConverter.ToInt64(baseResult.Value.Skip(30).Take(8).ToArray(), 0);
           dep.VatCode = Convert.ToInt16(baseResult.Value[38]);
           dep.SingleItemReceipt = Convert.ToInt16(baseResult.Value[39]);
-          dep.WriteOffsOperatorType = Convert.ToInt16(baseResult.Value[39]);
-          dep.VoidOperatorType = Convert.ToInt16(baseResult.Value[40]);
+          dep.WriteOffsOperatorType = Convert.ToInt16(baseResult.Value[40]);
+          dep.VoidOperatorType = Convert.ToInt16(baseResult.Value[41]);
           dep.DiscMarkupOperatorType = Convert.ToInt16(baseResult.Value[42]);
           dep.DepartmentOperatorType = Convert.ToInt16(baseResult.Value[43]);
           dep.MinAmount = BitConverter.ToInt64(baseResult.Value.Skip(44).Take(8).ToArray(), 0);

@@ -325,7 +325,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                         InternalEventBitConfiguration = BitConverter.ToUInt32(paramResp.Value.Skip(200).Take(4).ToArray(), 0),
                         ACLConfiguration = BitConverter.ToUInt32(paramResp.Value.Skip(204).Take(4).ToArray(), 0),
                         LogConfiguration = BitConverter.ToUInt32(paramResp.Value.Skip(208).Take(4).ToArray(), 0),
-                        ServerOperation = (ServerOperationEnum)int.Parse(paramResp.Value[213].ToString()),
+                        ServerOperation = (ServerOperationEnum)int.Parse(paramResp.Value[212].ToString()),
                         Group = GarraVio.GetUnicodeStringFromBytes(paramResp.Value.Skip(213).Take(32).ToArray()),
                         ACTTimeout = BitConverter.ToUInt16(paramResp.Value.Skip(248).Take(2).ToArray(), 0),
                         ACTAttempts = BitConverter.ToUInt16(paramResp.Value.Skip(250).Take(2).ToArray(), 0),
@@ -615,9 +615,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
 
 
             }
-            // If the password check fails, apiResp is a plain base response and the "as" cast
-            // turns it into null. Callers therefore get null rather than the error.
-            return apiResp as APIAdvancedResponse;
+            return apiResp as APIAdvancedResponse ?? new APIAdvancedResponse(apiResp);
         }
 
         /// <summary>
@@ -635,7 +633,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 BeldaZaRequestMessage message = new BeldaZaRequestMessage((byte)BeldaZaConst.SCMD_GET_PARAM_FAMILY) { Data = tmpData.ToArray() };
                 apiResp = SendExtCommandToPrinter(opPassword, message);
             }
-            return apiResp as APIAdvancedResponse;
+            return apiResp as APIAdvancedResponse ?? new APIAdvancedResponse(apiResp);
         }
 
 
