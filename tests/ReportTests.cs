@@ -53,8 +53,8 @@ namespace Tests
         public void StatisticReportsSendTheReportCode()
         {
             Assert.Equal(0, api.StatisticReportNoZeroing("0000", StatisticReportEnum.VAT).ErrorCode);
-            Assert.Equal(new byte[] { 0x33, 0x00 }, standIn.Last(0x42).Skip(8).Take(2));
             byte[] sent = standIn.Last(0x42);
+            Assert.Equal(new byte[] { 0x33, 0x00 }, sent.Skip(8).Take(2));
             Assert.Equal(3, api.StatisticReportNoZeroing(null, true, StatisticReportEnum.VAT).ErrorCode);
             Assert.Same(sent, standIn.Last(0x42));
             Assert.Equal(0, api.StatisticReportZeroing("0000", StatisticReportEnum.GeneralInfo).ErrorCode);
