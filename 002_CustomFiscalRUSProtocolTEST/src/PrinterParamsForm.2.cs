@@ -16,8 +16,7 @@ namespace Custom.Fiscal.RUSProtocolTEST
 			// Show Save File Dialog
 			var localPictureBoxTicketPreviewHeader = pictureBoxTicketPreviewHeader;
 			var localSaveFileDialog = new SaveFileDialog();
-			// The filter offers bmp and jpg, but SaveImage always writes PNG data whatever
-			// extension is chosen.
+			// The filter offers png, bmp and jpg; the data is written in the chosen extension's format.
 			localSaveFileDialog.Filter = "Images|*.png;*.bmp;*.jpg";
 			
 			if (localSaveFileDialog.ShowDialog() == DialogResult.OK)
@@ -33,8 +32,10 @@ namespace Custom.Fiscal.RUSProtocolTEST
 		
 		private static void SaveImage(Image im, string destPath)
 		{
-			// Save image
-			im.Save(destPath, ImageFormat.Png);
+			// Save image, in the format of the file's extension
+			string extension = Path.GetExtension(destPath);
+			im.Save(destPath, extension.Equals(".bmp", StringComparison.OrdinalIgnoreCase) ? ImageFormat.Bmp
+				: extension.Equals(".jpg", StringComparison.OrdinalIgnoreCase) ? ImageFormat.Jpeg : ImageFormat.Png);
 		}
 		
 		private void PreviewCheckMenuCopy_Click(object sender, EventArgs e)

@@ -405,7 +405,7 @@ namespace Custom.Fiscal.RUSProtocolTEST
                                 saleLine2Img = makeBitmap("saleLine2SumCompressed", 60);
                                 saleLine3Img = makeBitmap("saleLine3DepartmentCompressed", 60);
                                 saleLine4Img = makeBitmap("saleLine4VATCompressed", 60);
-                                if (compressHeaderEnd) { saleLine1Img = makeBitmap("saleLine1Short", 60); }
+                                if (compressHeaderEnd) { saleLine1Img = makeBitmap("saleLine1ShortCompressed", 60); }
                             }
 
 
@@ -458,7 +458,7 @@ namespace Custom.Fiscal.RUSProtocolTEST
                                 saleLine2Img = makeBitmap("saleLine2NoVATCompressed", 60);
                                 saleLine3Img = makeBitmap("saleLine3DepartmentCompressed", 60);
                                 saleLine4Img = makeBitmap("blank", 60);
-                                if (compressHeaderEnd) { saleLine1Img = makeBitmap("saleLine1ShortCompressed", 60); }
+                                if (compressHeaderEnd) { saleLine1Img = makeBitmap("saleLine1Short", 60); }
                             }
 
 
@@ -489,7 +489,7 @@ namespace Custom.Fiscal.RUSProtocolTEST
                             else if (QRCodeMixed && compressEndTicket && compressEndTicketExQR)
                             {
                                 footerImg = makeBitmap("footerCompressed", 60);
-                                bodyImg = makeBitmap("bodyNoVATCompressed", 60);
+                                bodyImg = makeBitmap("bodyNoVATQRMixedCompressed", 60);
                             }
                             else if (QRCodeMixed && !compressEndTicket && compressEndTicketExQR)
                             {
@@ -515,6 +515,7 @@ namespace Custom.Fiscal.RUSProtocolTEST
 
                     // The preview image is replaced on every click with the bitmap built from the
                     // current check box states.
+                    pictureBoxTicketPreviewHeader.Image?.Dispose();
                     pictureBoxTicketPreviewHeader.Image = PaperBitmap;
 
 
@@ -967,6 +968,7 @@ namespace Custom.Fiscal.RUSProtocolTEST
                         saleLine2Img, saleLine3Img, saleLine4Img, bodyImg, fiscImg, footerImg);
 
 
+                    pictureBoxTicketPreviewHeader.Image?.Dispose();
                     pictureBoxTicketPreviewHeader.Image = PaperBitmap;
 
 
@@ -1409,6 +1411,7 @@ namespace Custom.Fiscal.RUSProtocolTEST
                     saleLine2Img, saleLine3Img, saleLine4Img, bodyImg, fiscImg, footerImg);
 
 
+                pictureBoxTicketPreviewHeader.Image?.Dispose();
                 pictureBoxTicketPreviewHeader.Image = PaperBitmap;
 
             }
