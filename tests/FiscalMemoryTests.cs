@@ -1,9 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using Custom.Fiscal.RUSProtocolAPI;
 using Custom.Fiscal.RUSProtocolAPI.BeldaZa;
 using Custom.Fiscal.RUSProtocolAPI.Enums;
+using Custom.Fiscal.RUSProtocolAPI.Multilang;
 using Custom.Fiscal.RUSProtocolAPI.PrinterCodePages;
 using Xunit;
 
@@ -26,6 +30,26 @@ namespace Tests
         byte[] Args(byte cmd) => standIn.Args(cmd);
 
         static string Minute(DateTime t) => t.ToString("yyMMddHHmm");
+
+        // A printer that answers the first request with these bytes alone, then keeps silent for 3 s.
+        static ProtocolAPI Answering(byte[] reply)
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            new Thread(() =>
+            {
+                using (TcpClient client = listener.AcceptTcpClient())
+                {
+                    client.GetStream().Read(new byte[600], 0, 600);
+                    client.GetStream().Write(reply, 0, reply.Length);
+                    Thread.Sleep(3000);
+                }
+                listener.Stop();
+            }) { IsBackground = true }.Start();
+            var api = new ProtocolAPI();
+            Assert.True(api.Open(ComunicationTypeEnum.Ethernet, ((IPEndPoint)listener.LocalEndpoint).Port, "127.0.0.1"));
+            return api;
+        }
 
         [Fact]
         public void StatusOfTheFiscalMemoryComesParsed()
@@ -117,6 +141,19 @@ namespace Tests
         }
 
         [Fact]
+        public void InformationPrintoutCutAfterTheAckEndsInTheReadTimeout()
+        {
+            int timeout = GlobalConst.ReadingBeldaZaTimeout;
+            GlobalConst.ReadingBeldaZaTimeout = 1000;
+            try
+            {
+                APIAdvancedResponse cut = Answering(new byte[] { 0x06 }).GetFMInfo("0000", 0, FMInfoEnum.FMStatus);
+                Assert.Equal((GlobalConst.E_PROTOCOL_ERROR, Re6Cache.Current.GetTextElement("TimeoutHFooterRS232")), (cut.ErrorCode, cut.ErrorDescription));
+            }
+            finally { GlobalConst.ReadingBeldaZaTimeout = timeout; }
+        }
+
+        [Fact]
         public void ServerStatusTellsTheServersAskedGaveNoAnswer()
         {
             APIServerStatusResponse status = api.GetServerStatusResponse("1234", true, false, true);
@@ -157,6 +194,18 @@ namespace Tests
             var serial = api.PrintByManualCommand("1234", 0xE1, new List<byte> { 0x55 }) as APIFMSerialNumberResponse;
             Assert.Equal((2, p.FmSerial), (serial.OperatorCode, serial.FMSerialNumber));
             Assert.Equal(new byte[] { 0x01, 0x06, 0x00, 0xE1, 0x31, 0x32, 0x33, 0x34, 0x55 }, standIn.Last(0xE1).Take(9));
+        }
+
+        [Fact]
+        public void ManualTotalsCommandReadsEachCounterOfTheLongReplyFromItsSlot()
+        {
+            // ACK, SOH, LEN 524, echo F5, status 0, then the 521-byte payload and CHK
+            byte[] frame = new byte[] { 0x06, 0x01, 0x0C, 0x02, 0xF5, 0, 0 }.Concat(new byte[522]).ToArray();
+            frame[7 + 237] = 7;  // purchase receipts, after the fourteen sale-return sums
+            int sum = frame.Skip(2).Sum(b => b);
+            frame[frame.Length - 1] = (byte)((sum >> 8) ^ sum);
+            var totals = Answering(frame).PrintByManualCommand("0000", 0xF5, new List<byte>()) as APIGrandTotalStatusApplicationResponse;
+            Assert.Equal(7, totals.PurchaseTicketCount);
         }
 
         [Fact]

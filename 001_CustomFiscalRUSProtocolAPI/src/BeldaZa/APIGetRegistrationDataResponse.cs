@@ -81,7 +81,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
 			PatentTaxSys = data[1495] > 0;
 			// Longer records add the marking, pawn shop and insurance flags and the registration
 			// report fields, so a shorter record still decodes up to offset 1495.
-			if (data.Length > 1497)
+			if (data.Length > 1498)
 			{
 				EnableMK = data[1496] > 0;
 				PawnShop = data[1497] > 0;
@@ -90,7 +90,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
 				PropOfRegReport = GarraVio.GetUnicodeStringFromBytes(data.Skip(1499).Take(32).ToArray());
 
 				// The report data is decoded only when both bytes at 1533 and 1534 are non-zero.
-				if(data[1533] != 0x00 && data[1534] != 0x00)
+				if(data.Length > 1534 && data[1533] != 0x00 && data[1534] != 0x00)
 				{
 					// The 30 bytes are turned into hex text with dashes, for example "0A-1B". The
 					// dashes are removed next, giving "0A1B".

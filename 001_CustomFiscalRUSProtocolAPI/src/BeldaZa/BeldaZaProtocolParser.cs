@@ -2393,7 +2393,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
 
                                     if (length >= 241)
                                     {
-                                        value4 = BitConverter.ToInt32(data.Skip(240).Take(4).ToArray(), 0);
+                                        value4 = BitConverter.ToInt32(data.Skip(244).Take(4).ToArray(), 0);
                                     }
 
                                     if (length >= 249)
@@ -2978,9 +2978,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                                 };
                                 break;
 
-                            // Eight single bytes follow the item byte, at 8..15. The length guards
-                            // repeat 2, 3, 4 for the later bytes, so bytes 11 to 15 can be read
-                            // even when the reply says it holds fewer than 9 payload bytes.
+                            // Eight single bytes follow the item byte, at 8..15.
                             case 0xFE:
                                 if (length >= 1)
                                 {
@@ -3002,27 +3000,27 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                                     byte3 = data[10];
                                 }
 
-                                if (length >= 2)
+                                if (length >= 5)
                                 {
                                     byte4 = data[11];
                                 }
 
-                                if (length >= 3)
+                                if (length >= 6)
                                 {
                                     byte5 = data[12];
                                 }
 
-                                if (length >= 4)
+                                if (length >= 7)
                                 {
                                     byte6 = data[13];
                                 }
 
-                                if (length >= 2)
+                                if (length >= 8)
                                 {
                                     byte7 = data[14];
                                 }
 
-                                if (length >= 3)
+                                if (length >= 9)
                                 {
                                     byte8 = data[15];
                                 }

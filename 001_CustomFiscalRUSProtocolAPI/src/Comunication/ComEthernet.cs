@@ -376,8 +376,8 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
         }
 
         /// <summary>
-        /// Waits for header byte 0x11 and footer byte 0x1F, then for byte 0x12. Only the bytes from
-        /// 0x1F onward are kept, and only 0x12 is kept after that.
+        /// Waits for footer byte 0x1F (a NACK also ends this wait), noting header byte 0x11 on the
+        /// way; if 0x11 did not come, it then waits for byte 0x12. Only 0x1F and 0x12 are kept.
         /// </summary>
         internal byte[] ReadCustomRxData()
         {
@@ -416,10 +416,12 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
                     {
                         AppLog.LogMessageOnFile("ComEthernet.ReadCustomRxComand: RX_FOOTER detected");
                         correctFooterDetected = true;
+                        headerDetected = true;
                     }
                     else if (reciveByte == GlobalConst.NACK)
                     {
                         AppLog.LogMessageOnFile("ComEthernet.ReadCustomRxComand: ERROR detected");
+                        headerDetected = true;
                     }
 
                     if (correctFooterDetected)
@@ -480,9 +482,8 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
                 logOutput += String.Format("[{0:X2}]", listAnswerPack[i]);
             }
 
-            // num is raised once for every byte added, so this comparison always holds and the
-            // footer timeout below is not reached.
-            if (listAnswerPack.Count == num)
+            // The reply is complete once 0x11 came before the footer or 0x12 came after it.
+            if (correctHeaderDetected)
             {
                 endMessage = true;
             }
@@ -579,8 +580,8 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
                     Thread.Sleep(10);
                 }
             }
-            // Throws ArgumentOutOfRangeException if nothing followed ACK before the timeout.
-            if (listAnswerPack[1] == 1)
+            // If nothing followed ACK before the timeout, the footer timeout below is thrown.
+            if (listAnswerPack.Count > 1 && listAnswerPack[1] == 1)
             {
                 stepToCount = 0;
                 while (!endReadInput && (DateTime.Now.Subtract(startWaitingTime).TotalMilliseconds < readingTimout))

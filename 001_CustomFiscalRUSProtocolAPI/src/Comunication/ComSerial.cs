@@ -750,13 +750,12 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
             var TimeStart = DateTime.Now;
             String msgReceivedLog = String.Empty;
 
-            while (!endMessage && DateTime.Now.Subtract(TimeStart).TotalMilliseconds < timeout)
+            while (!RXmsgDetected && DateTime.Now.Subtract(TimeStart).TotalMilliseconds < timeout)
             {
                 if (this.comPort.BytesToRead > 0)
                 {
                     var tmpByte = Convert.ToByte(this.comPort.ReadByte());
-                    // 0x11 and 0x1F are markers; reading stops only on the timeout, since nothing
-                    // in this loop sets endMessage.
+                    // 0x11 and 0x1F are markers; reading stops at the first 0x1F.
                     if (tmpByte == 0x11)
                     {
                         RXheaderDetected = true;
@@ -766,7 +765,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
                         RXmsgDetected = true;
                     }
 
-                    // Bytes are kept from the first 0x1F onwards, including that byte.
+                    // The 0x1F byte is kept.
                     if (RXmsgDetected)
                     {
                         readed.Add(tmpByte);
@@ -821,7 +820,8 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
                 msgReceivedLog += String.Format("[{0:X2}]", readed[i]);
             }
 
-            if (readed.Count == lenghtOfMsg)
+            // The reply is complete once 0x11 came before the footer or 0x12 came after it.
+            if (RXheaderDetected)
             {
                 endMessage = true;
             }
@@ -921,9 +921,9 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
                 }
             }
 
-            // readed[1] is the first byte after the ACK; reading it requires phase 2 to have
-            // received at least one byte.
-            if (readed[1] == 0x01)
+            // readed[1] is the first byte after the ACK; if phase 2 received nothing, the footer
+            // timeout below is thrown.
+            if (readed.Count > 1 && readed[1] == 0x01)
             {
                 cnt = 0;
 
