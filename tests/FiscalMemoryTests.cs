@@ -185,7 +185,11 @@ namespace Tests
             Assert.Equal(0, api.GraphicTicketBarcodeQR("0000", true, true, 1, 8, 16, 4, "t").ErrorCode);
             Assert.Equal(new byte[] { 3, 0, 1, 8, 0, 16, 0, 4, 0, 1, 0 }.Concat(Cp("t")), Args(0xB6));
             Assert.Equal(0, api.GraphicTicketText("0000", true, false, 0, 10, 20, 1, 2, 24, 10, "Итог").ErrorCode);
-            Assert.Equal(new byte[] { 2, 0, 0, 10, 0, 20, 0, 1, 2, 6, 0, 24, 0x10 }.Concat(Cp("Итог")), Args(0xB7));
+            Assert.Equal(new byte[] { 1, 0, 0, 10, 0, 20, 0, 1, 2, 6, 0, 24, 0x10 }.Concat(Cp("Итог")), Args(0xB7));
+            // A plain style writes no style byte, and the length counts only what is written.
+            Assert.Equal(0, api.GraphicTicketText("0000", false, true, 0, 10, 20, 1, 2, 24, 0, "Итог").ErrorCode);
+            Assert.Equal(new byte[] { 2, 0, 0, 10, 0, 20, 0, 1, 2, 5, 0, 24 }.Concat(Cp("Итог")), Args(0xB7));
+            Assert.Equal(new byte[] { 2, 0 }.Concat(Cp("ab")), GarraVio.GetBytesFromLengthPrefixedStringWithStyle(0, "ab"));
         }
 
         [Fact]

@@ -1,4 +1,7 @@
+using System.Globalization;
+using System.IO;
 using System.Linq;
+using System.Threading;
 using Custom.Fiscal.RUSProtocolAPI;
 using Custom.Fiscal.RUSProtocolAPI.BeldaZa;
 using Custom.Fiscal.RUSProtocolAPI.Enums;
@@ -78,6 +81,27 @@ namespace Tests
             Assert.Equal(0x0102, report.ErrorCode);
             Assert.StartsWith("Неверный пароль", report.ErrorDescription);
             Assert.Equal(0xD7, standIn.Last(0xD7)[3]);
+        }
+
+        [Fact]
+        public void RefusalTextsComeFromBothTheLocalizationAndTheErrorDescriptions()
+        {
+            string dir = Path.GetDirectoryName(typeof(ProtocolAPI).Assembly.Location);
+            string[] files = { Path.Combine(dir, "Re6Cache.re6.fr-FR.xml"), Path.Combine(dir, "ErrorDescriptions.fr-FR.xml") };
+            File.WriteAllText(files[0], "<Texts><String Name='E_INVALID_VALUE'>Valeur invalide</String></Texts>");
+            File.WriteAllText(files[1], "<Errors><Command Name='40h'><Error SubCode=''>Mot de passe refusé</Error></Command></Errors>");
+            CultureInfo ui = Thread.CurrentThread.CurrentUICulture;
+            try
+            {
+                Thread.CurrentThread.CurrentUICulture = new CultureInfo("fr-FR");
+                Assert.Equal("Неверный пароль: Mot de passe refusé", api.XReport("9999", false).ErrorDescription);
+                Assert.Equal("Valeur invalide", GlobalConst.DecodeCodeError("3"));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentUICulture = ui;
+                foreach (string file in files) File.Delete(file);
+            }
         }
     }
 }

@@ -41,8 +41,8 @@ public class SerialAndImageTests
         GenericGraphicTools.SetGamma(ref b, 2, 1, 0.5);
         Px(b, 1, 0, 128, 100, 16);
         b = Make(2, 1, Color.FromArgb(200, 100, 50), Color.FromArgb(64, 100, 64));
-        GenericGraphicTools.SetBrightness(ref b, -80); // below zero ends at 1
-        Px(b, 0, 0, 120, 20, 1);
+        GenericGraphicTools.SetBrightness(ref b, -80); // below zero ends at 0
+        Px(b, 0, 0, 120, 20, 0);
         GenericGraphicTools.SetBrightness(ref b, 300); // clamped to 255
         Px(b, 0, 0, 255, 255, 255);
         b = Make(2, 1, Color.FromArgb(200, 100, 50), Color.FromArgb(64, 100, 64));

@@ -136,9 +136,11 @@ namespace Custom.Fiscal.RUSProtocolAPI
             var rawResponse2 = GetParamValue(operatorPassword, GlobalConst.FAMILY_RS232_PARITY);
             var rawResponse3 = GetParamValue(operatorPassword, GlobalConst.FAMILY_RS232_HANDSHAKING);
             var rawResponse4 = GetParamValue(operatorPassword, GlobalConst.FAMILY_RS232_BUSY_CONDITION);
+            // The first request the printer refuses gives the error returned.
+            rawResponse = new[] { rawResponse, rawResponse1, rawResponse2, rawResponse3, rawResponse4 }.FirstOrDefault(r => r.ErrorCode != 0) ?? rawResponse;
             if (rawResponse != null && rawResponse.ErrorCode == 0)
             {
-                // The length and error checks here look only at the baudrate reply.
+                // The length check here looks only at the baudrate reply.
                 if (rawResponse.Value != null && rawResponse.Value.Length >= 4)
                 {
                     return new APIGetTK302RS232ConfigurationResponse((int)GlobalConst.E_SUCCESS) {
@@ -163,6 +165,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             // of each value is used.
             var rawResponse = GetParamValue(operatorPassword, GlobalConst.FAMILY_USB_ADDRESS_NUMBER);
             var rawResponse1 = GetParamValue(operatorPassword, GlobalConst.FAMILY_USB_CLASS);
+            rawResponse = new[] { rawResponse, rawResponse1 }.FirstOrDefault(r => r.ErrorCode != 0) ?? rawResponse;
             if (rawResponse != null && rawResponse.ErrorCode == 0)
             {
                 if (rawResponse.Value != null && rawResponse.Value.Length >= 4)
@@ -189,6 +192,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             var rawResponse2 = GetParamValue(operatorPassword, GlobalConst.FAMILY_PRINT_DENSITY);
             var rawResponse3 = GetParamValue(operatorPassword, GlobalConst.FAMILY_CHAR_INCH);
             var rawResponse4 = GetParamValue(operatorPassword, GlobalConst.FAMILY_SPEED_QUALITY);
+            rawResponse = new[] { rawResponse, rawResponse1, rawResponse2, rawResponse3, rawResponse4 }.FirstOrDefault(r => r.ErrorCode != 0) ?? rawResponse;
             if (rawResponse != null && rawResponse.ErrorCode == 0)
             {
                 if (rawResponse.Value != null && rawResponse.Value.Length >= 4)
@@ -216,8 +220,8 @@ namespace Custom.Fiscal.RUSProtocolAPI
             {
                 // The layout is one DHCP flag byte, then four 4-byte IPv4 addresses (IP, mask,
                 // gateway, DNS) at offsets 1–16. A 2-byte port follows at 17–18, then the MAC at
-                // 19 and onward.
-                if (rawResponse.Value != null && rawResponse.Value.Length >= 24)
+                // 19 to 24.
+                if (rawResponse.Value != null && rawResponse.Value.Length >= 25)
                 {
                     var result = new APIGetEthernetConfigurationResponse((int)GlobalConst.E_SUCCESS);
                     result.DHCPEnabled = rawResponse.Value[0] > 0;
@@ -282,10 +286,11 @@ namespace Custom.Fiscal.RUSProtocolAPI
             var rawResponse7 = GetParamValue(operatorPassword, GlobalConst.FAMILY_DNS1);
             var rawResponse8 = GetParamValue(operatorPassword, GlobalConst.FAMILY_DNS2);
             var rawResponse9 = GetParamValue(operatorPassword, GlobalConst.FAMILY_PRINTER_NAME);
+            // The first request the printer refuses gives the error returned.
+            rawResponse = new[] { rawResponse, rawResponse1, rawResponse2, rawResponse3, rawResponse5, rawResponse6, rawResponse7, rawResponse8, rawResponse9 }.FirstOrDefault(r => r.ErrorCode != 0) ?? rawResponse;
             if (rawResponse != null && rawResponse.ErrorCode == 0)
             {
-                // Only the DHCP reply's error code and length are checked before the other replies
-                // are read.
+                // Only the DHCP reply's length is checked before the other replies are read.
                 if (rawResponse.Value != null && rawResponse.Value.Length >= 4)
                 {
                     return new APIGetTK302EthernetConfigurationResponse((int)GlobalConst.E_SUCCESS) {

@@ -213,7 +213,7 @@ namespace Custom.Fiscal.RUSProtocolAPI {
           result.Item = payment;
           result.OperatorCode = baseResult.OperatorCode;
         } else {
-          return new APIGetPaymentTableRowResponse(4) { ErrorDescription = baseResult.ErrorDescription };
+          return new APIGetPaymentTableRowResponse(baseResult.ErrorCode != 0 ? baseResult.ErrorCode : 4) { ErrorDescription = baseResult.ErrorCode != 0 ? baseResult.ErrorDescription : "Response malformed" };
         }
       }
       return result;
@@ -249,7 +249,8 @@ namespace Custom.Fiscal.RUSProtocolAPI {
         result = new APIBaseResponse(3) { ErrorDescription = "value null" };
       }
       if (result.ErrorCode == 0) {
-        if (rowIndex < 0 || rowIndex > 7) {
+        // The same rows 0 to 30 that GetEjectorTableRow reads.
+        if (rowIndex < 0 || rowIndex > 30) {
           result = new APIBaseResponse(3) { ErrorDescription = "rowIndex out of bound" };
         }
       }

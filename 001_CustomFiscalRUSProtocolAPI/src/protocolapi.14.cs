@@ -107,10 +107,9 @@ namespace Custom.Fiscal.RUSProtocolAPI
             APIBaseResponse apiResp = CheckOperatorPassword(operatorPassword);
             if (apiResp.ErrorCode == 0)
             {
-                // In this command the flag bits are the inverse of the arguments. Passing
-                // Print=true clears bit 0, and passing SaveOnFile=true clears bit 1. This is the
-                // opposite of the two barcode commands above.
-                BitArray cmdFlags = new BitArray(new bool[] { !Print, !SaveOnFile, false, false, false, false, false, false });
+                // Bit 0 of the flag byte means print and bit 1 means save to file, as in the two
+                // barcode commands above.
+                BitArray cmdFlags = new BitArray(new bool[] { Print, SaveOnFile, false, false, false, false, false, false });
                 FiledReset();
                 byte[] opPassword = FormatOperatorPassword(operatorPassword);
 
@@ -500,10 +499,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             }
             else
             {
-                // Every failure, including a rejected password, is reported as code 4 with the
-                // description "Response malformed". The printer's own error code and description
-                // are not passed on.
-                return new APIGetECRFontSettings(4) { ErrorDescription = "Response malformed" };
+                return new APIGetECRFontSettings(paramResp.ErrorCode) { ErrorDescription = paramResp.ErrorDescription };
             }
         }
 

@@ -12,7 +12,8 @@ namespace Stubs
         // The families held, with the length a family never written reads as: the bytes the library's
         // getter reads (or needs by its length check), else the bytes its setter writes. Family 0x11
         // is not held (SetPrinterParameters then retries as 0x12); every family from 0x2711 (one
-        // setting each) is held with 16 bytes, room for an IPv4 address text and its NUL.
+        // setting each) is held with 16 bytes, room for an IPv4 address text and its NUL, unless
+        // a test takes it away (Unsupported).
         static readonly Dictionary<int, int> ParamLengths = new Dictionary<int, int>
         {
             { 0x10, 16 }, { 0x12, 16 }, { 0x13, 5 }, { 0x14, 13 }, { 0x15, 405 }, { 0x17, 405 }, { 0x399, 909 }, { 0x39B, 909 },
@@ -24,11 +25,14 @@ namespace Stubs
         // Values written: key family, or family << 16 | row for a table row.
         public readonly Dictionary<int, byte[]> Params = new Dictionary<int, byte[]>();
 
+        // Families a test takes away: refused as not held, as a model lacking them refuses them.
+        public readonly HashSet<int> Unsupported = new HashSet<int>();
+
         bool TryHandleParameters(byte cmd, int op, byte[] args, BinaryWriter reply)
         {
             if (cmd != 0x04 && cmd != 0x05 && cmd != 0x09 && cmd != 0x0A) return false;
             int family = args[0] | args[1] << 8, head = cmd == 0x09 || cmd == 0x0A ? 4 : 2, length;
-            if (family >= 0x2711) length = 16;
+            if (family >= 0x2711 && !Unsupported.Contains(family)) length = 16;
             else if (!ParamLengths.TryGetValue(family, out length)) throw new Refusal(0x0A, "Параметр не поддерживается");
             int key = head == 4 ? family << 16 | args[2] | args[3] << 8 : family;
             byte[] value;

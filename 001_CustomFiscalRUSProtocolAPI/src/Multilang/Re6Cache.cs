@@ -11,8 +11,9 @@ using Custom.Fiscal.RUSProtocolAPI.Log;
 namespace Custom.Fiscal.RUSProtocolAPI.Multilang
 {
     /// <summary>
-    /// Shared, per-process holder of one localized XML resource document. It is rebuilt whenever
-    /// the calling thread's UI culture differs from the culture it was built for.
+    /// Shared, per-process holder of the localized XML resource document and the error-description
+    /// document. It is rebuilt whenever the calling thread's UI culture differs from the culture
+    /// it was built for.
     /// </summary>
     public class Re6Cache
     {
@@ -61,6 +62,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.Multilang
         private static readonly object syncLock = new object();
 
         private XmlDocument resources;
+        private XmlDocument errorDescriptions;
         #endregion fields
 
         #region CTOR
@@ -184,14 +186,14 @@ namespace Custom.Fiscal.RUSProtocolAPI.Multilang
                 AppLog.LogMessageOnFile("No Localizations found...");
             }
 
-            // This load assigns the same resources field as the localization load above, so when
-            // it succeeds every lookup runs against the error-description document.
+            // The error descriptions are kept apart from the localization document, and only
+            // GetErorrDescription reads them (the localization document when there are none).
             if (File.Exists(pathIt_ErrDesc))
             {
                 try
                 {
-                    resources = new XmlDocument();
-                    resources.Load(pathIt_ErrDesc);
+                    errorDescriptions = new XmlDocument();
+                    errorDescriptions.Load(pathIt_ErrDesc);
                     AppLog.LogMessageOnFile("Loaded Error Descriptions: {0}", pathIt_ErrDesc);
                 }
                 catch (XmlException ex)
@@ -350,13 +352,14 @@ namespace Custom.Fiscal.RUSProtocolAPI.Multilang
         {
             string text = String.Empty;
             XmlNode node = null;
-            if (resources != null)
+            XmlDocument descriptions = errorDescriptions ?? resources;
+            if (descriptions != null)
             {
                 string xPath_Root = string.Format(FORMAT_ERR_PATH_ROOT, command);
                 string xPath_Child = string.Format(FORMAT_ERR_PATH_CHILD, name);
                 string xPathString = xPath_Root + xPath_Child;
 
-                node = this.resources.SelectSingleNode(xPathString);
+                node = descriptions.SelectSingleNode(xPathString);
                 if (node != null)
                 {
                     text = node.InnerText;

@@ -230,10 +230,9 @@ namespace Custom.Fiscal.RUSProtocolAPI.PrinterCodePages
         public static byte[] GetBytesFromLengthPrefixedStringWithStyle(int font, string text)
         {
             List<byte> byteList = new List<byte>();
-            // The prefix counts one extra byte for the font byte. That byte is only written for
-            // fonts 1-5 and 10-13, so with any other font the prefix overstates the payload by
-            // one.
-            byteList.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray((short)(text + " ").Length, 2));
+            // The prefix counts the bytes written below: the font byte only for fonts 1-5 and
+            // 10-13, and nothing for an empty text.
+            byteList.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray((short)(string.IsNullOrEmpty(text) ? 0 : text.Length + ((font > 0 && font < 6) || (font >= 10 && font <= 13) ? 1 : 0)), 2));
             if (!string.IsNullOrEmpty(text))
             {
                 char[] charList = text.ToCharArray();
@@ -280,9 +279,9 @@ namespace Custom.Fiscal.RUSProtocolAPI.PrinterCodePages
         public static byte[] GetBytesFromLengthPrefixedStringWithSizeAndStyle(int size, int style, string text)
         {
             List<byte> byteList = new List<byte>();
-            // Counts two extra bytes for size and style. The style byte is only written for styles
-            // 10-13, so with any other style the prefix is one byte too large.
-            byteList.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray((short)(text + "  ").Length, 2));
+            // The prefix counts the bytes written below: the size byte, the style byte only for
+            // styles 10-13, and nothing for an empty text.
+            byteList.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray((short)(string.IsNullOrEmpty(text) ? 0 : text.Length + (style >= 10 && style <= 13 ? 2 : 1)), 2));
             if (!string.IsNullOrEmpty(text))
             {
                 char[] charList = text.ToCharArray();

@@ -186,20 +186,19 @@ namespace TalbeVex.SelvoMex.Tools
                     int cG = clr.G + brightness;
                     int cB = clr.B + brightness;
 
-                    // Negative results are set to 1, not 0, so pixels darkened below zero end up
-                    // at 1.
+                    // Each channel is clamped to 0..255.
                     if (cR < 0)
-                        cR = 1;
+                        cR = 0;
                     if (cR > 255)
                         cR = 255;
 
                     if (cG < 0)
-                        cG = 1;
+                        cG = 0;
                     if (cG > 255)
                         cG = 255;
 
                     if (cB < 0)
-                        cB = 1;
+                        cB = 0;
                     if (cB > 255)
                         cB = 255;
 
@@ -353,6 +352,7 @@ namespace TalbeVex.SelvoMex.Tools
             }
 
             currentBitmap = (Bitmap)newImg.Clone();
+            newImg.Dispose();
         }
 
         /// <summary>
@@ -612,6 +612,7 @@ namespace TalbeVex.SelvoMex.Tools
             Bitmap bmp2 = CopyToBpp(bmp, bpp);
             System.IO.MemoryStream ms = new System.IO.MemoryStream();
             bmp2.Save(ms, System.Drawing.Imaging.ImageFormat.Bmp);
+            bmp2.Dispose();
             return ms.Length;
         }
 
@@ -629,9 +630,8 @@ namespace TalbeVex.SelvoMex.Tools
             Bitmap bmp2 = CopyToBpp(bmp, bpp);
             System.IO.MemoryStream ms = new System.IO.MemoryStream();
             bmp2.Save(ms, System.Drawing.Imaging.ImageFormat.Bmp);
-            // GetBuffer returns the whole internal buffer, which can be longer than ms.Length, so
-            // the array may have trailing zero bytes.
-            return ms.GetBuffer();
+            bmp2.Dispose();
+            return ms.ToArray();
         }
 
     }
