@@ -55,6 +55,17 @@ namespace Tests
             Assert.True(Sent(0x81, new byte[] { 0x33, 2, (byte)Code.Length }.Concat(CodeBytes).ToArray()));
             Assert.True(Sent(0x82, new byte[] { 0x33, 0, (byte)Code.Length }.Concat(CodeBytes).ToArray()));
             Assert.False(Sent(0x80, CodeBytes) || Sent(0x83, CodeBytes));
+            // raw data that is not split at 01 and 21 goes out whole after 0x31; an empty country code still takes three bytes
+            foreach (string raw in new[] { "010460043993125", "010460043993125621ABC", "0104600439931256172501011012345678" })
+            {
+                Assert.Equal(0, api.PrintRecItem("0000", ReceiptItemTypeEnum.Sale, false, false, true, false, false, Full, Goods, "", 1000, 100, 0, 1, 0, 0, 0, "Сыр", "", CodeOfGoodsEnum.row_data, "", raw, "", false, 0, 0, 0, false, false, false, 0, 0, "", 0, 0, 0, false, 0, 0, 0, "", Day, "", "", false, false).ErrorCode);
+                Assert.True(Sent(0x80, new byte[] { (byte)(raw.Length + 1), 0, 0x31 }.Concat(raw.Select(c => (byte)c)).ToArray()));
+                Assert.Equal(1000, At(0x80, 7, 5));
+            }
+            // a code scanned without separators is split at the positions of its fields 91 and 92
+            string scan = Code.Replace(GS, "");
+            Assert.Equal(0, api.PrintRecItem("0000", ReceiptItemTypeEnum.Sale, false, false, true, false, false, Full, Goods, "643", 1000, 100, 0, 1, 0, 0, 0, "Сыр", "", CodeOfGoodsEnum.MK, "", "", "", false, 0, 0, 0, false, false, false, 1, scan.Length, scan, 32, 38, 0, false, 0, 0, 0, "", Day, "", "", false, false).ErrorCode);
+            Assert.True(Sent(0x80, new byte[] { 0x33, 1 }.Concat(CodeBytes).ToArray()));
             Assert.Equal(0, PayCash(10000000).ErrorCode);
         }
 
@@ -88,6 +99,17 @@ namespace Tests
             Assert.Equal(new long[] { 4, 0x10, 1000, 1000 }, new[] { At(0x80, 0, 1), At(0x80, 1, 1), At(0x80, 7, 5), At(0x80, 12, 8) });
             Assert.True(Sent(0x80, CodeBytes));
             Assert.Equal(document, standIn.Printer.DocumentNumber);
+            // a code scanned without separators is split at the positions of its fields 91 and 92
+            string scan = Code.Replace(GS, "");
+            api.CheckMK("0000", CodeOfGoodsEnum.MK, false, 1, 1, scan.Length, scan, 32, 38, 0, false, 0, 0, 0, ReceiptTypeEnum.Sale);
+            Assert.True(Sent(0x93, new byte[] { 0x33, 1 }.Concat(CodeBytes).ToArray()));
+            api.CheckMK("0000", true, CodeOfGoodsEnum.MK, false, 1, 1, scan.Length, scan, 32, 38, 0, false, false, "", false, 0, 0, 0, 0, false, 0, "", 0, false, 0, "", 0);
+            Assert.True(Sent(0x93, new byte[] { 0x33, 1 }.Concat(CodeBytes).ToArray()));
+            api.CheckKM("0000", "", "", false, 1, scan.Length, scan, 32, 38, 0, false, 0, 0, 0);
+            Assert.True(Sent(0x80, new byte[] { 0x33, 1 }.Concat(CodeBytes).ToArray()));
+            // a goods type other than MK or GK sends an empty code block, not the one built before
+            api.CheckMK("0000", false, CodeOfGoodsEnum.tobacco, false, 1, 0, 0, "", 0, 0, 0, false, false, "", false, 0, 0, 0, 0, false, 0, "", 0, false, 0, "", 0);
+            Assert.Equal(0, At(0x93, 7, 2));
         }
 
         [Fact]
@@ -134,6 +156,16 @@ namespace Tests
             Refused(0x80, () => api.CheckKM("0000", new string('x', 129), "", false, 0, 3, "ABC", 0, 0, 0, false, 0, 0, 0));
             Refused(0x84, () => api.EntryReverse("0000", 1000, 100, 17, ""));
             Refused(0x85, () => api.CheckClosing("0000", 100, 0, 0, 0, 0, false, "", false, "", true, "1234567890123", false));
+            Refused(0x93, () => api.CheckMK("1234567", CodeOfGoodsEnum.MK, false, 1, 0, 3, "ABC", 0, 0, 0, false, 0, 0, 0, ReceiptTypeEnum.Sale));
+            Refused(0x93, () => api.CheckMK("1234567", true, CodeOfGoodsEnum.MK, false, 1, 0, 3, "ABC", 0, 0, 0, false, false, "", false, 0, 0, 0, 0, false, 0, "", 0, false, 0, "", 0));
+            // a code of type 2 or 5 that does not parse
+            foreach (int type in new[] { 2, 5 })
+            {
+                Refused(0x83, () => api.PrintRecItem("0000", ReceiptItemTypeEnum.PurchaseReturn, false, false, true, false, false, Full, Goods, "643", 1000, 100, 0, 1, 0, 0, 0, "", "", CodeOfGoodsEnum.MK, "", "", "", false, 0, 0, 0, false, false, false, type, 3, "ABC", 0, 0, 0, false, 0, 0, 0, "", Day, "", "", false, false));
+                Refused(0x80, () => api.CheckKM("0000", "", "", false, type, 3, "ABC", 0, 0, 0, false, 0, 0, 0));
+                Refused(0x93, () => api.CheckMK("0000", CodeOfGoodsEnum.MK, false, 1, type, 3, "ABC", 0, 0, 0, false, 0, 0, 0, ReceiptTypeEnum.Sale));
+                Refused(0x93, () => api.CheckMK("0000", true, CodeOfGoodsEnum.MK, false, 1, type, 3, "ABC", 0, 0, 0, false, false, "", false, 0, 0, 0, 0, false, 0, "", 0, false, 0, "", 0));
+            }
         }
 
         [Fact]
@@ -149,6 +181,10 @@ namespace Tests
             Assert.Equal(new object[] { 1306, "JgXJ5.T1120", "EE06" }, new object[] { MKParser.MK.MKCodeType, MKParser.MK.serial, MKParser.MK.key });
             Assert.True(MKParser.ParseMK("4006381333931", false, 29));
             Assert.Equal(1302, MKParser.MK.MKCodeType);
+            Assert.False(MKParser.ParseMK("400638133393A", false, 29));
+            // a short code whose first 14 characters are no valid GTIN keeps its key at the end
+            Assert.True(MKParser.ParseMK("04600439931257JgXJ5.T1120EE06", false, 29));
+            Assert.Equal(new object[] { "", "EE06" }, new object[] { MKParser.MK.gtin, MKParser.MK.key });
             Assert.False(MKParser.ParseMK("ABC", true, 29));
             Assert.Equal(new object[] { 1300, "", "Unknown" }, new object[] { MKParser.MK.MKCodeType, MKParser.MK.gtin, MKParser.MK.MKCodeIs });
         }

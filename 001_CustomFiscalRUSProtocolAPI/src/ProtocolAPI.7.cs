@@ -235,9 +235,11 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 tmpData.Add(ConvertToByte(flags2));
                 tmpData.Add(Convert.ToByte(paymentWayType));
                 tmpData.Add(Convert.ToByte(paymentSubject));
-                // Written with no length prefix, so the printer sees a variable-width field
-                // whenever the code is shorter than three characters.
+                // Written with no length prefix; a code shorter than three characters is padded
+                // with zero bytes to its fixed three bytes.
                 tmpData.AddRange(GarraVio.GetBytesFromString(codeCountryProducer));
+                for (int i = string.IsNullOrEmpty(codeCountryProducer) ? 0 : codeCountryProducer.Length; i < 3; i++)
+                    tmpData.Add(0x00);
 
                 tmpLongValue = quantity;
                 // Quantity is written in 5 bytes. Amount and excise use 8 bytes each.
@@ -316,25 +318,28 @@ namespace Custom.Fiscal.RUSProtocolAPI
                             tmpData2.AddRange(GarraVio.GetBytesFromLengthPrefixedString(goodsAssortmentSerial));
                             break;
 
-                        // Raw data: a serial starting with "01" is cut into 16 characters, then,
-                        // if "21" follows, the next 15 characters, a GS (0x1D) separator and the
-                        // remainder. This cutting assumes a serial of at least 18 characters, and
-                        // at least 31 when "21" is found.
+                        // Raw data: a serial of at least 31 characters starting with "01" is cut
+                        // into 16 characters, then, if "21" follows, the next 15 characters, a GS
+                        // (0x1D) separator and the remainder. Shorter serials are sent whole.
                         case CodeOfGoodsEnum.row_data:
                             tmpData2.Add(0x31);
-                            if (goodsAssortmentSerial.Length > 14)
+                            if (goodsAssortmentSerial.Length > 30)
                             {
                                 if (goodsAssortmentSerial.Substring(0, 2) == "01")
                                 {
                                     tmpData2.AddRange(GarraVio.GetBytesFromString(goodsAssortmentSerial.Substring(0, 16)));
 
-                                    // When "21" is not at position 16, only the first 16
-                                    // characters are sent.
+                                    // When "21" is not at position 16, the rest follows
+                                    // unchanged.
                                     if (goodsAssortmentSerial.Substring(16, 2) == "21")
                                     {
                                         tmpData2.AddRange(GarraVio.GetBytesFromString(goodsAssortmentSerial.Substring(16, 15)));
                                         tmpData2.Add(0x1D);
                                         tmpData2.AddRange(GarraVio.GetBytesFromString(goodsAssortmentSerial.Substring(31, goodsAssortmentSerial.Length - 31)));
+                                    }
+                                    else
+                                    {
+                                        tmpData2.AddRange(GarraVio.GetBytesFromString(goodsAssortmentSerial.Substring(16)));
                                     }
                                 }
                                 else
@@ -370,14 +375,14 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     break;
                                 case 0x01:
                                     // Positions are 1-based. The part before field 91 is sent,
-                                    // then GS, the 10 characters from field 91, then GS and the
-                                    // last 6 characters counted back from MKCodeLength. In this
+                                    // then GS, the characters from field 91 up to field 92, then
+                                    // GS and the characters from field 92 to MKCodeLength. In this
                                     // branch no length byte is written.
                                     if (CodeField92Position > 0 && CodeField91Position > 0)
                                     {
                                         String code78PDF = MKCode_tag2000.Substring(0, CodeField91Position - 1);
-                                        String code91 = MKCode_tag2000.Substring(CodeField91Position - 1, 10);
-                                        String code92 = MKCode_tag2000.Substring(MKCodeLength - 6, 6);
+                                        String code91 = MKCode_tag2000.Substring(CodeField91Position - 1, CodeField92Position - CodeField91Position);
+                                        String code92 = MKCode_tag2000.Substring(CodeField92Position - 1, MKCodeLength - CodeField92Position + 1);
                                         tmpData2.AddRange(GarraVio.GetBytesFromString(code78PDF));
                                         tmpData2.Add(0x1D);
                                         tmpData2.AddRange(GarraVio.GetBytesFromString(code91));
@@ -437,11 +442,16 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     break;
                                 case 0x05:
                                     tmpData2.AddRange(ConvertIntToByteArray(MKCodeLength, 1));
-                                    // Type 0x05 has no error branch: a code that fails the parse
-                                    // is left out and only its length byte remains.
                                     if(MKParser.ParseMK(MKCode_tag2000, true, 0x1D))
                                     {
                                         tmpData2.AddRange(GarraVio.GetBytesFromString(MKCode_tag2000));
+                                    }
+                                    else
+                                    {
+                                        apiResponse = new APIBaseResponse(3)
+                                        {
+                                            ErrorDescription = "Error in MK_Code, probably missing 0x1D <GS>"
+                                        };
                                     }
                                     break;
                                 case 0xFF:

@@ -43,7 +43,8 @@ namespace Custom.Fiscal.RUSProtocolAPI
         public APIBaseResponse CheckKM(string operatorPassword, string text, string MKCode, bool subdividedMKGoods_tag1291, int MKCodeType_tag2100, int MKCodeLength, string MKCode_tag2000, int CodeField91Position, int CodeField92Position, int CodeType, bool hasCodeMeasureType_tag2108, int CodeMeasureType_tag2108, long Numerator_tag1293, long Denominator_tag1294)
         {
             // Builds the 0x80 check request. A failed password check or a text longer than 128
-            // characters skips both building and sending, and that error response is returned.
+            // characters skips both building and sending, and a code that fails ParseMK skips the
+            // sending; that error response is returned.
             APIBaseResponse response = this.CheckOperatorPassword(operatorPassword);
 
             if (response.ErrorCode == 0 && text.Length > 128)
@@ -118,8 +119,8 @@ namespace Custom.Fiscal.RUSProtocolAPI
                             if (CodeField92Position > 0 && CodeField91Position > 0)
                             {
                                 string code1 = MKCode_tag2000.Substring(0, CodeField91Position - 1);
-                                string code2 = MKCode_tag2000.Substring(CodeField91Position - 1, 10);
-                                string code3 = MKCode_tag2000.Substring(MKCodeLength - 6, 6);
+                                string code2 = MKCode_tag2000.Substring(CodeField91Position - 1, CodeField92Position - CodeField91Position);
+                                string code3 = MKCode_tag2000.Substring(CodeField92Position - 1, MKCodeLength - CodeField92Position + 1);
 
                                 tmpData2.AddRange(GarraVio.GetBytesFromString(code1));
                                 tmpData2.Add(0x1d);
@@ -135,8 +136,8 @@ namespace Custom.Fiscal.RUSProtocolAPI
                             break;
                         case 2:
                             tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(MKCodeLength, 1));
-                            // When ParseMK fails, the error response is stored, but the block is
-                            // still framed and the send that follows overwrites that response.
+                            // When ParseMK fails, the error response is stored and the send below
+                            // is skipped.
                             if (MKParser.ParseMK(MKCode_tag2000, true, 0x1d))
                             {
                                 tmpData2.AddRange(GarraVio.GetBytesFromString(MKCode_tag2000));
@@ -183,6 +184,13 @@ namespace Custom.Fiscal.RUSProtocolAPI
                             {
                                 tmpData2.AddRange(GarraVio.GetBytesFromString(MKCode_tag2000));
                             }
+                            else
+                            {
+                                response = new APIBaseResponse(3)
+                                {
+                                    ErrorDescription = "Error in MK_Code, probably missing 0x1D <GS>"
+                                };
+                            }
                             break;
                         case 0xFF:
                             tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(MKCodeLength, 1));
@@ -224,7 +232,8 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 requestMex.Data = tmpData.ToArray();
                 AppLog.LogMessageOnFile("requestMex.Data -> {0}", requestMex.Data);
 
-                response = (APIBaseResponse)this.SendCommandToPrinter(operatorPasswordInBytes, requestMex);
+                if (response.ErrorCode == 0)
+                    response = (APIBaseResponse)this.SendCommandToPrinter(operatorPasswordInBytes, requestMex);
             }
 
             return response;
@@ -290,11 +299,12 @@ namespace Custom.Fiscal.RUSProtocolAPI
             int CodeOfGoods3Type_tag13XX
             )
         {
-            // Builds the 0x93 check request from the password check result, but the bytes are
-            // assembled and sent whatever that result holds. The value returned is the cast of
-            // whatever comes back from the device, so it is null when that reply is not an
-            // APICheckMKResponse.
+            // A failed password check is returned before the 0x93 request is built. Otherwise the
+            // value returned is the cast of whatever comes back from the device, so it is null
+            // when that reply is not an APICheckMKResponse.
             APICheckMKResponse apiCheckMKResponse = new APICheckMKResponse(this.CheckOperatorPassword(operatorPassword));
+            if (apiCheckMKResponse.ErrorCode != 0)
+                return apiCheckMKResponse;
             byte[] operatorPasswordInBytes = this.FormatOperatorPassword(operatorPassword);
 
             // tmpData is a shared field, so it is cleared here before the password bytes go in.
@@ -321,8 +331,8 @@ namespace Custom.Fiscal.RUSProtocolAPI
             // build, and the code is later sent as a plain string, not decoded from hex.
             checkHexStr(KMCode_tag2000);
 
-            // Only MK and GK fill tmpData2. For any other goods type tmpData2 is not cleared, so
-            // whatever bytes the previous command left in it get framed and sent as this TLV.
+            // Only MK and GK fill tmpData2. For any other goods type it is cleared, so the TLV
+            // is sent empty.
             switch (goodsType)
             {
                 case CodeOfGoodsEnum.MK:
@@ -344,16 +354,16 @@ namespace Custom.Fiscal.RUSProtocolAPI
                         case 1:
                             // The split form writes no length byte. The three parts go out
                             // separated by 0x1D. The first part ends just before
-                            // CodeField91Position (a 1 based position), the second is the 10
-                            // characters from that position, and the third is the last 6 of
-                            // KMCodeLength. For example, position 32 with length 50 gives
-                            // characters 0–30, 31–40 and 44–49. Positions and lengths outside the
+                            // CodeField91Position (a 1 based position), the second runs from there
+                            // up to CodeField92Position, and the third from there to
+                            // KMCodeLength. For example, positions 32 and 38 with length 50 give
+                            // characters 0–30, 31–36 and 37–49. Positions and lengths outside the
                             // string throw ArgumentOutOfRangeException.
                             if (CodeField92Position > 0 && CodeField91Position > 0)
                             {
                                 string code1 = KMCode_tag2000.Substring(0, CodeField91Position - 1);
-                                string code2 = KMCode_tag2000.Substring(CodeField91Position - 1, 10);
-                                string code3 = KMCode_tag2000.Substring(KMCodeLength - 6, 6);
+                                string code2 = KMCode_tag2000.Substring(CodeField91Position - 1, CodeField92Position - CodeField91Position);
+                                string code3 = KMCode_tag2000.Substring(CodeField92Position - 1, KMCodeLength - CodeField92Position + 1);
 
                                 tmpData2.AddRange(GarraVio.GetBytesFromString(code1));
                                 tmpData2.Add(0x1d);
@@ -370,9 +380,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                             break;
                         case 2:
                             // The length byte is written before the parse. If ParseMK fails, the
-                            // length stays in tmpData2 with no code bytes after it and the request
-                            // is still sent. The error response made in the else branch is
-                            // discarded and is not returned.
+                            // error response is returned and nothing is sent.
                             tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(KMCodeLength, 1));
                             if (MKParser.ParseMK(KMCode_tag2000, true, 0x1d))
                             {
@@ -380,7 +388,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                             }
                             else
                             {
-                                new APICheckMKResponse(3).ErrorDescription = "Error in MK_Code, probably missing 0x1D <GS>";
+                                return new APICheckMKResponse(3) { ErrorDescription = "Error in MK_Code, probably missing 0x1D <GS>" };
                             }
                             break;
                         case 3:
@@ -391,7 +399,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                             }
                             else
                             {
-                                new APICheckMKResponse(3).ErrorDescription = "Error in MK_Code, probably missing 0x1D <GS>";
+                                return new APICheckMKResponse(3) { ErrorDescription = "Error in MK_Code, probably missing 0x1D <GS>" };
                             }
                             break;
                         case 4:
@@ -402,16 +410,18 @@ namespace Custom.Fiscal.RUSProtocolAPI
                             }
                             else
                             {
-                                new APICheckMKResponse(3).ErrorDescription = "Error in MK_Code, probably missing 0x1D <GS>";
+                                return new APICheckMKResponse(3) { ErrorDescription = "Error in MK_Code, probably missing 0x1D <GS>" };
                             }
                             break;
-                        // Type 5 has no else branch. A code that fails ParseMK leaves only the
-                        // length byte, with no error object created.
                         case 0x05:
                             tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(KMCodeLength, 1));
                             if (MKParser.ParseMK(KMCode_tag2000, true, 0x1d))
                             {
                                 tmpData2.AddRange(GarraVio.GetBytesFromString(KMCode_tag2000));
+                            }
+                            else
+                            {
+                                return new APICheckMKResponse(3) { ErrorDescription = "Error in MK_Code, probably missing 0x1D <GS>" };
                             }
                             break;
                         case 0xFF:
@@ -478,7 +488,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                     tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray((long)CodeType_tag13XX, 1));
                     break;
                 default:
-
+                    tmpData2.Clear();
                     break;
             }
             // The block's byte count goes before it as a 2 byte length. For example, an MK block

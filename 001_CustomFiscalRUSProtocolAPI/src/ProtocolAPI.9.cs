@@ -36,6 +36,8 @@ namespace Custom.Fiscal.RUSProtocolAPI
         {
             BeldaZa.APICheckMKResponse retValue;
             retValue = new BeldaZa.APICheckMKResponse(CheckOperatorPassword(operatorPassword));
+            if (retValue.ErrorCode != 0)
+                return retValue;
 
             // Reset filed before first use.
             FiledReset();
@@ -80,14 +82,14 @@ namespace Custom.Fiscal.RUSProtocolAPI
                         case 1:
                             if (CodeField92Position > 0 && CodeField91Position > 0)
                             {
-                                // The AI positions are 1-based. With CodeField91Position 25 and
-                                // KMCodeLength 40, the prefix is characters 0 to 23, AI 91 is the
-                                // 10 characters from index 24, and AI 92 is the last 6 characters,
-                                // indexes 34 to 39. A code shorter than these offsets makes
+                                // The AI positions are 1-based. With CodeField91Position 25,
+                                // CodeField92Position 31 and KMCodeLength 40, the prefix is
+                                // characters 0 to 23, AI 91 is indexes 24 to 29, and AI 92 is
+                                // indexes 30 to 39. A code shorter than these offsets makes
                                 // Substring throw ArgumentOutOfRangeException.
                                 string prefAI01 = KMCode_tag2000.Substring(0, CodeField91Position - 1);
-                                string AI91Val = KMCode_tag2000.Substring(CodeField91Position - 1, 10);
-                                string AI92Vla = KMCode_tag2000.Substring(KMCodeLength - 6, 6);
+                                string AI91Val = KMCode_tag2000.Substring(CodeField91Position - 1, CodeField92Position - CodeField91Position);
+                                string AI92Vla = KMCode_tag2000.Substring(CodeField92Position - 1, KMCodeLength - CodeField92Position + 1);
 
                                 tmpData2.AddRange(GarraVio.GetBytesFromString(prefAI01));
                                 // A 0x1D group separator goes between the three parts, so the
@@ -150,6 +152,12 @@ namespace Custom.Fiscal.RUSProtocolAPI
                             if (MKParser.ParseMK(KMCode_tag2000, true, 0x1D))
                             {
                                 tmpData2.AddRange(GarraVio.GetBytesFromString(KMCode_tag2000));
+                            }
+                            else
+                            {
+                                BeldaZa.APICheckMKResponse errorResponse = new BeldaZa.APICheckMKResponse(3);
+                                errorResponse.ErrorDescription = "Error in MK_Code, probably missing 0x1D <GS>";
+                                return errorResponse;
                             }
                             break;
                         // 0xFF takes the same layout as type 0. Types not listed add only the type

@@ -222,7 +222,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.Utils
                     else if (MK.key.Length == 88)
                     {
                         MK.MKCodeType = 1305;
-                        MK.MKCheckingType = 0;
+                        MK.MKCheckingType = 1;
                         MK.MKCodeIs = "Code 88 FM";
                         MK.MKtype2100 = 2;
                     }
@@ -270,8 +270,8 @@ namespace Custom.Fiscal.RUSProtocolAPI.Utils
                 }
                 else if (sourceMK.Length == 29 && !res) //проверяем код ШК на совпадение со шк КМ
                 {
-                    // If the first 14 characters fail the check digit, gtin stays empty and the
-                    // key position below moves 14 characters to the left.
+                    // If the first 14 characters fail the check digit, gtin stays empty; the
+                    // serial and the key keep their fixed positions.
                     if (IsValidEan(sourceMK.Substring(0, 14), 14))
                         MK.gtin = sourceMK.Substring(0, 14);//Внутренний идентификатор, присваиваемый изделию.
                     MK.MKCode2000 = sourceMK;
@@ -281,7 +281,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.Utils
                     // Serial is the 11 characters between the GTIN and the 4-character key (29 - 4
                     // - 14 = 11).
                     MK.serial = sourceMK.Substring(14, (sourceMK.Length - 4) - 14); //Уникальный порядковый номер средства идентификации.
-                    MK.key = sourceMK.Substring(MK.serial.Length + MK.gtin.Length, 4);//Ключ
+                    MK.key = sourceMK.Substring(MK.serial.Length + gtinLength, 4);//Ключ
                     if (MK.key.Length == 4)
                     {
                         MK.MKtag2101 = gtinAI + MK.gtin + serialAI + MK.serial;
@@ -339,8 +339,8 @@ namespace Custom.Fiscal.RUSProtocolAPI.Utils
         /// <param name="length">Необходимая длина</param> 
         private static bool IsValidEan(string eanBarcode, int length)
         {
-            // A non-digit character makes int.Parse below throw, so callers must pass digits only.
-            if (eanBarcode.Length != length)
+            // A code with a character other than a digit is not a valid EAN.
+            if (eanBarcode.Length != length || eanBarcode.Any(c => c < '0' || c > '9'))
             {
                 return false;
             }
