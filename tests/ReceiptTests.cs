@@ -70,6 +70,51 @@ namespace Tests
         }
 
         [Fact]
+        public void L7_ItemFieldsStayInPlaceAndCodesGoOutWhole()
+        {
+            string scan = Code.Replace(GS, "");  // as scanned: group 91 at position 32, group 92 at 38
+            byte[] Bytes(string s) => s.Select(c => (byte)c).ToArray();
+            // the overloads in ProtocolAPI.4 (sale), .5 (purchase) and .6 (sale return)
+            var items = new (byte cmd, Func<string, CodeOfGoodsEnum, string, int, string, APIBaseResponse> send)[]
+            {
+                (0x80, (country, goods, serial, type, code) => api.PrintRecItem("0000", ReceiptItemTypeEnum.Sale, false, false, true, false, false, Full, Goods, country, 1000, 100, 0, 1, 0, 0, 0, "Хлеб", "", goods, "", serial, "", false, 0, 0, 0, false, false, false, type, code.Length, code, 0, 0, 0, 0, 0, 0, "", Day, "", "")),
+                (0x81, (country, goods, serial, type, code) => api.PrintRecItem("0000", ReceiptItemTypeEnum.Purchase, false, false, true, false, false, Full, Goods, country, 1000, 100, 0, 1, 0, 0, 0, "Обувь", "", goods, "", serial, "", false, 0, 0, 0, false, false, false, type, code.Length, code, type == 1 ? 32 : 0, type == 1 ? 38 : 0, 0, false, 0, 0, 0, "", Day, "", "", false)),
+                (0x82, (country, goods, serial, type, code) => api.PrintRecItem("0000", ReceiptItemTypeEnum.SaleReturn, false, false, true, false, false, Full, Goods, country, 1000, false, 100, 0, 1, 0, 0, 0, "Вода", "", goods, "", serial, "", false, 0, 0, 0, false, false, false, type, code.Length, code, type == 1 ? 32 : 0, type == 1 ? 38 : 0, 0, false, 0, 0, 0, "", Day, "", "", false)),
+            };
+            foreach (var item in items)
+            {
+                // an empty country code keeps quantity and amount at their places
+                Assert.Equal(0, item.send("", CodeOfGoodsEnum.MK, "", 0, "").ErrorCode);
+                Assert.Equal(new long[] { 1000, 100 }, new[] { At(item.cmd, 7, 5), At(item.cmd, 12, 8) });
+                // raw data shorter than 31 characters, or without "21" after the GTIN, goes out whole
+                foreach (string raw in new[] { "010460043993125621ABC", "0104600439931256172501011" + "0ABC123456789" })
+                {
+                    Assert.Equal(0, item.send("643", CodeOfGoodsEnum.row_data, raw, 0, "").ErrorCode);
+                    Assert.True(Sent(item.cmd, new byte[] { 0x31 }.Concat(Bytes(raw)).ToArray()));
+                }
+            }
+            // type 1 with both positions: the parts end where the next group starts
+            foreach (byte cmd in new byte[] { 0x81, 0x82 })
+            {
+                Assert.Equal(0, items[cmd - 0x80].send("643", CodeOfGoodsEnum.MK, "", 1, scan).ErrorCode);
+                Assert.True(Sent(cmd, new byte[] { 0x33, 1 }.Concat(CodeBytes).Concat(new byte[] { 32, 38 }).ToArray()));
+                // a type 5 code that does not parse is refused before anything is sent
+                byte[] last = standIn.Last(cmd);
+                Assert.Equal(3, items[cmd - 0x80].send("643", CodeOfGoodsEnum.MK, "", 5, "ABC").ErrorCode);
+                Assert.Same(last, standIn.Last(cmd));
+            }
+            // types 3 and 4 in ProtocolAPI.4: the length byte counts what is written, and a code without
+            // group 92, or without 91 where it is looked for, goes out whole
+            Assert.Equal(0, items[0].send("643", CodeOfGoodsEnum.MK, "", 3, scan).ErrorCode);
+            Assert.True(Sent(0x80, new byte[] { 0x33, 3, (byte)Code.Length }.Concat(CodeBytes).Concat(new byte[] { 0 }).ToArray()));
+            Assert.Equal(0, items[0].send("643", CodeOfGoodsEnum.MK, "", 4, scan.Substring(0, 37)).ErrorCode);
+            Assert.True(Sent(0x80, new byte[] { 0x33, 4, 38 }.Concat(Bytes(Code.Substring(0, 38))).Concat(new byte[] { 0 }).ToArray()));
+            Assert.Equal(0, items[0].send("643", CodeOfGoodsEnum.MK, "", 3, scan.Substring(0, 31) + scan.Substring(37)).ErrorCode);
+            Assert.True(Sent(0x80, new byte[] { 0x33, 3, 77 }.Concat(Bytes(scan.Substring(0, 31) + scan.Substring(37))).Concat(new byte[] { 0 }).ToArray()));
+            Assert.Equal(0, PayCash(10000000).ErrorCode);
+        }
+
+        [Fact]
         public void L8_EntryReverseTakesTheEntryOffTheSubtotal()
         {
             long total = standIn.Printer.Total;

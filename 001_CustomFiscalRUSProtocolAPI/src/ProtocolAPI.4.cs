@@ -154,10 +154,11 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 tmpData.Add(ConvertToByte(tmpFlags2));
                 tmpData.Add(Convert.ToByte(paymentWayType));
                 tmpData.Add(Convert.ToByte(paymentSubject));
-                // The country code has no length prefix, so its byte count is whatever the
-                // encoding returns for the string. An empty or shorter code shifts every field
-                // that follows.
+                // The country code has no length prefix, so an empty or shorter code is padded
+                // with zero bytes to its fixed three bytes and the fields after it stay in place.
                 tmpData.AddRange(PrinterCodePages.GarraVio.GetBytesFromString(codeCountryProducer));
+                for (int i = string.IsNullOrEmpty(codeCountryProducer) ? 0 : codeCountryProducer.Length; i < 3; i++)
+                    tmpData.Add(0x00);
                 // After the country code the field order is fixed: quantity (5 bytes), amount (8
                 // bytes), excise (8 bytes), then department (1 byte).
                 tmpLongValue = quantity;
@@ -237,14 +238,14 @@ namespace Custom.Fiscal.RUSProtocolAPI
                         case CodeOfGoodsEnum.row_data:
                             /// Формат ФНС
                             tmpData2.Add(0x31);
-                            // A serial longer than 14 characters that starts with "01" is split
+                            // A serial of at least 31 characters that starts with "01" is split
                             // into three parts. The first 16 characters are "01" plus 14 digits.
                             // If "21" follows at index 16, the next 15 characters ("21" plus 13)
                             // are sent, then a 0x1D separator, then everything from index 31
-                            // onward. For example, a 40-character code becomes 16 + 15 characters,
-                            // then GS, then 9 characters. This path needs at least 31 characters,
-                            // or Substring throws.
-                            if (goodsAssortmentSerial.Length > 14)
+                            // onward; otherwise the rest follows unchanged. For example, a
+                            // 40-character code becomes 16 + 15 characters, then GS, then 9
+                            // characters. Shorter serials are sent whole.
+                            if (goodsAssortmentSerial.Length > 30)
                             {
                                 if (goodsAssortmentSerial.Substring(0, 2) == "01")
                                 {/// Проверка на то, что строка начинается с "01"
@@ -258,6 +259,8 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                         /// Добавляем оставшуюся часть строки
                                         tmpData2.AddRange(PrinterCodePages.GarraVio.GetBytesFromString(goodsAssortmentSerial.Substring(31, (goodsAssortmentSerial.Length-31))));
                                     }
+                                    else
+                                        tmpData2.AddRange(PrinterCodePages.GarraVio.GetBytesFromString(goodsAssortmentSerial.Substring(16)));
                                 }
                                 else
                                     tmpData2.AddRange(PrinterCodePages.GarraVio.GetBytesFromString(goodsAssortmentSerial));
@@ -345,52 +348,67 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     case 3:
                                         {
                                             tmpData2.AddRange(BeldaZa.BeldaZaProtocolParser.ConvertIntToByteArray(MKCodeLength+2, 1));
+                                            int codeLengthIndex = tmpData2.Count - 1;
                                             // The "91" group is looked for at index 31 first, then
                                             // at index 38. If found, the part before it, the
                                             // 6-character group and an optional "92" group are
-                                            // each separated by 0x1D. If neither index holds "91",
-                                            // no code bytes are written after the length. Reading
-                                            // index 38 requires at least 40 characters.
-                                            if (MKCode_tag2000.Substring(31, 2) == "91")
+                                            // each separated by 0x1D; without a "92" group the rest
+                                            // follows unseparated. If neither index holds "91", the
+                                            // code is sent whole. The length byte is then set to the
+                                            // code bytes written, separators included.
+                                            if (MKCode_tag2000.Length >= 37 && MKCode_tag2000.Substring(31, 2) == "91")
                                             {
                                                 tmpData2.AddRange(PrinterCodePages.GarraVio.GetBytesFromString(MKCode_tag2000.Substring(0, 31)));
                                                 tmpData2.Add(0x1D);
                                                 tmpData2.AddRange(PrinterCodePages.GarraVio.GetBytesFromString(MKCode_tag2000.Substring(31, 6)));
-                                                if (MKCode_tag2000.Substring(37, 2) == "92")
+                                                if (MKCode_tag2000.Length >= 39 && MKCode_tag2000.Substring(37, 2) == "92")
                                                 {
                                                     tmpData2.Add(0x1D);
                                                     tmpData2.AddRange(PrinterCodePages.GarraVio.GetBytesFromString(MKCode_tag2000.Substring(37, MKCode_tag2000.Length - 37)));
                                                 }
+                                                else
+                                                    tmpData2.AddRange(PrinterCodePages.GarraVio.GetBytesFromString(MKCode_tag2000.Substring(37)));
                                             }
-                                            else if (MKCode_tag2000.Substring(38, 2) == "91")
+                                            else if (MKCode_tag2000.Length >= 44 && MKCode_tag2000.Substring(38, 2) == "91")
                                             {
                                                 tmpData2.AddRange(PrinterCodePages.GarraVio.GetBytesFromString(MKCode_tag2000.Substring(0, 38)));
                                                 tmpData2.Add(0x1D);
                                                 tmpData2.AddRange(PrinterCodePages.GarraVio.GetBytesFromString(MKCode_tag2000.Substring(38, 6)));
-                                                if (MKCode_tag2000.Substring(44, 2) == "92")
+                                                if (MKCode_tag2000.Length >= 46 && MKCode_tag2000.Substring(44, 2) == "92")
                                                 {
                                                     tmpData2.Add(0x1D);
                                                     tmpData2.AddRange(PrinterCodePages.GarraVio.GetBytesFromString(MKCode_tag2000.Substring(44, MKCode_tag2000.Length - 44)));
                                                 }
+                                                else
+                                                    tmpData2.AddRange(PrinterCodePages.GarraVio.GetBytesFromString(MKCode_tag2000.Substring(44)));
                                             }
+                                            else
+                                                tmpData2.AddRange(PrinterCodePages.GarraVio.GetBytesFromString(MKCode_tag2000));
+                                            tmpData2[codeLengthIndex] = (byte)(tmpData2.Count - codeLengthIndex - 1);
                                             break;
                                         }
                                     case 4:
                                         {
                                             tmpData2.AddRange(BeldaZa.BeldaZaProtocolParser.ConvertIntToByteArray(MKCodeLength+2, 1));
+                                            int codeLengthIndex = tmpData2.Count - 1;
                                             // Type 4 follows the type 3 rule but only tries "91"
                                             // at index 31.
-                                            if (MKCode_tag2000.Substring(31, 2) == "91")
+                                            if (MKCode_tag2000.Length >= 37 && MKCode_tag2000.Substring(31, 2) == "91")
                                             {
                                                 tmpData2.AddRange(PrinterCodePages.GarraVio.GetBytesFromString(MKCode_tag2000.Substring(0, 31)));
                                                 tmpData2.Add(0x1D);
                                                 tmpData2.AddRange(PrinterCodePages.GarraVio.GetBytesFromString(MKCode_tag2000.Substring(31, 6)));
-                                                if (MKCode_tag2000.Substring(37, 2) == "92")
+                                                if (MKCode_tag2000.Length >= 39 && MKCode_tag2000.Substring(37, 2) == "92")
                                                 {
                                                     tmpData2.Add(0x1D);
                                                     tmpData2.AddRange(PrinterCodePages.GarraVio.GetBytesFromString(MKCode_tag2000.Substring(37, MKCode_tag2000.Length - 37)));
                                                 }
+                                                else
+                                                    tmpData2.AddRange(PrinterCodePages.GarraVio.GetBytesFromString(MKCode_tag2000.Substring(37)));
                                             }
+                                            else
+                                                tmpData2.AddRange(PrinterCodePages.GarraVio.GetBytesFromString(MKCode_tag2000));
+                                            tmpData2[codeLengthIndex] = (byte)(tmpData2.Count - codeLengthIndex - 1);
                                             break;
                                         }
                                     case 5:

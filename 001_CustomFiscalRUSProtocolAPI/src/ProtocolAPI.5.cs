@@ -23,8 +23,8 @@ namespace Custom.Fiscal.RUSProtocolAPI
             BeldaZa.APIBaseResponse response = CheckOperatorPassword(operatorPassword);
             if (response.ErrorCode == GlobalConst.E_SUCCESS)
             {
-                // Null or empty is accepted here, but the bytes are written as-is with no length
-                // prefix, so the device relies on a fixed three-character field.
+                // Null or empty is accepted here; the field has no length prefix and is padded
+                // to its fixed three bytes when it is written.
                 if (!string.IsNullOrEmpty(codeCountryProducer) && codeCountryProducer.Length > 3)
                 {
                     response = new BeldaZa.APIBaseResponse(GlobalConst.E_INVALID_VALUE)
@@ -220,6 +220,8 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 tmpData.Add(Convert.ToByte(paymentWayType));
                 tmpData.Add(Convert.ToByte(paymentSubject));
                 tmpData.AddRange(GarraVio.GetBytesFromString(codeCountryProducer));
+                for (int i = string.IsNullOrEmpty(codeCountryProducer) ? 0 : codeCountryProducer.Length; i < 3; i++)
+                    tmpData.Add(0x00);
                 tmpLongValue = quantity;
                 // Quantity is fixed at 5 bytes, while amount and excise each take 8.
                 tmpData.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(tmpLongValue, 5));
@@ -290,26 +292,29 @@ namespace Custom.Fiscal.RUSProtocolAPI
                             tmpData2.AddRange(GarraVio.GetBytesFromLengthPrefixedString(goodsAssortmentGTIN));
                             tmpData2.AddRange(GarraVio.GetBytesFromLengthPrefixedString(goodsAssortmentSerial));
                             break;
-                        // For row data, a serial longer than 14 characters that starts with "01"
-                        // is read as a GTIN part of 16 characters: "01" plus 14 digits.
+                        // For row data, a serial of at least 31 characters that starts with "01"
+                        // is read as a GTIN part of 16 characters: "01" plus 14 digits. Shorter
+                        // serials are sent whole.
                         case CodeOfGoodsEnum.row_data:
                             tmpData2.Add((byte)0x31);
                             
-                            if (goodsAssortmentSerial.Length > 14)
+                            if (goodsAssortmentSerial.Length > 30)
                             {
-                                // Substring(16, 2) throws if the serial is only 15 characters
-                                // long, so this path needs at least 18.
                                 if (goodsAssortmentSerial.Substring(0, 2)== @"01")
                                 {
                                     tmpData2.AddRange(GarraVio.GetBytesFromString(goodsAssortmentSerial.Substring(0,16)));
                                     // When AI "21" follows, its 15 characters are copied, then a
-                                    // GS separator (0x1D), then the rest; so the serial must be at
-                                    // least 31 characters long.
+                                    // GS separator (0x1D), then the rest; otherwise the rest
+                                    // follows unchanged.
                                     if (goodsAssortmentSerial.Substring(16, 2) == @"21")
                                     {
                                         tmpData2.AddRange(GarraVio.GetBytesFromString(goodsAssortmentSerial.Substring(16, 15)));
                                         tmpData2.Add(0x1D);
                                         tmpData2.AddRange(GarraVio.GetBytesFromString(goodsAssortmentSerial.Substring(31, goodsAssortmentSerial.Length-31)));
+                                    }
+                                    else
+                                    {
+                                        tmpData2.AddRange(GarraVio.GetBytesFromString(goodsAssortmentSerial.Substring(16)));
                                     }
                                 }
                                 else
@@ -346,17 +351,17 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     break;
                                 case 0x01:
                                     // The positions are 1-based. Part 1 runs up to field 91, part
-                                    // 2 takes ten characters from there, and part 3 is the last
-                                    // six characters of MKCodeLength. No length byte is written in
-                                    // this path, and GS separators are inserted between the parts.
+                                    // 2 from there up to field 92, and part 3 from field 92 to
+                                    // MKCodeLength. No length byte is written in this path, and GS
+                                    // separators are inserted between the parts.
                                     if ((CodeField92Position > 0) && (CodeField91Position > 0))
                                     {
-                                        // For example, with CodeField91Position 32 and
-                                        // MKCodeLength 44, part1 is characters 0–30, part2 is
-                                        // 31–40, and part3 is 38–43.
+                                        // For example, with CodeField91Position 32,
+                                        // CodeField92Position 42 and MKCodeLength 44, part1 is
+                                        // characters 0–30, part2 is 31–40, and part3 is 41–43.
                                         var part1 = MKCode_tag2000.Substring(0, CodeField91Position - 1);
-                                        var part2 = MKCode_tag2000.Substring(CodeField91Position - 1, 10);
-                                        var part3 = MKCode_tag2000.Substring(MKCodeLength - 6, 6);
+                                        var part2 = MKCode_tag2000.Substring(CodeField91Position - 1, CodeField92Position - CodeField91Position);
+                                        var part3 = MKCode_tag2000.Substring(CodeField92Position - 1, MKCodeLength - CodeField92Position + 1);
 
                                         tmpData2.AddRange(GarraVio.GetBytesFromString(part1));
                                         tmpData2.Add(0x1D);
@@ -371,7 +376,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     break;
 
-                                // Types 2, 3 and 4 must contain a GS character (29), as checked by
+                                // Types 2 to 5 must contain a GS character (29), as checked by
                                 // ParseMK; on failure the response is set to an error, but
                                 // building continues.
                                 case 0x02:
@@ -423,14 +428,19 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                         }
                                     }
                                     break;
-                                // Type 5 drops the code silently if parsing fails, yet the length
-                                // byte is still written, and no error is set.
                                 case 0x05:
                                     {
                                         tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(MKCodeLength, 1));
                                         if (MKParser.ParseMK(MKCode_tag2000, true, 29))
                                         {
                                             tmpData2.AddRange(GarraVio.GetBytesFromString(MKCode_tag2000));
+                                        }
+                                        else
+                                        {
+                                            response = new BeldaZa.APIBaseResponse(GlobalConst.E_INVALID_VALUE)
+                                            {
+                                                ErrorDescription = "Error in MK_Code, probably missing 0x1D <GS>"
+                                            };
                                         }
                                     }
                                     break;

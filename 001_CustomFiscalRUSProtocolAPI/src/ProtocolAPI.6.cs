@@ -291,8 +291,10 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 tmpData.Add(Convert.ToByte(paymentWayType));
                 tmpData.Add(Convert.ToByte(paymentSubject));
                 // The country code is sent without a length prefix. Its length is capped at 3
-                // characters at line 91.
+                // characters at line 91, and a shorter code is padded with zero bytes to 3.
                 tmpData.AddRange(GarraVio.GetBytesFromString(codeCountryProducer));
+                for (int i = string.IsNullOrEmpty(codeCountryProducer) ? 0 : codeCountryProducer.Length; i < 3; i++)
+                    tmpData.Add(0x00);
                 if (extQuantity)
                 {
                     // The extended-quantity flag is bit 39 of the 5-byte quantity field. The
@@ -391,7 +393,8 @@ namespace Custom.Fiscal.RUSProtocolAPI
                             break;
                         case CodeOfGoodsEnum.row_data:
                             tmpData2.Add(0x31);
-                            if (goodsAssortmentSerial.Length > 14)
+                            // Codes shorter than 31 characters are copied unchanged.
+                            if (goodsAssortmentSerial.Length > 30)
                             {
                                 // Detect GS1 data inside a row data
                                 if (goodsAssortmentSerial.Substring(0, 2) == "01")
@@ -399,9 +402,10 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     // GS1 row data starts with AI "01" followed by 14 digits,
                                     // which is 16 characters. When AI "21" follows, the next 15
                                     // characters (the AI plus 13 characters of serial) are copied,
-                                    // then a GS (29) separator is inserted before the rest. For
-                                    // example, a 37-character code is sent as 16 + 15 characters,
-                                    // then GS, then the remaining 6.
+                                    // then a GS (29) separator is inserted before the rest;
+                                    // otherwise the rest follows unchanged. For example, a
+                                    // 37-character code is sent as 16 + 15 characters, then GS,
+                                    // then the remaining 6.
                                     tmpData2.AddRange(GarraVio.GetBytesFromString(goodsAssortmentSerial.Substring(0, 16)));
 
                                     if (goodsAssortmentSerial.Substring(16, 2) == "21")
@@ -409,6 +413,10 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                         tmpData2.AddRange(GarraVio.GetBytesFromString(goodsAssortmentSerial.Substring(16, 15)));
                                         tmpData2.Add(29);
                                         tmpData2.AddRange(GarraVio.GetBytesFromString(goodsAssortmentSerial.Substring(31, goodsAssortmentSerial.Length-31)));
+                                    }
+                                    else
+                                    {
+                                        tmpData2.AddRange(GarraVio.GetBytesFromString(goodsAssortmentSerial.Substring(16)));
                                     }
                                 }
                                 else
@@ -450,15 +458,15 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 case 1:
                                     if ((CodeField92Position > 0) && (CodeField91Position > 0))
                                     {
-                                        // CodeField91Position is 1-based. Everything before it
-                                        // goes first, then the 10 characters starting at that
-                                        // position, then the last 6 characters of the code, each
-                                        // part separated by GS (29). For example, position 32 with
-                                        // MKCodeLength 44 sends characters 1..31, then 32..41,
-                                        // then 39..44.
+                                        // The positions are 1-based. Everything before field 91
+                                        // goes first, then the characters from field 91 up to
+                                        // field 92, then those from field 92 to MKCodeLength, each
+                                        // part separated by GS (29). For example, positions 32 and
+                                        // 42 with MKCodeLength 44 send characters 1..31, then
+                                        // 32..41, then 42..44.
                                         string MKCode_TMP_1 = MKCode_tag2000.Substring(0, (CodeField91Position - 1));
-                                        string MKCode_TMP_2 = MKCode_tag2000.Substring((CodeField91Position - 1), 10);
-                                        string MKCode_TMP_3 = MKCode_tag2000.Substring(MKCodeLength - 6, 6);
+                                        string MKCode_TMP_2 = MKCode_tag2000.Substring((CodeField91Position - 1), CodeField92Position - CodeField91Position);
+                                        string MKCode_TMP_3 = MKCode_tag2000.Substring(CodeField92Position - 1, MKCodeLength - CodeField92Position + 1);
                                         tmpData2.AddRange(GarraVio.GetBytesFromString(MKCode_TMP_1));
                                         tmpData2.Add(29);
                                         tmpData2.AddRange(GarraVio.GetBytesFromString(MKCode_TMP_2));
@@ -523,6 +531,13 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     if ( MKParser.ParseMK(MKCode_tag2000, true, 29) )
                                     {
                                         tmpData2.AddRange(GarraVio.GetBytesFromString(MKCode_tag2000));
+                                    }
+                                    else
+                                    {
+                                        res = new APIBaseResponse(3)
+                                        {
+                                            ErrorDescription = "Error in MK_Code, probably missing 0x1D <GS>"
+                                        };
                                     }
                                     break;
                                 case 255:
