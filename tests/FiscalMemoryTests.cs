@@ -77,6 +77,11 @@ namespace Tests
             Assert.Equal((p.FmCapacity - document, p.Fm30DaysKb), (memory.FM5YearsResource_NUM, memory.FM30DaysResource_Kb));
             Assert.Equal(0, ((APIFMStatusMCResponse)api.FMGetStatusMC("0000")).FMQuantityOfMC);
             Assert.Equal(Minute(p.FmRegistered), Minute(((APIFMNotificationsMCResponse)api.FMGetNotificationMC("0000")).FMDateTimeOfRecentNotification));
+            // a last document number past 16 bits; a refused OFD status keeps its type
+            p.DocumentNumber = 40000;
+            try { Assert.Equal(40000, ((APIFMStatusResponse)api.FMStatus("0000")).FMLastDocumentNumber); }
+            finally { p.DocumentNumber = document; }
+            Assert.Equal(258, Assert.IsType<APIFMOFDStatusResponse>(api.FMOfdStatus("9999")).ErrorCode);
         }
 
         [Fact]
@@ -198,6 +203,8 @@ namespace Tests
             var serial = api.PrintByManualCommand("1234", 0xE1, new List<byte> { 0x55 }) as APIFMSerialNumberResponse;
             Assert.Equal((2, p.FmSerial), (serial.OperatorCode, serial.FMSerialNumber));
             Assert.Equal(new byte[] { 0x01, 0x06, 0x00, 0xE1, 0x31, 0x32, 0x33, 0x34, 0x55 }, standIn.Last(0xE1).Take(9));
+            // a printer-info request the printer refuses carries the printer's error
+            Assert.Equal(258, Assert.IsType<APIPrinterInfoResponse>(api.PrintByManualCommand("9999", 0xFF, new List<byte>())).ErrorCode);
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Custom.Fiscal.RUSProtocolAPI;
 using Custom.Fiscal.RUSProtocolAPI.BeldaZa;
@@ -125,6 +126,15 @@ namespace Tests
             Assert.Equal(standIn.Printer.Session, storno.SessionNumber);
             Assert.Equal(standIn.Printer.DocumentNumber, storno.DocumentNumber);
             Assert.Equal(new long[] { 1000, 10000, 1 }, new[] { At(0x84, 0, 5), At(0x84, 5, 8), At(0x84, 13, 1) });
+            PayCash(10000000);
+        }
+
+        [Fact]
+        public void L19_ItemDiscountByManualCommandTellsTheReceiptsSessionAndDocument()
+        {
+            Sell(1000, 10000);
+            var discount = (APIItemModifierResponse)api.PrintByManualCommand("0000", 0x91, new List<byte>());
+            Assert.Equal((0, standIn.Printer.Total, standIn.Printer.Session, standIn.Printer.Receipt), (discount.ErrorCode, discount.SubtotalAmount, discount.SessionNumber, discount.DocumentNumber));
             PayCash(10000000);
         }
 

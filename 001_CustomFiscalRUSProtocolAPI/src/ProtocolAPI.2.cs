@@ -24,13 +24,13 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// printer reports a non-zero error, it sends command 0xD7 to read the last error and
         /// writes that code and text onto the response it already built. The configuration read and
         /// the log-level parse run before the try block, so a failure there reaches the caller as
-        /// an exception. From the port check onward, exceptions are only logged, and the caller
-        /// gets the response as it was last assigned.
+        /// an exception. From the port check onward, exceptions are logged, and the caller gets
+        /// the response as it was last assigned, carrying the protocol error.
         /// </summary>
         private APIBaseResponse SendCommandToPrinter(byte[] operatorPassword, BeldaZaRequestMessage requestMex, bool logenable)
         {
             // Starting value. It is returned unchanged when the echo matches no case in the
-            // switch, or when a failed send still yields a non-null reply message.
+            // switch.
             var response = new APIBaseResponse(0);
 
             // The configuration is opened from this assembly's own file location on every call. A
@@ -94,8 +94,8 @@ namespace Custom.Fiscal.RUSProtocolAPI
                             // ushort or byte, or as "True"/"False" for bool. Elements cast with
                             // (byte[]) or (byte) must hold exactly that runtime type, or the cast
                             // throws. Any such exception jumps to the catch below. The caller then
-                            // gets the object this case created, partly filled and still marked
-                            // NoError, and the last-error follow-up does not run.
+                            // gets the object this case created, partly filled and marked with the
+                            // protocol error, and the last-error follow-up does not run.
                             switch (responseMex.CommandEco)
                             {
                                 // These echoes carry nothing except the operator code. They all
@@ -290,7 +290,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                         (response as APIItemModifierResponse).SubtotalAmount = long.Parse(responseMex.Data[1].ToString());
                                         (response as APIItemModifierResponse).CurrentDiscountAmount = long.Parse(responseMex.Data[2].ToString());
                                         (response as APIItemModifierResponse).CurrentAddOnAmount = long.Parse(responseMex.Data[3].ToString());
-                                        (response as APIEntryReverseResponse).SessionNumber = int.Parse(responseMex.Data[4].ToString());
+                                        (response as APIItemModifierResponse).SessionNumber = int.Parse(responseMex.Data[4].ToString());
                                         (response as APIItemModifierResponse).DocumentNumber = int.Parse(responseMex.Data[5].ToString());
                                     }
                                     break;
@@ -368,10 +368,10 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                         (response as APIFMStatusResponse).FMShiftStatus = int.Parse((response as APIFMStatusResponse).FMData[3].ToString());
                                         (response as APIFMStatusResponse).FMFlagsandWarnings = int.Parse((response as APIFMStatusResponse).FMData[4].ToString());
                                         (response as APIFMStatusResponse).FMNumber = GarraVio.GetUnicodeStringFromBytes((response as APIFMStatusResponse).FMData.Skip(10).Take(16).ToArray());
-                                        (response as APIFMStatusResponse).FMLastDocumentNumber = BitConverter.ToInt16((response as APIFMStatusResponse).FMData.Skip(26).Take(4).ToArray(), 0);
-                                        // Bytes 26 to 29 are taken, but ToInt16 reads only the
-                                        // first two, in machine byte order (little-endian on
-                                        // x86/x64). 0x34 0x12 gives 0x1234 = 4660.
+                                        (response as APIFMStatusResponse).FMLastDocumentNumber = BitConverter.ToInt32((response as APIFMStatusResponse).FMData.Skip(26).Take(4).ToArray(), 0);
+                                        // Bytes 26 to 29 are read as one 32-bit number, in machine
+                                        // byte order (little-endian on x86/x64). 0x34 0x12 0x00
+                                        // 0x00 gives 0x1234 = 4660.
                                         int day = Convert.ToInt32((response as APIFMStatusResponse).FMData[7]);
                                         int month = Convert.ToInt32((response as APIFMStatusResponse).FMData[6]);
                                         // Years are stored as an offset from 2000, so 0x18 (24)
@@ -444,7 +444,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                         (response as APIFMOFDStatusResponse).FMFirstFDDateToTransmition = new DateTime(year, month, day, hour, minute, 0);
                                         break;
                                     }
-                                    response = new APIFMStatusResponse(responseMex.ErrorCode);
+                                    response = new APIFMOFDStatusResponse(responseMex.ErrorCode);
                                     break;
                                 case 0xEC:
                                     if (responseMex.Data.Length >= 2)
@@ -551,16 +551,15 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     if (responseMex.Data.Length >= 2)
                                     {
                                         // Layout of FMData: [0] transmission state, [1..2] queue
-                                        // count (Int16), [3..6] taken for the last notification
-                                        // number but read as Int16 from [3..4], [7..11] date and
-                                        // time, [12] fill percentage. At least 13 bytes are
-                                        // needed.
+                                        // count (Int16), [3..6] the last notification number
+                                        // (Int32), [7..11] date and time, [12] fill percentage.
+                                        // At least 13 bytes are needed.
                                         response = new APIFMNotificationsMCResponse(GlobalConst.E_SUCCESS);
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
                                         (response as APIFMNotificationsMCResponse).FMData = (byte[])responseMex.Data[1];
                                         (response as APIFMNotificationsMCResponse).FMStateOfMCNotificationsTransmission = int.Parse((response as APIFMNotificationsMCResponse).FMData[0].ToString());
                                         (response as APIFMNotificationsMCResponse).FMQuantityOfNotificationsinQueue = BitConverter.ToInt16((response as APIFMNotificationsMCResponse).FMData.Skip(1).Take(2).ToArray(), 0);
-                                        (response as APIFMNotificationsMCResponse).FMFNumberOfRecentNotification = BitConverter.ToInt16((response as APIFMNotificationsMCResponse).FMData.Skip(3).Take(4).ToArray(), 0);
+                                        (response as APIFMNotificationsMCResponse).FMFNumberOfRecentNotification = BitConverter.ToInt32((response as APIFMNotificationsMCResponse).FMData.Skip(3).Take(4).ToArray(), 0);
                                         (response as APIFMNotificationsMCResponse).FMPercentageOfNotoficationAreaFilling = int.Parse((response as APIFMNotificationsMCResponse).FMData[12].ToString());
                                         // Here the date runs year, month, day from byte 7. The
                                         // 0xf0, 0xf2 and 0xf4 replies store day, month, year
@@ -1240,7 +1239,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                         // at [13] and three long counters at [14] to [16]. The
                                         // third also reads NumberOfOperators at [17].
                                         response = new APIPrinterInfoResponse(GlobalConst.E_SUCCESS);
-                                        if (responseMex.Data.Length <= 12)
+                                        if (responseMex.Data.Length == 13)
                                         {
                                             response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
                                             (response as APIPrinterInfoResponse).Model = responseMex.Data[1].ToString();
@@ -1258,6 +1257,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                         }
                                         else if (responseMex.Data.Length >= 14 && responseMex.Data.Length < 18)
                                         {
+                                            response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
                                             (response as APIPrinterInfoResponse).Model = responseMex.Data[1].ToString();
                                             (response as APIPrinterInfoResponse).Version = responseMex.Data[2].ToString();
                                             (response as APIPrinterInfoResponse).VersionMD5 = responseMex.Data[13].ToString();
@@ -1277,6 +1277,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                         }
                                         else if (responseMex.Data.Length >= 18)
                                         {
+                                            response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
                                             (response as APIPrinterInfoResponse).Model = responseMex.Data[1].ToString();
                                             (response as APIPrinterInfoResponse).Version = responseMex.Data[2].ToString();
                                             (response as APIPrinterInfoResponse).VersionMD5 = responseMex.Data[13].ToString();
@@ -1301,8 +1302,8 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     response = new APIDiskInfoResponse(GlobalConst.E_SUCCESS);
                                     // VolumeFreeKb is bytes per sector × sectors per cluster ×
                                     // free clusters ÷ 1024: 512 × 8 × 10000 / 1024 = 40000. The
-                                    // product is computed in int before the division, so free
-                                    // space of 2 GiB or more overflows before it is divided.
+                                    // product is computed in 64 bits before the division, so free
+                                    // space of 2 GiB or more does not overflow.
                                     if (responseMex.Data.Length >= 7)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -1312,7 +1313,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                         (response as APIDiskInfoResponse).BytesPerSectors = int.Parse(responseMex.Data[4].ToString());
                                         (response as APIDiskInfoResponse).RootDirectories = int.Parse(responseMex.Data[5].ToString());
                                         (response as APIDiskInfoResponse).FileSystemType = int.Parse(responseMex.Data[6].ToString());
-                                        (response as APIDiskInfoResponse).VolumeFreeKb = int.Parse(responseMex.Data[4].ToString()) * int.Parse(responseMex.Data[3].ToString()) * int.Parse(responseMex.Data[2].ToString()) / 1024;
+                                        (response as APIDiskInfoResponse).VolumeFreeKb = (int)((long)int.Parse(responseMex.Data[4].ToString()) * int.Parse(responseMex.Data[3].ToString()) * int.Parse(responseMex.Data[2].ToString()) / 1024);
                                     }
                                     break;
                                 case 0x26:
@@ -1530,12 +1531,13 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 return CreateErrorResponse(requestMex.Command);
                             }
                             // A failed exchange with a non-null reply is logged, except for 0x4C
-                            // and 0x4D. The method then returns whatever response holds at that
-                            // point.
+                            // and 0x4D. The caller then gets the protocol error for the requested
+                            // command.
                             if (requestMex.Command != 0x4d && requestMex.Command != 0x4C)
                             {
                                 AppLog.LogMessageOnFile("SendCommandToPrinter -> {0}", responseMex.ErrorCode);
                             }
+                            response = CreateErrorResponse(requestMex.Command, new APIBaseResponse(GlobalConst.E_PROTOCOL_ERROR) { ErrorDescription = sendOperationresult.Message });
                         }
                     }
                     else
@@ -1547,9 +1549,11 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 }
                 catch (Exception ex)
                 {
-                    // The exception is only logged. Execution falls through to return response as
-                    // it stood when the exception was thrown.
+                    // The exception is logged. Execution falls through to return response as it
+                    // stood when the exception was thrown, carrying the protocol error.
                     AppLog.LogMessageOnFile(ex);
+                    response.ErrorCode = GlobalConst.E_PROTOCOL_ERROR;
+                    response.ErrorDescription = ex.Message;
                 }
             }
             return response;

@@ -21,7 +21,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// echoed in the reply. When the printer reports a non-zero error code, a GET_LAST_ERROR
         /// request follows, and its code and description are written onto that response. Any
         /// exception inside the exchange or the parsing is logged, and the response assigned before
-        /// the throw is returned.
+        /// the throw is returned with the protocol error.
         /// </summary>
         private APIBaseResponse SendCommandToPrinter(byte[] operatorPassword, BeldaZaRequestMessage requestMex)
         {
@@ -312,7 +312,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                         (response as APIItemModifierResponse).SubtotalAmount = long.Parse(responseMex.Data[1].ToString());
                                         (response as APIItemModifierResponse).CurrentDiscountAmount = long.Parse(responseMex.Data[2].ToString());
                                         (response as APIItemModifierResponse).CurrentAddOnAmount = long.Parse(responseMex.Data[3].ToString());
-                                        (response as APIEntryReverseResponse).SessionNumber = int.Parse(responseMex.Data[4].ToString());
+                                        (response as APIItemModifierResponse).SessionNumber = int.Parse(responseMex.Data[4].ToString());
                                         (response as APIItemModifierResponse).DocumentNumber = int.Parse(responseMex.Data[5].ToString());
                                     }
                                     break;
@@ -374,8 +374,8 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                         APIFMStatusResponse fmStatus = new APIFMStatusResponse((int)GlobalConst.E_SUCCESS);
                                         // The response is assigned before the block is sliced. If
                                         // a slice or a date throws, the caught exception leaves a
-                                        // partly filled status object as the result, still
-                                        // carrying NO_ERROR.
+                                        // partly filled status object as the result, carrying the
+                                        // protocol error.
                                         response = fmStatus;
                                         fmStatus.OperatorCode = int.Parse(responseMex.Data[0].ToString());
                                         fmStatus.FMData = (byte[])responseMex.Data[1];
@@ -389,10 +389,10 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                         // 16-byte number, and offset 26 onward the last document
                                         // number.
                                         fmStatus.FMNumber = GarraVio.GetUnicodeStringFromBytes(fmStatus.FMData.Skip(10).Take(16).ToArray());
-                                        // Only the first two of the four bytes taken feed ToInt16.
+                                        // The four bytes taken are read as a 32-bit number.
                                         // BitConverter uses machine byte order, which is
-                                        // little-endian on Windows, so bytes 2C 01 give 300.
-                                        fmStatus.FMLastDocumentNumber = BitConverter.ToInt16(fmStatus.FMData.Skip(26).Take(4).ToArray(), 0);
+                                        // little-endian on Windows, so bytes 2C 01 00 00 give 300.
+                                        fmStatus.FMLastDocumentNumber = BitConverter.ToInt32(fmStatus.FMData.Skip(26).Take(4).ToArray(), 0);
                                         // The year byte is an offset from 2000, so 24 means 2024.
                                         // Seconds are always 0. A month or day of 0 makes the
                                         // DateTime constructor throw ArgumentOutOfRangeException.
@@ -459,7 +459,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     else
                                     {
-                                        response = new APIFMStatusResponse(responseMex.ErrorCode);
+                                        response = new APIFMOFDStatusResponse(responseMex.ErrorCode);
                                     }
                                     break;
                                 case 236:
@@ -585,7 +585,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                         // offsets 7 to 11, and the fill percentage at offset 12.
                                         fmNotificationsMC.FMStateOfMCNotificationsTransmission = fmNotificationsMC.FMData[0];
                                         fmNotificationsMC.FMQuantityOfNotificationsinQueue = BitConverter.ToInt16(fmNotificationsMC.FMData.Skip(1).Take(2).ToArray(), 0);
-                                        fmNotificationsMC.FMFNumberOfRecentNotification = BitConverter.ToInt16(fmNotificationsMC.FMData.Skip(3).Take(4).ToArray(), 0);
+                                        fmNotificationsMC.FMFNumberOfRecentNotification = BitConverter.ToInt32(fmNotificationsMC.FMData.Skip(3).Take(4).ToArray(), 0);
                                         fmNotificationsMC.FMPercentageOfNotoficationAreaFilling = fmNotificationsMC.FMData[12];
                                         fmNotificationsMC.FMDateTimeOfRecentNotification = new DateTime(2000 + fmNotificationsMC.FMData[7], fmNotificationsMC.FMData[8], fmNotificationsMC.FMData[9], fmNotificationsMC.FMData[10], fmNotificationsMC.FMData[11], 0);
                                     }
@@ -1196,11 +1196,11 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                         response = new APIPrinterInfoResponse((int)GlobalConst.E_SUCCESS);
                                         APIPrinterInfoResponse printerInfo = response as APIPrinterInfoResponse;
                                         int infoLength = responseMex.Data.Length;
-                                        if (infoLength <= 12)
+                                        if (infoLength >= 1)
                                         {
                                             printerInfo.OperatorCode = int.Parse(responseMex.Data[0].ToString());
                                         }
-                                        if (infoLength <= 12 || infoLength >= 14)
+                                        if (infoLength >= 14)
                                         {
                                             printerInfo.Model = responseMex.Data[1].ToString();
                                             printerInfo.Version = responseMex.Data[2].ToString();
@@ -1384,6 +1384,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                             {
                                 AppLog.LogMessageOnFile("SendCommandToPrinter -> {0}", responseMex.ErrorCode);
                             }
+                            response = CreateErrorResponse(requestMex.Command, new APIBaseResponse(GlobalConst.E_PROTOCOL_ERROR) { ErrorDescription = operationResult.Message });
                         }
                     }
                     else
@@ -1396,8 +1397,11 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 catch (Exception ex)
                 {
                     // Parse or cast errors from the switch end up here. The response keeps
-                    // whatever the switch or the follow-up last assigned.
+                    // whatever the switch or the follow-up last assigned, and carries the
+                    // protocol error instead of NO_ERROR.
                     AppLog.LogMessageOnFile(ex);
+                    response.ErrorCode = GlobalConst.E_PROTOCOL_ERROR;
+                    response.ErrorDescription = ex.Message;
                 }
             }
 

@@ -1,4 +1,4 @@
-// Stand-in for the fiscal printer, for tests and tries: receipts: items, storno, marking codes, closing (0x80-0x85, 0x93).
+// Stand-in for the fiscal printer, for tests and tries: receipts: items, storno, marking codes, closing (0x80-0x85, 0x93), item discount (0x91).
 // A receipt opens with its first item as the next document; amounts are in kopecks, quantities in
 // thousandths (amount × quantity / 1000 is added to the total). The country code before the
 // quantity is taken as three bytes. Bit 39 of the quantity (the library's extended-quantity flag)
@@ -43,6 +43,14 @@ namespace Stubs
                     if (Receipt == 0) throw new Refusal(0x0104, "Чек не открыт");
                     Total -= BitConverter.ToInt64(args, 5) * BitConverter.ToInt64(args.Take(5).Concat(new byte[3]).ToArray(), 0) / 1000;
                     reply.Write(Total);
+                    reply.Write((short)Session);
+                    reply.Write((short)Receipt);
+                    return true;
+                case 0x91:  // discount or add-on on an item (none applied here): i64 subtotal, i64 discount, i64 add-on, i16 session, i16 document
+                    if (Receipt == 0) throw new Refusal(0x0104, "Чек не открыт");
+                    reply.Write(Total);
+                    reply.Write(0L);
+                    reply.Write(0L);
                     reply.Write((short)Session);
                     reply.Write((short)Receipt);
                     return true;
