@@ -24,8 +24,8 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// printer reports a non-zero error, it sends command 0xD7 to read the last error and
         /// writes that code and text onto the response it already built. The configuration read and
         /// the log-level parse run before the try block, so a failure there reaches the caller as
-        /// an exception. From the port check onward, exceptions are logged, and the caller gets
-        /// the response as it was last assigned, carrying the protocol error.
+        /// an exception. From the port check onward, exceptions are only logged, and the caller
+        /// gets the response as it was last assigned.
         /// </summary>
         private APIBaseResponse SendCommandToPrinter(byte[] operatorPassword, BeldaZaRequestMessage requestMex, bool logenable)
         {
@@ -94,8 +94,8 @@ namespace Custom.Fiscal.RUSProtocolAPI
                             // ushort or byte, or as "True"/"False" for bool. Elements cast with
                             // (byte[]) or (byte) must hold exactly that runtime type, or the cast
                             // throws. Any such exception jumps to the catch below. The caller then
-                            // gets the object this case created, partly filled and marked with the
-                            // protocol error, and the last-error follow-up does not run.
+                            // gets the object this case created, partly filled and still marked
+                            // NoError, and the last-error follow-up does not run.
                             switch (responseMex.CommandEco)
                             {
                                 // These echoes carry nothing except the operator code. They all
@@ -1549,11 +1549,9 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 }
                 catch (Exception ex)
                 {
-                    // The exception is logged. Execution falls through to return response as it
-                    // stood when the exception was thrown, carrying the protocol error.
+                    // The exception is only logged. Execution falls through to return response as
+                    // it stood when the exception was thrown.
                     AppLog.LogMessageOnFile(ex);
-                    response.ErrorCode = GlobalConst.E_PROTOCOL_ERROR;
-                    response.ErrorDescription = ex.Message;
                 }
             }
             return response;

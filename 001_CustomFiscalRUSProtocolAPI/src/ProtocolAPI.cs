@@ -21,7 +21,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// echoed in the reply. When the printer reports a non-zero error code, a GET_LAST_ERROR
         /// request follows, and its code and description are written onto that response. Any
         /// exception inside the exchange or the parsing is logged, and the response assigned before
-        /// the throw is returned with the protocol error.
+        /// the throw is returned.
         /// </summary>
         private APIBaseResponse SendCommandToPrinter(byte[] operatorPassword, BeldaZaRequestMessage requestMex)
         {
@@ -374,8 +374,8 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                         APIFMStatusResponse fmStatus = new APIFMStatusResponse((int)GlobalConst.E_SUCCESS);
                                         // The response is assigned before the block is sliced. If
                                         // a slice or a date throws, the caught exception leaves a
-                                        // partly filled status object as the result, carrying the
-                                        // protocol error.
+                                        // partly filled status object as the result, still
+                                        // carrying NO_ERROR.
                                         response = fmStatus;
                                         fmStatus.OperatorCode = int.Parse(responseMex.Data[0].ToString());
                                         fmStatus.FMData = (byte[])responseMex.Data[1];
@@ -1397,11 +1397,8 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 catch (Exception ex)
                 {
                     // Parse or cast errors from the switch end up here. The response keeps
-                    // whatever the switch or the follow-up last assigned, and carries the
-                    // protocol error instead of NO_ERROR.
+                    // whatever the switch or the follow-up last assigned.
                     AppLog.LogMessageOnFile(ex);
-                    response.ErrorCode = GlobalConst.E_PROTOCOL_ERROR;
-                    response.ErrorDescription = ex.Message;
                 }
             }
 
