@@ -230,9 +230,6 @@ namespace Custom.Fiscal.RUSProtocolAPI.PrinterCodePages
         public static byte[] GetBytesFromLengthPrefixedStringWithStyle(int font, string text)
         {
             List<byte> byteList = new List<byte>();
-            // The prefix counts the bytes written below: the font byte only for fonts 1-5 and
-            // 10-13, and nothing for an empty text.
-            byteList.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray((short)(string.IsNullOrEmpty(text) ? 0 : text.Length + ((font > 0 && font < 6) || (font >= 10 && font <= 13) ? 1 : 0)), 2));
             if (!string.IsNullOrEmpty(text))
             {
                 char[] charList = text.ToCharArray();
@@ -274,14 +271,13 @@ namespace Custom.Fiscal.RUSProtocolAPI.PrinterCodePages
                 }
             }
 
+            // The 2-byte prefix counts the bytes written after it.
+            byteList.InsertRange(0, BeldaZaProtocolParser.ConvertIntToByteArray((short)byteList.Count, 2));
             return byteList.ToArray();
         }
         public static byte[] GetBytesFromLengthPrefixedStringWithSizeAndStyle(int size, int style, string text)
         {
             List<byte> byteList = new List<byte>();
-            // The prefix counts the bytes written below: the size byte, the style byte only for
-            // styles 10-13, and nothing for an empty text.
-            byteList.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray((short)(string.IsNullOrEmpty(text) ? 0 : text.Length + (style >= 10 && style <= 13 ? 2 : 1)), 2));
             if (!string.IsNullOrEmpty(text))
             {
                 char[] charList = text.ToCharArray();
@@ -317,6 +313,8 @@ namespace Custom.Fiscal.RUSProtocolAPI.PrinterCodePages
                 }
             }
 
+            // The 2-byte prefix counts the bytes written after it.
+            byteList.InsertRange(0, BeldaZaProtocolParser.ConvertIntToByteArray((short)byteList.Count, 2));
             return byteList.ToArray();
         }
 
