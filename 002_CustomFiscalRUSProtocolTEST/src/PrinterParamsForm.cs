@@ -17,10 +17,13 @@ namespace Custom.Fiscal.RUSProtocolTEST
         /// three paths. A model containing "302" with a paper width label containing "60" takes its
         /// images by name through makeBitmap. Any other "302" paper width, and every other model,
         /// take images straight from the project resources. Every path assigns all eight image
-        /// slots before MakePreview, so no image chosen on an earlier click is reused.
+        /// slots before MakePreview, so no image chosen on an earlier click is reused; the earlier
+        /// click's images are released first.
         /// </summary>
         private void buttonPreviewCheck_Click(object sender, EventArgs e)
         {
+            foreach (Bitmap part in new[] { fiscImg, headerImg, saleLine1Img, saleLine2Img, saleLine3Img, saleLine4Img, bodyImg, footerImg }) { part?.Dispose(); }
+
             // Regex.IsMatch finds the pattern anywhere in the string, so any model name with "302"
             // inside it takes this path, not only an exact "302". The pattern has no special
             // characters, so it works as a plain substring test.
