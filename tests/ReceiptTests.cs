@@ -75,7 +75,7 @@ namespace Tests
         {
             string scan = Code.Replace(GS, "");  // as scanned: group 91 at position 32, group 92 at 38
             byte[] Bytes(string s) => s.Select(c => (byte)c).ToArray();
-            // the overloads in ProtocolAPI.4 (sale), .5 (purchase) and .6 (sale return)
+            // the overloads in ProtocolAPI.PrintRecItem (sale), .PrintRecItemNoOism (purchase) and .PrintRecItemExtQuantity (sale return)
             var items = new (byte cmd, Func<string, CodeOfGoodsEnum, string, int, string, APIBaseResponse> send)[]
             {
                 (0x80, (country, goods, serial, type, code) => api.PrintRecItem("0000", ReceiptItemTypeEnum.Sale, false, false, true, false, false, Full, Goods, country, 1000, 100, 0, 1, 0, 0, 0, "Хлеб", "", goods, "", serial, "", false, 0, 0, 0, false, false, false, type, code.Length, code, 0, 0, 0, 0, 0, 0, "", Day, "", "")),
@@ -104,7 +104,7 @@ namespace Tests
                 Assert.Equal(3, items[cmd - 0x80].send("643", CodeOfGoodsEnum.MK, "", 5, "ABC").ErrorCode);
                 Assert.Same(last, standIn.Last(cmd));
             }
-            // types 3 and 4 in ProtocolAPI.4: the length byte counts what is written, and a code without
+            // types 3 and 4 in ProtocolAPI.PrintRecItem: the length byte counts what is written, and a code without
             // group 92, or without 91 where it is looked for, goes out whole
             Assert.Equal(0, items[0].send("643", CodeOfGoodsEnum.MK, "", 3, scan).ErrorCode);
             Assert.True(Sent(0x80, new byte[] { 0x33, 3, (byte)Code.Length }.Concat(CodeBytes).Concat(new byte[] { 0 }).ToArray()));
