@@ -63,9 +63,9 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
         /// CashierName and QRcode stay null.
         /// </summary>
         public APICheckClosingResponse(APIBaseResponse baseResponse)
-            : base(99)
+            : base(GlobalConst.E_GENERIC_ERROR)
         {
-            this.ErrorCode = (baseResponse == null ? 99 : baseResponse.ErrorCode);
+            this.ErrorCode = (baseResponse == null ? GlobalConst.E_GENERIC_ERROR : baseResponse.ErrorCode);
             this.ErrorDescription = (baseResponse == null ? string.Empty : baseResponse.ErrorDescription);
         }
         #endregion CTOR

@@ -38,9 +38,9 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
         /// stay 0.
         /// </summary>
         public APIDWResponse(APIBaseResponse baseResponse)
-            : base(99)
+            : base(GlobalConst.E_GENERIC_ERROR)
         {
-            this.ErrorCode = (baseResponse == null ? 99 : baseResponse.ErrorCode);
+            this.ErrorCode = (baseResponse == null ? GlobalConst.E_GENERIC_ERROR : baseResponse.ErrorCode);
             this.ErrorDescription = (baseResponse == null ? string.Empty : baseResponse.ErrorDescription);
         }
         #endregion CTOR

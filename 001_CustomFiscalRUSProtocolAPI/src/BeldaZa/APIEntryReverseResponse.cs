@@ -15,9 +15,9 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
         /// Copies the error state of another response. A null source yields error code 99 and an
         /// empty description.
         /// </summary>
-        public APIEntryReverseResponse(APIBaseResponse baseResponse) : base(99)
+        public APIEntryReverseResponse(APIBaseResponse baseResponse) : base(GlobalConst.E_GENERIC_ERROR)
         {
-            ErrorCode = baseResponse == null ? 99 : baseResponse.ErrorCode;
+            ErrorCode = baseResponse == null ? GlobalConst.E_GENERIC_ERROR : baseResponse.ErrorCode;
             ErrorDescription = baseResponse == null ? String.Empty : baseResponse.ErrorDescription;
         }
 

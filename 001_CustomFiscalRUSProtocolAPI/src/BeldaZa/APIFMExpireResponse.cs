@@ -15,9 +15,9 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
         /// <summary>
         /// A null baseResponse leaves ErrorCode 99 and an empty ErrorDescription.
         /// </summary>
-        public APIFMExpireResponse(APIBaseResponse baseResponse) : base(99)
+        public APIFMExpireResponse(APIBaseResponse baseResponse) : base(GlobalConst.E_GENERIC_ERROR)
         {
-            ErrorCode = baseResponse == null ? 99 : baseResponse.ErrorCode;
+            ErrorCode = baseResponse == null ? GlobalConst.E_GENERIC_ERROR : baseResponse.ErrorCode;
             ErrorDescription = baseResponse == null ? String.Empty : baseResponse.ErrorDescription;
         }
 

@@ -14,9 +14,9 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
         /// <summary>
         /// A null baseResponse leaves ErrorCode 99 and an empty ErrorDescription.
         /// </summary>
-        public APIFMGetFormatResponse(APIBaseResponse baseResponse) : base(99)
+        public APIFMGetFormatResponse(APIBaseResponse baseResponse) : base(GlobalConst.E_GENERIC_ERROR)
         {
-            ErrorCode = baseResponse == null ? 99 : baseResponse.ErrorCode;
+            ErrorCode = baseResponse == null ? GlobalConst.E_GENERIC_ERROR : baseResponse.ErrorCode;
             ErrorDescription = baseResponse == null ? String.Empty : baseResponse.ErrorDescription;
         }
 

@@ -16,9 +16,9 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
         /// Copies the error state from baseResponse. A null source yields error code 99 and an
         /// empty description, so callers never need a null check on ErrorDescription.
         /// </summary>
-        public APIFMNotificationsMCResponse(APIBaseResponse baseResponse) : base(99)
+        public APIFMNotificationsMCResponse(APIBaseResponse baseResponse) : base(GlobalConst.E_GENERIC_ERROR)
         {
-            ErrorCode = baseResponse == null ? 99 : baseResponse.ErrorCode;
+            ErrorCode = baseResponse == null ? GlobalConst.E_GENERIC_ERROR : baseResponse.ErrorCode;
             ErrorDescription = baseResponse == null ? String.Empty : baseResponse.ErrorDescription;
         }
         

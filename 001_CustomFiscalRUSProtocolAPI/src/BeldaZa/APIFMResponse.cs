@@ -15,9 +15,9 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
         /// <summary>
         /// Copies only the error state from another response; FMData stays null.
         /// </summary>
-        public APIFMResponse(APIBaseResponse baseResponse) : base(99)
+        public APIFMResponse(APIBaseResponse baseResponse) : base(GlobalConst.E_GENERIC_ERROR)
         {
-            ErrorCode = baseResponse == null ? 99 : baseResponse.ErrorCode;
+            ErrorCode = baseResponse == null ? GlobalConst.E_GENERIC_ERROR : baseResponse.ErrorCode;
             ErrorDescription = baseResponse == null ? String.Empty : baseResponse.ErrorDescription;
         }
 

@@ -16,9 +16,9 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
         /// Copies the error state of another response. A null source gives error code 99 and an
         /// empty description, which keeps this constructor from throwing on a failed lower call.
         /// </summary>
-        public APIFMStatusMCResponse(APIBaseResponse baseResponse) : base(99)
+        public APIFMStatusMCResponse(APIBaseResponse baseResponse) : base(GlobalConst.E_GENERIC_ERROR)
         {
-            ErrorCode = baseResponse == null ? 99 : baseResponse.ErrorCode;
+            ErrorCode = baseResponse == null ? GlobalConst.E_GENERIC_ERROR : baseResponse.ErrorCode;
             ErrorDescription = baseResponse == null ? String.Empty : baseResponse.ErrorDescription;
         }
 

@@ -16,9 +16,9 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
         /// A null baseResponse leaves ErrorCode 99 and an empty ErrorDescription. The other fields
         /// stay at their defaults, so FMNumber stays null.
         /// </summary>
-        public APIFMStatusResponse(APIBaseResponse baseResponse) : base(99)
+        public APIFMStatusResponse(APIBaseResponse baseResponse) : base(GlobalConst.E_GENERIC_ERROR)
         {
-            ErrorCode = baseResponse == null ? 99 : baseResponse.ErrorCode;
+            ErrorCode = baseResponse == null ? GlobalConst.E_GENERIC_ERROR : baseResponse.ErrorCode;
             ErrorDescription = baseResponse == null ? String.Empty : baseResponse.ErrorDescription;
         }
 

@@ -17,9 +17,9 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
         /// A null baseResponse leaves ErrorCode 99 and an empty ErrorDescription. The enum fields
         /// stay at their zero value.
         /// </summary>
-        public APIGetCommunicationConfigurationResponse(APIBaseResponse baseResponse) : base(99)
+        public APIGetCommunicationConfigurationResponse(APIBaseResponse baseResponse) : base(GlobalConst.E_GENERIC_ERROR)
         {
-            ErrorCode = baseResponse == null ? 99 : baseResponse.ErrorCode;
+            ErrorCode = baseResponse == null ? GlobalConst.E_GENERIC_ERROR : baseResponse.ErrorCode;
             ErrorDescription = baseResponse == null ? String.Empty : baseResponse.ErrorDescription;
         }
 

@@ -17,9 +17,9 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
         /// A null baseResponse leaves ErrorCode 99 and an empty ErrorDescription. All words stay 0,
         /// so every derived size is 0 and every half-height flag is false.
         /// </summary>
-        public APIGetECRFontSettings(APIBaseResponse baseResponse) : base(99)
+        public APIGetECRFontSettings(APIBaseResponse baseResponse) : base(GlobalConst.E_GENERIC_ERROR)
         {
-            ErrorCode = baseResponse == null ? 99 : baseResponse.ErrorCode;
+            ErrorCode = baseResponse == null ? GlobalConst.E_GENERIC_ERROR : baseResponse.ErrorCode;
             ErrorDescription = baseResponse == null ? String.Empty : baseResponse.ErrorDescription;
         }
         public UInt32 FontSizeGroup1

@@ -17,9 +17,9 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
         /// A null baseResponse leaves ErrorCode 99 and an empty ErrorDescription.
         /// OFDBitConfiguration stays 0, so every flag reads false.
         /// </summary>
-        public APIGetOFDConfigurationResponse(APIBaseResponse baseResponse) : base(99)
+        public APIGetOFDConfigurationResponse(APIBaseResponse baseResponse) : base(GlobalConst.E_GENERIC_ERROR)
         {
-            ErrorCode = baseResponse == null ? 99 : baseResponse.ErrorCode;
+            ErrorCode = baseResponse == null ? GlobalConst.E_GENERIC_ERROR : baseResponse.ErrorCode;
             ErrorDescription = baseResponse == null ? String.Empty : baseResponse.ErrorDescription;
         }
 

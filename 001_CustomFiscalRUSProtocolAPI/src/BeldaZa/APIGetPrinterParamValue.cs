@@ -14,9 +14,9 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
         /// empty description, and no setting bytes are taken over.
         /// </summary>
         public APIGetPrinterParamValue(APIBaseResponse baseResponse)
-            : base(99)
+            : base(GlobalConst.E_GENERIC_ERROR)
         {
-            ErrorCode = baseResponse == null ? 99 : baseResponse.ErrorCode;
+            ErrorCode = baseResponse == null ? GlobalConst.E_GENERIC_ERROR : baseResponse.ErrorCode;
             ErrorDescription = baseResponse == null ? string.Empty : baseResponse.ErrorDescription;
         }
 

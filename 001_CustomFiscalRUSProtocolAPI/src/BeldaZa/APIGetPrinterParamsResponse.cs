@@ -14,11 +14,11 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
 		/// Copies the result of a failed or generic call. A null baseResponse yields error code 99
 		/// and an empty description, so callers always get a non-null description.
 		/// </summary>
-		public APIGetPrinterParamsResponse(APIBaseResponse baseResponse) : base(99)
+		public APIGetPrinterParamsResponse(APIBaseResponse baseResponse) : base(GlobalConst.E_GENERIC_ERROR)
 		{
-			// base(99) runs first, so these assignments overwrite it; 99 survives only when
+			// The base constructor sets 99 first, so these assignments overwrite it; 99 survives only when
 			// baseResponse is null.
-			ErrorCode = baseResponse == null ? 99 : baseResponse.ErrorCode;
+			ErrorCode = baseResponse == null ? GlobalConst.E_GENERIC_ERROR : baseResponse.ErrorCode;
 			ErrorDescription = baseResponse == null ? string.Empty : baseResponse.ErrorDescription;
 		}
 

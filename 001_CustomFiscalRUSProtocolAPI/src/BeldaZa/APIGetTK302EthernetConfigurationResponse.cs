@@ -13,9 +13,9 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
 		/// <summary>
 		/// A null baseResponse yields error code 99 and an empty description.
 		/// </summary>
-		public APIGetTK302EthernetConfigurationResponse(APIBaseResponse baseResponse) : base(99)
+		public APIGetTK302EthernetConfigurationResponse(APIBaseResponse baseResponse) : base(GlobalConst.E_GENERIC_ERROR)
 		{
-			ErrorCode = baseResponse == null ? 99 : baseResponse.ErrorCode;
+			ErrorCode = baseResponse == null ? GlobalConst.E_GENERIC_ERROR : baseResponse.ErrorCode;
 			ErrorDescription = baseResponse == null ? string.Empty : baseResponse.ErrorDescription;
 		}
 

@@ -16,11 +16,11 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
         /// Copies only the error code and description from an earlier response. If baseResponse is
         /// null, the code stays 99 and the description is empty. The totals stay at zero.
         /// </summary>
-        public APIGrandTotalStatusResponse(APIBaseResponse baseResponse) : base(99)
+        public APIGrandTotalStatusResponse(APIBaseResponse baseResponse) : base(GlobalConst.E_GENERIC_ERROR)
         {
-            // Reassigned even though base(99) already ran, so the passed response's code replaces
+            // Reassigned even though the base constructor already set 99, so the passed response's code replaces
             // 99.
-            this.ErrorCode = baseResponse == null ? 99 : baseResponse.ErrorCode;
+            this.ErrorCode = baseResponse == null ? GlobalConst.E_GENERIC_ERROR : baseResponse.ErrorCode;
             this.ErrorDescription = baseResponse == null ? string.Empty : baseResponse.ErrorDescription;
         }
 

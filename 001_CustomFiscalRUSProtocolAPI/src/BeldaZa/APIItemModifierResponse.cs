@@ -15,9 +15,9 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
         /// A null baseResponse leaves error code 99 with an empty description and all amounts at
         /// zero.
         /// </summary>
-        public APIItemModifierResponse(APIBaseResponse baseResponse) : base(99)
+        public APIItemModifierResponse(APIBaseResponse baseResponse) : base(GlobalConst.E_GENERIC_ERROR)
         {
-            this.ErrorCode = baseResponse == null ? 99 : baseResponse.ErrorCode;
+            this.ErrorCode = baseResponse == null ? GlobalConst.E_GENERIC_ERROR : baseResponse.ErrorCode;
             this.ErrorDescription = baseResponse == null ? string.Empty : baseResponse.ErrorDescription;
         }
 

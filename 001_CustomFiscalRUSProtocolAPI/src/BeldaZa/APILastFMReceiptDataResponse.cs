@@ -13,9 +13,9 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
         /// A null baseResponse leaves error code 99, an empty description and every field at its
         /// default.
         /// </summary>
-        public APILastFMReceiptDataResponse(APIBaseResponse baseResponse) : base(99)
+        public APILastFMReceiptDataResponse(APIBaseResponse baseResponse) : base(GlobalConst.E_GENERIC_ERROR)
         {
-            this.ErrorCode = baseResponse == null ? 99 : baseResponse.ErrorCode;
+            this.ErrorCode = baseResponse == null ? GlobalConst.E_GENERIC_ERROR : baseResponse.ErrorCode;
             this.ErrorDescription = baseResponse == null ? string.Empty : baseResponse.ErrorDescription;
         }
         public int DocumentNumber { get; set; }

@@ -14,9 +14,9 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
         /// <summary>
         /// A null baseResponse leaves error code 99 and an empty description.
         /// </summary>
-        public APIOpenFiscalDayResponse(APIBaseResponse baseResponse) : base(99)
+        public APIOpenFiscalDayResponse(APIBaseResponse baseResponse) : base(GlobalConst.E_GENERIC_ERROR)
         {
-            this.ErrorCode = baseResponse == null ? 99 : baseResponse.ErrorCode;
+            this.ErrorCode = baseResponse == null ? GlobalConst.E_GENERIC_ERROR : baseResponse.ErrorCode;
             this.ErrorDescription = baseResponse == null ? string.Empty : baseResponse.ErrorDescription;
         }
 

@@ -17,9 +17,9 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
         /// A null baseResponse leaves error code 99 and an empty description. Strings stay null and
         /// counters stay zero.
         /// </summary>
-        public APIPrinterInfoResponse(APIBaseResponse baseResponse) : base(99)
+        public APIPrinterInfoResponse(APIBaseResponse baseResponse) : base(GlobalConst.E_GENERIC_ERROR)
         {
-            this.ErrorCode = baseResponse == null ? 99 : baseResponse.ErrorCode;
+            this.ErrorCode = baseResponse == null ? GlobalConst.E_GENERIC_ERROR : baseResponse.ErrorCode;
             this.ErrorDescription = baseResponse == null ? string.Empty : baseResponse.ErrorDescription;
         }
 

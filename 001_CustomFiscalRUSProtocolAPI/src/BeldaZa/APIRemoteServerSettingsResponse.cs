@@ -18,9 +18,9 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
         /// A null baseResponse leaves error code 99 and an empty description. All masks are zero,
         /// so every decoded flag reads false.
         /// </summary>
-        public APIRemoteServerSettingsResponse(APIBaseResponse baseResponse) : base(99)
+        public APIRemoteServerSettingsResponse(APIBaseResponse baseResponse) : base(GlobalConst.E_GENERIC_ERROR)
         {
-            this.ErrorCode = baseResponse == null ? 99 : baseResponse.ErrorCode;
+            this.ErrorCode = baseResponse == null ? GlobalConst.E_GENERIC_ERROR : baseResponse.ErrorCode;
             this.ErrorDescription = baseResponse == null ? string.Empty : baseResponse.ErrorDescription;
         }
         

@@ -14,9 +14,9 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
         /// A null baseResponse leaves error code 99 and an empty description, and every byte reads
         /// 0.
         /// </summary>
-        public APIStatisticAllowedDataResponse(APIBaseResponse baseResponse) : base(99)
+        public APIStatisticAllowedDataResponse(APIBaseResponse baseResponse) : base(GlobalConst.E_GENERIC_ERROR)
         {
-            this.ErrorCode = baseResponse == null ? 99 : baseResponse.ErrorCode;
+            this.ErrorCode = baseResponse == null ? GlobalConst.E_GENERIC_ERROR : baseResponse.ErrorCode;
             this.ErrorDescription = baseResponse == null ? string.Empty : baseResponse.ErrorDescription;
         }
 

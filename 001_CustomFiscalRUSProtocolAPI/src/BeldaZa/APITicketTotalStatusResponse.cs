@@ -14,11 +14,11 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
         /// 99 with an empty description.
         /// </summary>
         public APITicketTotalStatusResponse(APIBaseResponse baseResponse)
-            : base(99)
+            : base(GlobalConst.E_GENERIC_ERROR)
         {
             // The base is first built with 99, then overwritten here, so 99 survives only when
             // baseResponse is null.
-            ErrorCode = (baseResponse == null ? 99 : baseResponse.ErrorCode);
+            ErrorCode = (baseResponse == null ? GlobalConst.E_GENERIC_ERROR : baseResponse.ErrorCode);
             ErrorDescription = (baseResponse == null ? String.Empty : baseResponse.ErrorDescription);
         }
 

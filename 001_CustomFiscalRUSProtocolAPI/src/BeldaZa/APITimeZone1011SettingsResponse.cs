@@ -15,9 +15,9 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
         /// exception.
         /// </summary>
         public APITimeZone1011SettingsResponse(APIBaseResponse baseResponse)
-            : base(99)
+            : base(GlobalConst.E_GENERIC_ERROR)
         {
-            ErrorCode = (baseResponse == null ? 99 : baseResponse.ErrorCode);
+            ErrorCode = (baseResponse == null ? GlobalConst.E_GENERIC_ERROR : baseResponse.ErrorCode);
             ErrorDescription = (baseResponse == null ? String.Empty : baseResponse.ErrorDescription);
         }
 

@@ -13,9 +13,9 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
         /// Copies code and description from baseResponse; null gives 99 and an empty description.
         /// </summary>
         public APIZReportResponse(APIBaseResponse baseResponse)
-            : base(99)
+            : base(GlobalConst.E_GENERIC_ERROR)
         {
-            ErrorCode = (baseResponse == null ? 99 : baseResponse.ErrorCode);
+            ErrorCode = (baseResponse == null ? GlobalConst.E_GENERIC_ERROR : baseResponse.ErrorCode);
             ErrorDescription = (baseResponse == null ? String.Empty : baseResponse.ErrorDescription);
         }
         public int SessionNumber { get; set; }
