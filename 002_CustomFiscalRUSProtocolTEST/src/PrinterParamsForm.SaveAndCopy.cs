@@ -14,19 +14,17 @@ namespace Custom.Fiscal.RUSProtocolTEST
 		private void ShowSaveDialog()
 		{
 			// Show Save File Dialog
-			var localPictureBoxTicketPreviewHeader = pictureBoxTicketPreviewHeader;
-			var localSaveFileDialog = new SaveFileDialog();
+			var saveFileDialog = new SaveFileDialog();
 			// The filter offers png, bmp and jpg; the data is written in the chosen extension's format.
-			localSaveFileDialog.Filter = "Images|*.png;*.bmp;*.jpg";
+			saveFileDialog.Filter = "Images|*.png;*.bmp;*.jpg";
 			
-			if (localSaveFileDialog.ShowDialog() == DialogResult.OK)
+			if (saveFileDialog.ShowDialog() == DialogResult.OK)
 			{
-				string fileName = localSaveFileDialog.FileName;
-				string fileExtension = Path.GetExtension(fileName);
+				string fileName = saveFileDialog.FileName;
 				
 				// Save image
-				if (localPictureBoxTicketPreviewHeader != null && fileName != null)
-					SaveImage(localPictureBoxTicketPreviewHeader.Image, fileName);
+				if (pictureBoxTicketPreviewHeader != null && fileName != null)
+					SaveImage(pictureBoxTicketPreviewHeader.Image, fileName);
 			}
 		}
 		
