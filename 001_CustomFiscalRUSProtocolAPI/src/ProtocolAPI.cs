@@ -25,7 +25,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// </summary>
         private APIBaseResponse SendCommandToPrinter(byte[] operatorPassword, BeldaZaRequestMessage requestMex)
         {
-            APIBaseResponse response = new APIBaseResponse((int)GlobalConst.E_SUCCESS);
+            APIBaseResponse response = new APIBaseResponse(GlobalConst.E_SUCCESS);
             // The configuration is opened, and LogLevel is re-read, on every call to this method.
             AppConfig.APIConfiguration apiConfiguration = new AppConfig.APIConfiguration(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) + @"\Custom.Fiscal.RUSProtocolAPI.dll");
             // An empty LogLevel setting falls back to the Medium level. A non-empty value that
@@ -78,7 +78,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                             {
                                 case 9:
                                 case 4:
-                                    response = new APIGetPrinterParamValueResponse((int)GlobalConst.E_SUCCESS);
+                                    response = new APIGetPrinterParamValueResponse(GlobalConst.E_SUCCESS);
                                     // A reply with fewer than 2 elements still returns NO_ERROR,
                                     // with OperatorCode at its default and Value null.
                                     if (responseMex.Data.Length >= 2)
@@ -139,14 +139,14 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 case 223:
                                     // For these echo codes only the operator code is read. Any
                                     // further elements are ignored.
-                                    response = new APIBaseResponse((int)GlobalConst.E_SUCCESS);
+                                    response = new APIBaseResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 1)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
                                     }
                                     break;
                                 case 147:
-                                    response = new APICheckMKResponse((int)GlobalConst.E_SUCCESS);
+                                    response = new APICheckMKResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 1)
                                     {
                                         // The check-mark reply fields come in a fixed order.
@@ -167,7 +167,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     // bool.Parse accepts only "True" or "False", in any letter
                                     // case. An element that is a number such as 1 throws
                                     // FormatException, and the exception is caught and logged.
-                                    response = new APIXReportResponse((int)GlobalConst.E_SUCCESS);
+                                    response = new APIXReportResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 3)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -178,7 +178,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 case 29:
                                     // Layout: operator code, document number, then the fiscal
                                     // signature parsed as long.
-                                    response = new APIRegistrationOpenResponse((int)GlobalConst.E_SUCCESS);
+                                    response = new APIRegistrationOpenResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 3)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -190,7 +190,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     // The layout is operator code, session, document, signature,
                                     // cashier name. The same order is used for echo codes 217 and
                                     // 65.
-                                    response = new APIRegistrationCloseResponse((int)GlobalConst.E_SUCCESS);
+                                    response = new APIRegistrationCloseResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 3)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -201,7 +201,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     break;
                                 case 217:
-                                    response = new APIOpenFiscalDayResponse((int)GlobalConst.E_SUCCESS);
+                                    response = new APIOpenFiscalDayResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 3)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -212,7 +212,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     break;
                                 case 65:
-                                    response = new APIZReportResponse((int)GlobalConst.E_SUCCESS);
+                                    response = new APIZReportResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 3)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -223,7 +223,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     break;
                                 case 31:
-                                    response = new APIGetReportPaymentResponse((int)GlobalConst.E_SUCCESS);
+                                    response = new APIGetReportPaymentResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 3)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -233,14 +233,14 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     break;
                                 case 66:
                                 case 67:
-                                    response = new APIBaseResponse((int)GlobalConst.E_SUCCESS);
+                                    response = new APIBaseResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 1)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
                                     }
                                     break;
                                 case 216:
-                                    response = new APIBaseResponse((int)GlobalConst.E_SUCCESS);
+                                    response = new APIBaseResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 1)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -250,7 +250,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 case 81:
                                     // Echo codes 80 and 81 share one layout: operator code,
                                     // through document number, and cash in drawer as long.
-                                    response = new APIDWResponse((int)GlobalConst.E_SUCCESS);
+                                    response = new APIDWResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 3)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -259,7 +259,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     break;
                                 case 47:
-                                    response = new APITestHardwareResponse((int)GlobalConst.E_SUCCESS);
+                                    response = new APITestHardwareResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 2)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -268,14 +268,14 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     break;
                                 case 73:
                                 case 75:
-                                    response = new APIBaseResponse((int)GlobalConst.E_SUCCESS);
+                                    response = new APIBaseResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 1)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
                                     }
                                     break;
                                 case 74:
-                                    response = new APIFileGetSizeResponse((int)GlobalConst.E_SUCCESS);
+                                    response = new APIFileGetSizeResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 2)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -285,7 +285,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     break;
 
                                 case 76:
-                                    response = new APIFileReadResponse((int)GlobalConst.E_SUCCESS);
+                                    response = new APIFileReadResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 2)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -293,7 +293,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     break;
                                 case 132:
-                                    response = new APIEntryReverseResponse((int)GlobalConst.E_SUCCESS);
+                                    response = new APIEntryReverseResponse(GlobalConst.E_SUCCESS);
                                     // Layout: operator code, subtotal, session number, document
                                     // number.
                                     if (responseMex.Data.Length >= 4)
@@ -305,7 +305,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     break;
                                 case 145:
-                                    response = new APIItemModifierResponse((int)GlobalConst.E_SUCCESS);
+                                    response = new APIItemModifierResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 6)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -319,7 +319,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 case 144:
                                     // Six fields: operator code, subtotal, discount, add-on,
                                     // session, document. The amounts are parsed as long.
-                                    response = new APISubtotalModifierResponse((int)GlobalConst.E_SUCCESS);
+                                    response = new APISubtotalModifierResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 6)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -331,7 +331,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     break;
                                 case 137:
-                                    response = new APICheckSubtotalResponse((int)GlobalConst.E_SUCCESS);
+                                    response = new APICheckSubtotalResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 4)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -343,7 +343,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 case 133:
                                     // Fields in order: change, session, check number, document
                                     // number, fiscal signature, cashier name and QR text.
-                                    response = new APICheckClosingResponse((int)GlobalConst.E_SUCCESS);
+                                    response = new APICheckClosingResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 7)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -360,7 +360,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     // Here the last-error reply is parsed as an ordinary result.
                                     // Because this request is GET_LAST_ERROR, no follow-up is made
                                     // for it.
-                                    response = new APILastErrorResponse((int)GlobalConst.E_SUCCESS);
+                                    response = new APILastErrorResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 3)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -371,7 +371,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 case 224:
                                     if (responseMex.Data.Length >= 2)
                                     {
-                                        APIFMStatusResponse fmStatus = new APIFMStatusResponse((int)GlobalConst.E_SUCCESS);
+                                        APIFMStatusResponse fmStatus = new APIFMStatusResponse(GlobalConst.E_SUCCESS);
                                         // The response is assigned before the block is sliced. If
                                         // a slice or a date throws, the caught exception leaves a
                                         // partly filled status object as the result, still
@@ -409,7 +409,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 case 225:
                                     if (responseMex.Data.Length >= 2)
                                     {
-                                        APIFMSerialNumberResponse fmSerialNumber = new APIFMSerialNumberResponse((int)GlobalConst.E_SUCCESS);
+                                        APIFMSerialNumberResponse fmSerialNumber = new APIFMSerialNumberResponse(GlobalConst.E_SUCCESS);
                                         response = fmSerialNumber;
                                         fmSerialNumber.OperatorCode = int.Parse(responseMex.Data[0].ToString());
                                         fmSerialNumber.FMData = (byte[])responseMex.Data[1];
@@ -425,7 +425,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 case 226:
                                     if (responseMex.Data.Length >= 2)
                                     {
-                                        APIFMExpireResponse fmExpire = new APIFMExpireResponse((int)GlobalConst.E_SUCCESS);
+                                        APIFMExpireResponse fmExpire = new APIFMExpireResponse(GlobalConst.E_SUCCESS);
                                         response = fmExpire;
                                         fmExpire.OperatorCode = int.Parse(responseMex.Data[0].ToString());
                                         fmExpire.FMData = (byte[])responseMex.Data[1];
@@ -444,7 +444,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 case 228:
                                     if (responseMex.Data.Length >= 2)
                                     {
-                                        APIFMOFDStatusResponse fmOfdStatus = new APIFMOFDStatusResponse((int)GlobalConst.E_SUCCESS);
+                                        APIFMOFDStatusResponse fmOfdStatus = new APIFMOFDStatusResponse(GlobalConst.E_SUCCESS);
                                         response = fmOfdStatus;
                                         fmOfdStatus.OperatorCode = int.Parse(responseMex.Data[0].ToString());
                                         fmOfdStatus.FMData = (byte[])responseMex.Data[1];
@@ -465,7 +465,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 case 236:
                                     if (responseMex.Data.Length >= 2)
                                     {
-                                        APIFMRecentSessionParamsResponse fmSessionParams = new APIFMRecentSessionParamsResponse((int)GlobalConst.E_SUCCESS);
+                                        APIFMRecentSessionParamsResponse fmSessionParams = new APIFMRecentSessionParamsResponse(GlobalConst.E_SUCCESS);
                                         response = fmSessionParams;
                                         fmSessionParams.OperatorCode = int.Parse(responseMex.Data[0].ToString());
                                         fmSessionParams.FMData = (byte[])responseMex.Data[1];
@@ -484,7 +484,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 case 197:
                                     if (responseMex.Data.Length >= 2)
                                     {
-                                        APIFMGetFreeMemoryResponse fmFreeMemory = new APIFMGetFreeMemoryResponse((int)GlobalConst.E_SUCCESS);
+                                        APIFMGetFreeMemoryResponse fmFreeMemory = new APIFMGetFreeMemoryResponse(GlobalConst.E_SUCCESS);
                                         response = fmFreeMemory;
                                         fmFreeMemory.OperatorCode = int.Parse(responseMex.Data[0].ToString());
                                         fmFreeMemory.FMData = (byte[])responseMex.Data[1];
@@ -506,7 +506,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 case 227:
                                     if (responseMex.Data.Length >= 2)
                                     {
-                                        APIFMVersionResponse fmVersion = new APIFMVersionResponse((int)GlobalConst.E_SUCCESS);
+                                        APIFMVersionResponse fmVersion = new APIFMVersionResponse(GlobalConst.E_SUCCESS);
                                         response = fmVersion;
                                         fmVersion.OperatorCode = int.Parse(responseMex.Data[0].ToString());
                                         fmVersion.FMData = (byte[])responseMex.Data[1];
@@ -524,7 +524,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 case 231:
                                     if (responseMex.Data.Length >= 2)
                                     {
-                                        APIFMGetNACKCountResponse fmNackCount = new APIFMGetNACKCountResponse((int)GlobalConst.E_SUCCESS);
+                                        APIFMGetNACKCountResponse fmNackCount = new APIFMGetNACKCountResponse(GlobalConst.E_SUCCESS);
                                         response = fmNackCount;
                                         fmNackCount.OperatorCode = int.Parse(responseMex.Data[0].ToString());
                                         fmNackCount.FMData = (byte[])responseMex.Data[1];
@@ -539,7 +539,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 case 195:
                                     if (responseMex.Data.Length >= 2)
                                     {
-                                        APIFMGetFormatResponse fmFormat = new APIFMGetFormatResponse((int)GlobalConst.E_SUCCESS);
+                                        APIFMGetFormatResponse fmFormat = new APIFMGetFormatResponse(GlobalConst.E_SUCCESS);
                                         response = fmFormat;
                                         fmFormat.OperatorCode = int.Parse(responseMex.Data[0].ToString());
                                         fmFormat.FMData = (byte[])responseMex.Data[1];
@@ -554,7 +554,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 case 201:
                                     if (responseMex.Data.Length >= 2)
                                     {
-                                        APIFMStatusMCResponse fmStatusMC = new APIFMStatusMCResponse((int)GlobalConst.E_SUCCESS);
+                                        APIFMStatusMCResponse fmStatusMC = new APIFMStatusMCResponse(GlobalConst.E_SUCCESS);
                                         response = fmStatusMC;
                                         fmStatusMC.OperatorCode = int.Parse(responseMex.Data[0].ToString());
                                         fmStatusMC.FMData = (byte[])responseMex.Data[1];
@@ -576,7 +576,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 case 202:
                                     if (responseMex.Data.Length >= 2)
                                     {
-                                        APIFMNotificationsMCResponse fmNotificationsMC = new APIFMNotificationsMCResponse((int)GlobalConst.E_SUCCESS);
+                                        APIFMNotificationsMCResponse fmNotificationsMC = new APIFMNotificationsMCResponse(GlobalConst.E_SUCCESS);
                                         response = fmNotificationsMC;
                                         fmNotificationsMC.OperatorCode = int.Parse(responseMex.Data[0].ToString());
                                         fmNotificationsMC.FMData = (byte[])responseMex.Data[1];
@@ -614,7 +614,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     // carries the reply's error code.
                                     if (responseMex.Data.Length >= 2)
                                     {
-                                        response = new APIFMResponse((int)GlobalConst.E_SUCCESS);
+                                        response = new APIFMResponse(GlobalConst.E_SUCCESS);
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
                                         (response as APIFMResponse).FMData = (byte[])responseMex.Data[1];
                                     }
@@ -624,7 +624,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     break;
                                 case 240:
-                                    response = new APIGetDateResponse((int)GlobalConst.E_SUCCESS);
+                                    response = new APIGetDateResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 2)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -643,7 +643,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     break;
                                 case 241:
-                                    response = new APIPrinterStatusResponse((int)GlobalConst.E_SUCCESS);
+                                    response = new APIPrinterStatusResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 4)
                                     {
                                         APIPrinterStatusResponse printerStatus = response as APIPrinterStatusResponse;
@@ -688,7 +688,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     break;
                                 case 242:
-                                    response = new APIShiftStatusResponse((int)GlobalConst.E_SUCCESS);
+                                    response = new APIShiftStatusResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 4)
                                     {
                                         APIShiftStatusResponse shiftStatus = response as APIShiftStatusResponse;
@@ -713,7 +713,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     break;
                                 case 243:
-                                    response = new APIReceiptStatusResponse((int)GlobalConst.E_SUCCESS);
+                                    response = new APIReceiptStatusResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 4)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -723,7 +723,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     break;
                                 case 244:
-                                    response = new APILastReceiptDataResponse((int)GlobalConst.E_SUCCESS);
+                                    response = new APILastReceiptDataResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 4)
                                     {
                                         response.OperatorCode = int.Parse(responseMex.Data[0].ToString());
@@ -740,7 +740,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 // with NO_ERROR, and casting it to a total type fails. Callers
                                 // must check which of the two total types they received.
                                 case 245:
-                                    response = new APIBaseResponse((int)GlobalConst.E_SUCCESS);
+                                    response = new APIBaseResponse(GlobalConst.E_SUCCESS);
                                     // The 63-element layout is: operator code and operation count,
                                     // then four groups of 13 (ticket count, total, 5 payment
                                     // amounts, 6 VAT amounts) for sale, sale return, purchase and
@@ -748,7 +748,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     // × 13 + 9 = 63.
                                     if (responseMex.Data.Length >= 63 && responseMex.Data.Length < 71)
                                     {
-                                        APIGrandTotalStatusResponse grandTotal = new APIGrandTotalStatusResponse((int)GlobalConst.E_SUCCESS);
+                                        APIGrandTotalStatusResponse grandTotal = new APIGrandTotalStatusResponse(GlobalConst.E_SUCCESS);
                                         response = grandTotal;
                                         grandTotal.OperatorCode = int.Parse(responseMex.Data[0].ToString());
                                         grandTotal.OperationTotalCount = int.Parse(responseMex.Data[1].ToString());
@@ -816,7 +816,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     else if (responseMex.Data.Length >= 71)
                                     {
-                                        APIGrandTotalStatusApplicationResponse grandTotalApplication = new APIGrandTotalStatusApplicationResponse((int)GlobalConst.E_SUCCESS);
+                                        APIGrandTotalStatusApplicationResponse grandTotalApplication = new APIGrandTotalStatusApplicationResponse(GlobalConst.E_SUCCESS);
                                         response = grandTotalApplication;
                                         grandTotalApplication.OperatorCode = int.Parse(responseMex.Data[0].ToString());
                                         grandTotalApplication.OperationTotalCount = int.Parse(responseMex.Data[1].ToString());
@@ -892,14 +892,14 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     break;
                                 case 246:
-                                    response = new APIBaseResponse((int)GlobalConst.E_SUCCESS);
+                                    response = new APIBaseResponse(GlobalConst.E_SUCCESS);
                                     // The day totals use the same two layouts and element counts
                                     // as the grand totals. Fewer than 63 elements gives a plain
                                     // base response, 63 to 70 gives the 5-payment form, and 71 or
                                     // more gives the 7-payment application form.
                                     if (responseMex.Data.Length >= 63 && responseMex.Data.Length < 71)
                                     {
-                                        APIDayTotalStatusResponse dayTotal = new APIDayTotalStatusResponse((int)GlobalConst.E_SUCCESS);
+                                        APIDayTotalStatusResponse dayTotal = new APIDayTotalStatusResponse(GlobalConst.E_SUCCESS);
                                         response = dayTotal;
                                         dayTotal.OperatorCode = int.Parse(responseMex.Data[0].ToString());
                                         dayTotal.OperationTotalCount = int.Parse(responseMex.Data[1].ToString());
@@ -967,7 +967,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     else if (responseMex.Data.Length >= 71)
                                     {
-                                        APIDayTotalStatusApplicationResponse dayTotalApplication = new APIDayTotalStatusApplicationResponse((int)GlobalConst.E_SUCCESS);
+                                        APIDayTotalStatusApplicationResponse dayTotalApplication = new APIDayTotalStatusApplicationResponse(GlobalConst.E_SUCCESS);
                                         response = dayTotalApplication;
                                         dayTotalApplication.OperatorCode = int.Parse(responseMex.Data[0].ToString());
                                         dayTotalApplication.OperationTotalCount = int.Parse(responseMex.Data[1].ToString());
@@ -1043,7 +1043,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     break;
                                 case 249:
-                                    response = new APINotTrasmittedCounterStatusResponse((int)GlobalConst.E_SUCCESS);
+                                    response = new APINotTrasmittedCounterStatusResponse(GlobalConst.E_SUCCESS);
                                     // Ten fields: operator code, not-transmitted count, then a
                                     // count and amount pair for sale, sale return, purchase and
                                     // purchase return.
@@ -1063,7 +1063,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     break;
                                 case 250:
-                                    response = new APIDrawerCounterStatusResponse((int)GlobalConst.E_SUCCESS);
+                                    response = new APIDrawerCounterStatusResponse(GlobalConst.E_SUCCESS);
                                     // Thirty fields: operator code and cash, then 14 count and
                                     // amount pairs. That gives 2 + 28 = 30.
                                     if (responseMex.Data.Length >= 30)
@@ -1102,7 +1102,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     break;
                                 case 251:
-                                    response = new APIStatisticReportResponse((int)GlobalConst.E_SUCCESS);
+                                    response = new APIStatisticReportResponse(GlobalConst.E_SUCCESS);
                                     // Operator code, then four count and amount pairs in the order
                                     // sale, sale return, purchase, purchase return.
                                     if (responseMex.Data.Length >= 9)
@@ -1120,7 +1120,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     break;
                                 case 252:
-                                    response = new APIStatisticDiscountReportResponse((int)GlobalConst.E_SUCCESS);
+                                    response = new APIStatisticDiscountReportResponse(GlobalConst.E_SUCCESS);
                                     // This uses the same nine-element order as the statistic
                                     // report.
                                     if (responseMex.Data.Length >= 9)
@@ -1138,7 +1138,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     break;
                                 case 254:
-                                    response = new APIStatisticAllowedDataResponse((int)GlobalConst.E_SUCCESS);
+                                    response = new APIStatisticAllowedDataResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 9)
                                     {
                                         APIStatisticAllowedDataResponse allowedData = response as APIStatisticAllowedDataResponse;
@@ -1156,7 +1156,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     break;
                                 case 247:
-                                    response = new APITicketTotalStatusResponse((int)GlobalConst.E_SUCCESS);
+                                    response = new APITicketTotalStatusResponse(GlobalConst.E_SUCCESS);
                                     // Nine fields. The amounts are parsed as long and the document
                                     // number as int, and the last element is the open flag.
                                     if (responseMex.Data.Length >= 9)
@@ -1176,7 +1176,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     break;
                                 case 248:
-                                    response = new APITicketInfoResponse((int)GlobalConst.E_SUCCESS);
+                                    response = new APITicketInfoResponse(GlobalConst.E_SUCCESS);
                                     // Seven fields. The last document's fiscal signature is parsed
                                     // as long, and the OFD refusal reason as int.
                                     if (responseMex.Data.Length >= 7)
@@ -1193,7 +1193,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     break;
                                 case 255:
                                     {
-                                        response = new APIPrinterInfoResponse((int)GlobalConst.E_SUCCESS);
+                                        response = new APIPrinterInfoResponse(GlobalConst.E_SUCCESS);
                                         APIPrinterInfoResponse printerInfo = response as APIPrinterInfoResponse;
                                         int infoLength = responseMex.Data.Length;
                                         if (infoLength >= 1)
@@ -1235,7 +1235,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 // 400,000 KB. The final cast to int holds results up to
                                 // int.MaxValue kilobytes.
                                 case 72:
-                                    response = new APIDiskInfoResponse((int)GlobalConst.E_SUCCESS);
+                                    response = new APIDiskInfoResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 7)
                                     {
                                         APIDiskInfoResponse diskInfo = response as APIDiskInfoResponse;
@@ -1250,7 +1250,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     break;
                                 case 38:
-                                    response = new APIServerStatusResponse((int)GlobalConst.E_SUCCESS);
+                                    response = new APIServerStatusResponse(GlobalConst.E_SUCCESS);
                                     if (responseMex.Data.Length >= 7)
                                     {
                                         APIServerStatusResponse serverStatus = response as APIServerStatusResponse;
@@ -1275,15 +1275,15 @@ namespace Custom.Fiscal.RUSProtocolAPI
                             // error on that request cannot start a chain of lookups. The follow-up
                             // runs only when the exchange itself succeeded but the printer set a
                             // non-zero error code.
-                            if (requestMex.Command != (byte)BeldaZaConst.SCMD_GET_LAST_ERROR
+                            if (requestMex.Command != BeldaZaConst.SCMD_GET_LAST_ERROR
                                 && operationResult.OperationIsOK
-                                && responseMex.ErrorCode != (int)GlobalConst.E_SUCCESS)
+                                && responseMex.ErrorCode != GlobalConst.E_SUCCESS)
                             {
 
                                     // A fixed 50 ms wait comes before the follow-up request,
                                     // adding to the latency of every command the printer rejects.
                                     System.Threading.Thread.Sleep(50);
-                                    BeldaZaRequestMessage getErrorRequestMessage = new BeldaZaRequestMessage((byte)BeldaZaConst.SCMD_GET_LAST_ERROR);
+                                    BeldaZaRequestMessage getErrorRequestMessage = new BeldaZaRequestMessage(BeldaZaConst.SCMD_GET_LAST_ERROR);
                                     BeldaZaResponseMessage getLastErrorResponseMessage = new BeldaZaResponseMessage();
                                     // The follow-up's only payload is the operator password. A
                                     // null password would throw in AddRange, which is why it is
@@ -1329,7 +1329,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                                 string error2432Code = string.Join(";", regex2432.Matches(response.ErrorDescription).Cast<Match>().Select(x => x.Value.Replace("(", "").Replace(")", "")).ToArray());
                                                 response.ErrorDescription = string.Format("{0}: {1}", getLastErrorResponseMessage.Data[2], Re6Cache.Current.GetErorrDescription("G_2083", error2432Code));
                                             }
-                                            else if (response.ErrorCode != (int)GlobalConst.E_SUCCESS)
+                                            else if (response.ErrorCode != GlobalConst.E_SUCCESS)
                                             {
                                                 // Every parenthesised part of the printer's text is
                                                 // collected without its brackets and joined with
