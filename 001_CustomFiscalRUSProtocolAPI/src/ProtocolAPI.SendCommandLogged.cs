@@ -31,7 +31,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         {
             // Starting value. It is returned unchanged when the echo matches no case in the
             // switch.
-            var response = new APIBaseResponse(0);
+            var response = new APIBaseResponse(GlobalConst.E_SUCCESS);
 
             // The configuration is opened from this assembly's own file location on every call. A
             // change to the LogLevel setting therefore takes effect at the next command without a
@@ -46,7 +46,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             // this path does not call CreateErrorResponse.
             if (operatorPassword == null)
             {
-                response = new APIBaseResponse(3)
+                response = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                 {
                     ErrorDescription = "Custom RUSoperatorPassword null"
                 };
@@ -1469,7 +1469,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                             operands = string.Join(";", matches.Cast<Match>().Select(x => x.Value.Replace("(", "").Replace(")", "")).ToArray());
                                             response.ErrorDescription = string.Format("{0}: {1}", getLastErrorResponseMessage.Data[2], $"{Re6Cache.Current.GetErorrDescription("G_2083", operands)}");
                                         }
-                                        else if (response.ErrorCode != 0)
+                                        else if (response.ErrorCode != GlobalConst.E_SUCCESS)
                                         {
                                             // Any other non-zero code goes through the same
                                             // operand extraction as 3501. The key is built from
@@ -1500,7 +1500,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                         // caller gets whatever CreateErrorResponse builds for the
                                         // original command, carrying error 4 and the length that
                                         // was received.
-                                        response = CreateErrorResponse(requestMex.Command, new APIBaseResponse(4) { ErrorDescription = $"Custom RUS Get Last Error Response Message data length:{getLastErrorResponseMessage.Data.Length}" });
+                                        response = CreateErrorResponse(requestMex.Command, new APIBaseResponse(GlobalConst.E_PROTOCOL_ERROR) { ErrorDescription = $"Custom RUS Get Last Error Response Message data length:{getLastErrorResponseMessage.Data.Length}" });
                                     }
                                 }
                                 else if (getLastErrorResponseMessage == null)
@@ -1508,7 +1508,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     AppLog.LogMessageOnFile("SendCommandToPrinter -> getLastErrorResponseMessage -> Response Message null");
                                     // A null reply to the last-error query also ends as error 4
                                     // for the original command, with the typed response dropped.
-                                    response = CreateErrorResponse(requestMex.Command, new APIBaseResponse(4) { ErrorDescription = "Custom RUS Get Last Error Response Message null" });
+                                    response = CreateErrorResponse(requestMex.Command, new APIBaseResponse(GlobalConst.E_PROTOCOL_ERROR) { ErrorDescription = "Custom RUS Get Last Error Response Message null" });
                                 }
                                 else
                                 {
@@ -1516,7 +1516,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     // The last-error exchange itself failed at transport level.
                                     // Its error code goes into the error-4 description, not the
                                     // original printer error.
-                                    response = CreateErrorResponse(requestMex.Command, new APIBaseResponse(4) { ErrorDescription = $"Custom RUS Get Last Error Response Message error code:{getLastErrorResponseMessage.ErrorCode}" });
+                                    response = CreateErrorResponse(requestMex.Command, new APIBaseResponse(GlobalConst.E_PROTOCOL_ERROR) { ErrorDescription = $"Custom RUS Get Last Error Response Message error code:{getLastErrorResponseMessage.ErrorCode}" });
                                 }
                             }
                         }

@@ -36,11 +36,11 @@ namespace Custom.Fiscal.RUSProtocolAPI
             // reuses it as its payload. A null password gives error 3 and skips the port entirely.
             if (operatorPassword == null)
             {
-                response = new APIBaseResponse(3) { ErrorDescription = "Custom RUSoperatorPassword null" };
+                response = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "Custom RUSoperatorPassword null" };
             }
 
 
-            if (response.ErrorCode == 0)
+            if (response.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 // Commands 76 and 77 write no log entries. The same exclusion is repeated after a
                 // successful exchange and on a failed one, so changing it means changing all three
@@ -1351,7 +1351,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                             // A last-error reply with fewer than 3 elements
                                             // replaces the typed response with error 4, which
                                             // carries the element count in its text.
-                                            response = CreateErrorResponse(requestMex.Command, new APIBaseResponse(4) { ErrorDescription = string.Format("Custom RUS Get Last Error Response Message data length:{0}", getLastErrorResponseMessage.Data.Length) });
+                                            response = CreateErrorResponse(requestMex.Command, new APIBaseResponse(GlobalConst.E_PROTOCOL_ERROR) { ErrorDescription = string.Format("Custom RUS Get Last Error Response Message data length:{0}", getLastErrorResponseMessage.Data.Length) });
                                         }
                                     }
                                     else if (getLastErrorResponseMessage == null)
@@ -1359,7 +1359,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                         AppLog.LogMessageOnFile("SendCommandToPrinter -> getLastErrorResponseMessage -> Response Message null");
                                         // A null last-error message replaces the typed response
                                         // with error 4.
-                                        response = CreateErrorResponse(requestMex.Command, new APIBaseResponse(4) { ErrorDescription = "Custom RUS Get Last Error Response Message null" });
+                                        response = CreateErrorResponse(requestMex.Command, new APIBaseResponse(GlobalConst.E_PROTOCOL_ERROR) { ErrorDescription = "Custom RUS Get Last Error Response Message null" });
                                     }
                                     else
                                     {
@@ -1367,7 +1367,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                         // is replaced with error 4, which carries the follow-up's
                                         // code.
                                         AppLog.LogMessageOnFile("SendCommandToPrinter -> getLastErrorResponseMessage -> {0}", getLastErrorResponseMessage.ErrorCode);
-                                        response = CreateErrorResponse(requestMex.Command, new APIBaseResponse(4) { ErrorDescription = string.Format("Custom RUS Get Last Error Response Message error code:{0}", getLastErrorResponseMessage.ErrorCode) });
+                                        response = CreateErrorResponse(requestMex.Command, new APIBaseResponse(GlobalConst.E_PROTOCOL_ERROR) { ErrorDescription = string.Format("Custom RUS Get Last Error Response Message error code:{0}", getLastErrorResponseMessage.ErrorCode) });
                                     }
                             }
                         }
