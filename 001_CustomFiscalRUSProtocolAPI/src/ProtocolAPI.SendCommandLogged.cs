@@ -59,7 +59,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // Commands 0x4C and 0x4D are left out of the command log here and at the two later
                 // log points. This line honours logenable; the later log lines in this method do
                 // not check it.
-                if (requestMex.Command != 0x4C && requestMex.Command != 0x4D)
+                if (requestMex.Command != BeldaZaConst.SCMD_FILE_READ && requestMex.Command != BeldaZaConst.SCMD_FILE_WRITE)
                 {
                     if (logenable)
                     {
@@ -84,7 +84,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                         // or a failed exchange goes to the else branch at the end.
                         if (responseMex != null && (sendOperationresult.OperationIsOK))
                         {
-                            if (requestMex.Command != 0x4C && requestMex.Command != 0x4D)
+                            if (requestMex.Command != BeldaZaConst.SCMD_FILE_READ && requestMex.Command != BeldaZaConst.SCMD_FILE_WRITE)
                             {
                                 AppLog.LogMessageOnFile("SendCommandToPrinter -> OperationIsOK");
                             }
@@ -1378,7 +1378,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                             // query does not start another last-error query. The check relies on
                             // the printer's error code, not on the transport result alone. A reply
                             // that arrived cleanly but carries an error still gets this follow-up.
-                            if (requestMex.Command != 0xD7 && sendOperationresult.OperationIsOK && responseMex.ErrorCode != GlobalConst.E_SUCCESS)
+                            if (requestMex.Command != BeldaZaConst.SCMD_GET_LAST_ERROR && sendOperationresult.OperationIsOK && responseMex.ErrorCode != GlobalConst.E_SUCCESS)
                             {
                                 // The follow-up is a second exchange on the same port. It starts
                                 // 50 ms after the first reply, and the thread blocks for that
@@ -1387,7 +1387,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 // The last-error query carries no data except the operator
                                 // password bytes. It is a fresh request built here, not a reuse of
                                 // requestMex.
-                                var getLastErrorRequestMessage = new BeldaZaRequestMessage(0xD7);
+                                var getLastErrorRequestMessage = new BeldaZaRequestMessage(BeldaZaConst.SCMD_GET_LAST_ERROR);
                                 var getLastErrorResponseMessage = new BeldaZaResponseMessage();
                                 // The password is copied into a new array. The request data is
                                 // therefore not the caller's array itself. operatorPassword cannot
@@ -1533,7 +1533,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                             // A failed exchange with a non-null reply is logged, except for 0x4C
                             // and 0x4D. The caller then gets the protocol error for the requested
                             // command.
-                            if (requestMex.Command != 0x4d && requestMex.Command != 0x4C)
+                            if (requestMex.Command != BeldaZaConst.SCMD_FILE_WRITE && requestMex.Command != BeldaZaConst.SCMD_FILE_READ)
                             {
                                 AppLog.LogMessageOnFile("SendCommandToPrinter -> {0}", responseMex.ErrorCode);
                             }

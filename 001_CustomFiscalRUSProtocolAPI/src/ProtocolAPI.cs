@@ -45,7 +45,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // Commands 76 and 77 write no log entries. The same exclusion is repeated after a
                 // successful exchange and on a failed one, so changing it means changing all three
                 // places.
-                if (requestMex.Command != 76 && requestMex.Command != 77)
+                if (requestMex.Command != BeldaZaConst.SCMD_FILE_READ && requestMex.Command != BeldaZaConst.SCMD_FILE_WRITE)
                 {
                     AppLog.LogMessageOnFile("SendCommandToPrinter -> Command: {0:X} ", requestMex.Command);
                 }
@@ -64,7 +64,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                         if (responseMex != null && operationResult.OperationIsOK)
                         {
 
-                            if (requestMex.Command != 76 && requestMex.Command != 77)
+                            if (requestMex.Command != BeldaZaConst.SCMD_FILE_READ && requestMex.Command != BeldaZaConst.SCMD_FILE_WRITE)
                             {
                                 AppLog.LogMessageOnFile("SendCommandToPrinter -> OperationIsOK");
                             }
@@ -1380,7 +1380,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                         }
                         else
                         {
-                            if (!(requestMex.Command == 76 || requestMex.Command == 77))
+                            if (!(requestMex.Command == BeldaZaConst.SCMD_FILE_READ || requestMex.Command == BeldaZaConst.SCMD_FILE_WRITE))
                             {
                                 AppLog.LogMessageOnFile("SendCommandToPrinter -> {0}", responseMex.ErrorCode);
                             }
