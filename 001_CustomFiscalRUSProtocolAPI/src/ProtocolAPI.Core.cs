@@ -159,17 +159,17 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// <summary>
         /// Command 0x04: the operator password, then the parameter number as 2 bytes.
         /// </summary>
-        private APIGetPrinterParamValueResponse GetParamValue(string operatorPassword, int paramValue)
+        private APIGetPrinterParamValueResponse GetParamValue(string operatorPassword, int paramFamily)
         {
-            return GetParamValue(operatorPassword, BeldaZaConst.SCMD_GET_PARAM_FAMILY, BeldaZaProtocolParser.ConvertIntToByteArray(paramValue, 2));
+            return GetParamValue(operatorPassword, BeldaZaConst.SCMD_GET_PARAM_FAMILY, BeldaZaProtocolParser.ConvertIntToByteArray(paramFamily, 2));
         }
 
         /// <summary>
         /// Command 0x09: the operator password, the parameter number and the row as 2 bytes each.
         /// </summary>
-        private APIGetPrinterParamValueResponse GetParamRowValue(string operatorPassword, int paramValue, int row)
+        private APIGetPrinterParamValueResponse GetParamRowValue(string operatorPassword, int paramFamily, int row)
         {
-            List<byte> data = new List<byte>(BeldaZaProtocolParser.ConvertIntToByteArray(paramValue, 2));
+            List<byte> data = new List<byte>(BeldaZaProtocolParser.ConvertIntToByteArray(paramFamily, 2));
             data.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(row, 2));
             return GetParamValue(operatorPassword, BeldaZaConst.SCMD_GET_PARAM_FAMILY_ROW, data.ToArray());
         }

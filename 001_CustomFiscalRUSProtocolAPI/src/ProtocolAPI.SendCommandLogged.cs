@@ -1487,10 +1487,10 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                             // 'h'. Echo 0x85 gives "85h"; echo 0x05 gives "5h",
                                             // not "05h". The printer's own error number does not
                                             // take part in this lookup.
-                                            var nerrorCode = string.Format("{0:X}h", (responseMex.CommandEco));
+                                            var errorKey = string.Format("{0:X}h", (responseMex.CommandEco));
 
                                             response.ErrorDescription = string.Format("{0}: {1}", getLastErrorResponseMessage.Data[2],
-                                                $"{Re6Cache.Current.GetErorrDescription(nerrorCode, operands)}");
+                                                $"{Re6Cache.Current.GetErorrDescription(errorKey, operands)}");
                                         }
                                     }
                                     else

@@ -1325,9 +1325,9 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                             }
                                             else if (response.ErrorCode == 2083)
                                             {
-                                                Regex regex2432 = new Regex(@"\((.?)");
-                                                string error2432Code = string.Join(";", regex2432.Matches(response.ErrorDescription).Cast<Match>().Select(x => x.Value.Replace("(", "").Replace(")", "")).ToArray());
-                                                response.ErrorDescription = string.Format("{0}: {1}", getLastErrorResponseMessage.Data[2], Re6Cache.Current.GetErorrDescription("G_2083", error2432Code));
+                                                Regex regex2083 = new Regex(@"\((.?)");
+                                                string error2083Code = string.Join(";", regex2083.Matches(response.ErrorDescription).Cast<Match>().Select(x => x.Value.Replace("(", "").Replace(")", "")).ToArray());
+                                                response.ErrorDescription = string.Format("{0}: {1}", getLastErrorResponseMessage.Data[2], Re6Cache.Current.GetErorrDescription("G_2083", error2083Code));
                                             }
                                             else if (response.ErrorCode != GlobalConst.E_SUCCESS)
                                             {
