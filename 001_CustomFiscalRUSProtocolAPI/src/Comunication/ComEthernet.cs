@@ -251,9 +251,9 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
             // time left for the body.
             int readingTimout = GlobalConst.ReadingBeldaZaTimeout;
 
-            Boolean correctHeaderDetected = false;
-            Boolean headerDetected = false;
-            Boolean endMessage = false;
+            Boolean ackDetected = false;
+            Boolean nackDetected = false;
+            Boolean sohDetected = false;
             Boolean endReadInput = false;
 
             DateTime startWaitingTime = DateTime.Now;
@@ -261,7 +261,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
             Byte reciveByte;
 
             //Listen device for response-packet Byte 'Ack' (6) or 'NAck' (21)
-            while (!correctHeaderDetected && !headerDetected && (DateTime.Now.Subtract(startWaitingTime).TotalMilliseconds < readingTimout))
+            while (!ackDetected && !nackDetected && (DateTime.Now.Subtract(startWaitingTime).TotalMilliseconds < readingTimout))
             {
                 if (netStream.DataAvailable)
                 {
@@ -271,15 +271,15 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
 
                     if (reciveByte == GlobalConst.ACK)
                     {
-                        correctHeaderDetected = true;
+                        ackDetected = true;
 
                     }
                     else if (reciveByte == GlobalConst.NACK)
                     {
-                        headerDetected = true;
+                        nackDetected = true;
                     }
 
-                    if (correctHeaderDetected | headerDetected)
+                    if (ackDetected | nackDetected)
                     {
                         listAnswerPack.Add(reciveByte);
                     }
@@ -305,14 +305,14 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
             // still runs with whatever time remains.
             logOutput = String.Empty;
             //Listen device for response-packet Byte 'SOH' (1)
-            while (!endMessage && (DateTime.Now.Subtract(startWaitingTime).TotalMilliseconds < readingTimout))
+            while (!sohDetected && (DateTime.Now.Subtract(startWaitingTime).TotalMilliseconds < readingTimout))
             {
                 if (netStream.DataAvailable)
                 {
                     byte reciveByteData = Convert.ToByte(netStream.ReadByte());
                     if (reciveByteData == GlobalConst.SOH)
                     {
-                        endMessage = true;
+                        sohDetected = true;
                         listAnswerPack.Add(reciveByteData);
                     }
                 }
@@ -322,11 +322,11 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
                 }
             }
             //Read the length and the rest of the response-packet
-            int stepToCount = -2;
+            int lastStep = -2;
             // step is -1 and 0 for the two length bytes, then counts payload bytes from 1.
             // Example: length bytes 05 00 give 5 + 1 = 6, so reading stops after 6 more bytes.
             int step = -2;
-            List<Byte> length = new List<Byte>();
+            List<Byte> lengthBytes = new List<Byte>();
             while (!endReadInput && (DateTime.Now.Subtract(startWaitingTime).TotalMilliseconds < readingTimout))
             {
                 if (netStream.DataAvailable)
@@ -338,7 +338,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
                     // extract the length of the message +1 (for the CHK byte) from the 2nd and 3rd bytes.
                     if (step == -1 || step == 0)
                     {
-                        length.Add(reciveByteData);
+                        lengthBytes.Add(reciveByteData);
                     }
 
                     if (step == 0)
@@ -346,10 +346,10 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
                         // BitConverter uses machine byte order, little-endian on the usual
                         // platforms. A length of 0x7FFF or more turns negative, step never equals
                         // it, and only the timeout ends the loop.
-                        stepToCount = BitConverter.ToInt16(length.ToArray(), 0) + 1;
+                        lastStep = BitConverter.ToInt16(lengthBytes.ToArray(), 0) + 1;
                     }
 
-                    if (step == stepToCount)
+                    if (step == lastStep)
                     {
                         endReadInput = true;
                     }
@@ -390,18 +390,18 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
 
             int readingTimout = GlobalConst.ReadingBeldaZaTimeout;
 
-            bool correctHeaderDetected = false;
-            bool correctFooterDetected = false;
-            bool headerDetected = false;
+            bool rxHeaderDetected = false;
+            bool footerDetected = false;
+            bool footerOrNackDetected = false;
             bool endMessage = false;
-            int num = 0;
+            int keptCount = 0;
 
             DateTime startWaitingTime = DateTime.Now;
             String logOutput = String.Empty;
             Byte reciveByte;
 
             //Listen device for response-packet header (0x11) or footer (0x1F)
-            while (!headerDetected && (DateTime.Now.Subtract(startWaitingTime).TotalMilliseconds < readingTimout))
+            while (!footerOrNackDetected && (DateTime.Now.Subtract(startWaitingTime).TotalMilliseconds < readingTimout))
             {
                 if (netStream.DataAvailable)
                 {
@@ -409,25 +409,25 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
                     if (reciveByte == 0x11)
                     {
                         AppLog.LogMessageOnFile("ComEthernet.ReadCustomRxComand: RX_HEADER detected");
-                        correctHeaderDetected = true;
+                        rxHeaderDetected = true;
 
                     }
                     else if (reciveByte == 0x1F)
                     {
                         AppLog.LogMessageOnFile("ComEthernet.ReadCustomRxComand: RX_FOOTER detected");
-                        correctFooterDetected = true;
-                        headerDetected = true;
+                        footerDetected = true;
+                        footerOrNackDetected = true;
                     }
                     else if (reciveByte == GlobalConst.NACK)
                     {
                         AppLog.LogMessageOnFile("ComEthernet.ReadCustomRxComand: ERROR detected");
-                        headerDetected = true;
+                        footerOrNackDetected = true;
                     }
 
-                    if (correctFooterDetected)
+                    if (footerDetected)
                     {
                         listAnswerPack.Add(reciveByte);
-                        num++;
+                        keptCount++;
                     }
                 }
                 else
@@ -438,7 +438,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
             // Logs the list's Capacity, not its Count, so this figure can exceed the bytes
             // actually held.
             AppLog.LogMessageOnFile("ComEthernet.ReadCustomRxComand: sbVal.Length = {0}", listAnswerPack.Capacity);
-            AppLog.LogMessageOnFile("ComEthernet.ReadCustomRxComand: RXheaderDetected = {0}", correctHeaderDetected);
+            AppLog.LogMessageOnFile("ComEthernet.ReadCustomRxComand: RXheaderDetected = {0}", rxHeaderDetected);
             // The list stays empty unless 0x1F was seen, so a reply with only 0x11 still ends here
             // with a timeout.
             if (listAnswerPack.Count < 1)
@@ -456,7 +456,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
 
             logOutput = String.Empty;
             //Listen device for response-packet acknowledge Byte (0x12)
-            while (!correctHeaderDetected && (DateTime.Now.Subtract(startWaitingTime).TotalMilliseconds < readingTimout))
+            while (!rxHeaderDetected && (DateTime.Now.Subtract(startWaitingTime).TotalMilliseconds < readingTimout))
             {
                 if (netStream.DataAvailable)
                 {
@@ -464,8 +464,8 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
                     AppLog.LogMessageOnFile("ComEthernet.ReadCustomRxComand_ ByteRecived = {0}", reciveByteData);
                     if (reciveByteData == 0x12)
                     {
-                        num++;
-                        correctHeaderDetected = true;
+                        keptCount++;
+                        rxHeaderDetected = true;
                         listAnswerPack.Add(reciveByteData);
                     }
                 }
@@ -483,7 +483,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
             }
 
             // The reply is complete once 0x11 came before the footer or 0x12 came after it.
-            if (correctHeaderDetected)
+            if (rxHeaderDetected)
             {
                 endMessage = true;
             }
@@ -511,8 +511,8 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
 
             int readingTimout = GlobalConst.ReadingBeldaZaTimeout;
 
-            Boolean correctHeaderDetected = false;
-            Boolean headerDetected = false;
+            Boolean ackDetected = false;
+            Boolean nackDetected = false;
             Boolean endMessage = false;
             Boolean endReadInput = false;
 
@@ -521,7 +521,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
             Byte reciveByte;
 
             //Listen device for response-packet Byte 'Ack' (6) or 'NAck' (21)
-            while (!correctHeaderDetected && !headerDetected && (DateTime.Now.Subtract(startWaitingTime).TotalMilliseconds < readingTimout))
+            while (!ackDetected && !nackDetected && (DateTime.Now.Subtract(startWaitingTime).TotalMilliseconds < readingTimout))
             {
                 if (netStream.DataAvailable)
                 {
@@ -529,15 +529,15 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
 
                     if (reciveByte == GlobalConst.ACK)
                     {
-                        correctHeaderDetected = true;
+                        ackDetected = true;
 
                     }
                     else if (reciveByte == GlobalConst.NACK)
                     {
-                        headerDetected = true;
+                        nackDetected = true;
                     }
 
-                    if (correctHeaderDetected | headerDetected)
+                    if (ackDetected | nackDetected)
                     {
                         listAnswerPack.Add(reciveByte);
                     }
@@ -606,9 +606,9 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
             else
             {
                 //Read the length and the rest of the response-packet
-                int recivedStep = -2;
+                int lastStep = -2;
                 stepToCount = -2;
-                List<Byte> tempList = new List<Byte>(); ;
+                List<Byte> lengthBytes = new List<Byte>(); ;
                 while (!endReadInput && (DateTime.Now.Subtract(startWaitingTime).TotalMilliseconds < readingTimout))
                 {
                     if (netStream.DataAvailable)
@@ -620,15 +620,15 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
                         // extract the length of the message from the 3rd and 4th bytes read here.
                         if (stepToCount == 0 || stepToCount == 1)
                         {
-                            tempList.Add(reciveByteData);
+                            lengthBytes.Add(reciveByteData);
                         }
 
                         if (stepToCount == 1)
                         {
-                            recivedStep = BitConverter.ToInt16(tempList.ToArray(), 0) + 2;
+                            lastStep = BitConverter.ToInt16(lengthBytes.ToArray(), 0) + 2;
                         }
 
-                        if (stepToCount == recivedStep)
+                        if (stepToCount == lastStep)
                         {
                             endReadInput = true;
                         }
@@ -676,10 +676,10 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
             // This method uses its own timeout, separate from the other read methods.
             int readingTimout = GlobalConst.ReadingBeldaZaSveltaTimeout;
 
-            Boolean correctHeaderDetected = false;
-            Boolean correctFooterDetected = false;
-            Boolean correctFooterDetectedForClose = false;
-            Boolean headerDetected = false;
+            Boolean openTicketDetected = false;
+            Boolean saleItemDetected = false;
+            Boolean closeTicketDetected = false;
+            Boolean nackDetected = false;
             Boolean endReadInput = false;
 
             DateTime startWaitingTime = DateTime.Now;
@@ -697,23 +697,23 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
                     if (reciveByte == GlobalConst.GS)
                     {
                         AppLog.LogMessageOnFile("ComEthernet.ReadBeldaZaSveltaData OPEN TICKET detected");
-                        correctHeaderDetected = true;
+                        openTicketDetected = true;
 
                     }
                     else if (reciveByte == GlobalConst.US)
                     {
                         AppLog.LogMessageOnFile("ComEthernet.ReadBeldaZaSveltaData SALE OF ITEM detected");
-                        correctFooterDetected = true;
+                        saleItemDetected = true;
                     }
                     else if (reciveByte == GlobalConst.ACK)
                     {
                         AppLog.LogMessageOnFile("ComEthernet.ReadBeldaZaSveltaData CLOSE TICKET detected");
-                        correctFooterDetectedForClose = true;
+                        closeTicketDetected = true;
                     }
                     else if (reciveByte == GlobalConst.NACK)
                     {
                         AppLog.LogMessageOnFile("ComEthernet.ReadBeldaZaSveltaData ERROR detected");
-                        headerDetected = true;
+                        nackDetected = true;
                     }
 
                     // Added before the end test, so the terminator byte is always the last element
@@ -722,35 +722,35 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
 
                     if (stepToRead == 1)
                     {
-                        if (correctHeaderDetected | headerDetected)
+                        if (openTicketDetected | nackDetected)
                         {
                             endReadInput = true;
                         }
                     }
                     else if (stepToRead == 2)
                     {
-                        if (correctFooterDetected | headerDetected)
+                        if (saleItemDetected | nackDetected)
                         {
                             endReadInput = true;
                         }
                     }
                     else if (stepToRead == 3)
                     {
-                        if (correctFooterDetectedForClose | headerDetected)
+                        if (closeTicketDetected | nackDetected)
                         {
                             endReadInput = true;
                         }
                     }
                     else if (stepToRead == 99)
                     {
-                        if (correctHeaderDetected | correctFooterDetected | correctFooterDetectedForClose | headerDetected)
+                        if (openTicketDetected | saleItemDetected | closeTicketDetected | nackDetected)
                         {
                             endReadInput = true;
                         }
                     }
                     else
                     {
-                        if (correctFooterDetectedForClose | headerDetected)
+                        if (closeTicketDetected | nackDetected)
                         {
                             endReadInput = true;
                         }
