@@ -406,13 +406,13 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
                 if (netStream.DataAvailable)
                 {
                     reciveByte = Convert.ToByte(netStream.ReadByte());
-                    if (reciveByte == 0x11)
+                    if (reciveByte == GlobalConst.RX_HEADER)
                     {
                         AppLog.LogMessageOnFile("ComEthernet.ReadCustomRxComand: RX_HEADER detected");
                         rxHeaderDetected = true;
 
                     }
-                    else if (reciveByte == 0x1F)
+                    else if (reciveByte == GlobalConst.RX_FOOTER)
                     {
                         AppLog.LogMessageOnFile("ComEthernet.ReadCustomRxComand: RX_FOOTER detected");
                         footerDetected = true;
@@ -462,7 +462,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
                 {
                     byte reciveByteData = Convert.ToByte(netStream.ReadByte());
                     AppLog.LogMessageOnFile("ComEthernet.ReadCustomRxComand_ ByteRecived = {0}", reciveByteData);
-                    if (reciveByteData == 0x12)
+                    if (reciveByteData == GlobalConst.RX_HEADER_E)
                     {
                         keptCount++;
                         rxHeaderDetected = true;
@@ -570,7 +570,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
                     byte reciveByteData = Convert.ToByte(netStream.ReadByte());
                     listAnswerPack.Add(reciveByteData);
                     stepToCount++;
-                    if (reciveByteData == 4)
+                    if (reciveByteData == GlobalConst.EOT)
                     {
                         endMessage = true;
                     }

@@ -517,7 +517,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
             var nackDetected = false;
 
             // 0x05 is the ASCII ENQ control byte.
-            Byte[] msg = { 0x05 };
+            Byte[] msg = { GlobalConst.ENQ };
 
             if (!comPort.IsOpen)
             {
@@ -568,7 +568,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
                     {
                         var tmpByte = Convert.ToByte(this.comPort.ReadByte());
 
-                        if (tmpByte == 0x15)
+                        if (tmpByte == GlobalConst.NACK)
                         {
                             nackDetected = true;
                         }
@@ -621,11 +621,11 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
                 if (this.comPort.BytesToRead > 0)
                 {
                     var tmpByte = Convert.ToByte(this.comPort.ReadByte());
-                    if (tmpByte == 0x06)
+                    if (tmpByte == GlobalConst.ACK)
                     {
                         RXack = true;
                     }
-                    else if (tmpByte == 0x15)
+                    else if (tmpByte == GlobalConst.NACK)
                     {
                         RXnack = true;
                     }
@@ -647,7 +647,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
                 throw new TimeoutException(Re6Cache.Current.GetTextElement("TimeoutHeaderRS232"));
             }
 
-            if (readed[0] == 0x15)
+            if (readed[0] == GlobalConst.NACK)
             {
                 throw new Exception(Re6Cache.Current.GetTextElement("NackReceived"));
             }
@@ -661,7 +661,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
                 if (this.comPort.BytesToRead > 0)
                 {
                     var tmpByte = Convert.ToByte(this.comPort.ReadByte());
-                    if (tmpByte == 0x01)
+                    if (tmpByte == GlobalConst.SOH)
                     {
                         headerDetected = true;
                         readed.Add(tmpByte);
@@ -756,11 +756,11 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
                 {
                     var tmpByte = Convert.ToByte(this.comPort.ReadByte());
                     // 0x11 and 0x1F are markers; reading stops at the first 0x1F.
-                    if (tmpByte == 0x11)
+                    if (tmpByte == GlobalConst.RX_HEADER)
                     {
                         RXheaderDetected = true;
                     }
-                    else if (tmpByte == 0x1f)
+                    else if (tmpByte == GlobalConst.RX_FOOTER)
                     {
                         RXmsgDetected = true;
                     }
@@ -786,7 +786,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
                 throw new TimeoutException(Re6Cache.Current.GetTextElement("TimeoutHeaderRS232"));
             }
 
-            if (readed[0] == 0x15)
+            if (readed[0] == GlobalConst.NACK)
             {
                 AppLog.LogMessageOnFile("ComSerial.ReadCustomRxComand: NackReceived");
                 throw new Exception(Re6Cache.Current.GetTextElement("NackReceived"));
@@ -801,7 +801,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
                 {
                     var tmpByte = Convert.ToByte(this.comPort.ReadByte());
                     AppLog.LogMessageOnFile("ComSerial.ReadCustomRxComand_ ByteRecived = {0}", new Object[] { tmpByte });
-                    if (tmpByte == 0x12)
+                    if (tmpByte == GlobalConst.RX_HEADER_E)
                     {
                         lenghtOfMsg++;
                         RXheaderDetected = true;
@@ -866,11 +866,11 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
                 {
                     Byte tmpByte = Convert.ToByte(this.comPort.ReadByte());
 
-                    if (tmpByte == 0x06)
+                    if (tmpByte == GlobalConst.ACK)
                     {
                         RXack = true;
                     }
-                    else if (tmpByte == 0x15)
+                    else if (tmpByte == GlobalConst.NACK)
                     {
                         RXnack = true;
                     }
@@ -892,7 +892,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
                 throw new TimeoutException(Re6Cache.Current.GetTextElement("TimeoutHeaderRS232"));
             }
 
-            if (readed[0] == 0x15)
+            if (readed[0] == GlobalConst.NACK)
             {
                 AppLog.LogMessageOnFile("ComSerial.ReadBeldaZaExtData: NackReceived");
                 throw new Exception(Re6Cache.Current.GetTextElement("NackReceived"));
@@ -910,7 +910,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
                     Byte tmpByte = Convert.ToByte(this.comPort.ReadByte());
                     readed.Add(tmpByte);
                     cnt++;
-                    if (tmpByte == 0x04)
+                    if (tmpByte == GlobalConst.EOT)
                     {
                         endMessage = true;
                     }
@@ -1037,22 +1037,22 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
                 {
                     Byte tmpByte = Convert.ToByte(this.comPort.ReadByte());
 
-                    if (tmpByte == 0x1D)
+                    if (tmpByte == GlobalConst.GS)
                     {
                         AppLog.LogMessageOnFile("ComSerial.ReadBeldaZaSveltaData OPEN TICKET detected");
                         RXkOpenTicket = true;
                     }
-                    else if (tmpByte == 0x1F)
+                    else if (tmpByte == GlobalConst.US)
                     {
                         AppLog.LogMessageOnFile("ComSerial.ReadBeldaZaSveltaData SALE OF ITEM detected");
                         RXkSaleItem = true;
                     }
-                    else if (tmpByte == 0x06)
+                    else if (tmpByte == GlobalConst.ACK)
                     {
                         AppLog.LogMessageOnFile("ComSerial.ReadBeldaZaSveltaData CLOSE TICKET detected");
                         RXkCloseTicket = true;
                     }
-                    else if (tmpByte == 0x15)
+                    else if (tmpByte == GlobalConst.NACK)
                     {
                         AppLog.LogMessageOnFile("ComSerial.ReadBeldaZaSveltaData ERROR detected");
                         RXnack = true;
