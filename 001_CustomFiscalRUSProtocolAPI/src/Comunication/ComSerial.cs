@@ -402,7 +402,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
             }
 
             // Every failure path is logged and turned into false; callers only see the boolean.
-            AppLog.LogMessageOnFile("ComSerial.OpenPort End with result {0}", new Object[] { isOpened });
+            AppLog.LogMessageOnFile("ComSerial.OpenPort End with result {0}", isOpened);
             return isOpened;
         }
 
@@ -431,7 +431,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
                 AppLog.LogMessageOnFile(ex);
             }
 
-            AppLog.LogMessageOnFile("ComSerial.ClosePort End with result {0}", new Object[] { isClosed });
+            AppLog.LogMessageOnFile("ComSerial.ClosePort End with result {0}", isClosed);
 
             return isClosed;
         }
@@ -455,7 +455,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
                     tmpMsg += String.Format("[{0:X2}]", msg[i]);
                 }
 
-                AppLog.LogMessageOnFile("ComSerial.WriteData Begin with data {0}", new Object[] { tmpMsg });
+                AppLog.LogMessageOnFile("ComSerial.WriteData Begin with data {0}", tmpMsg);
             }
             else
             {
@@ -499,7 +499,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
                 AppLog.LogMessageOnFile(ex);
             }
 
-            AppLog.LogMessageOnFile("ComSerial.WriteData End with result {0}", new Object[] { result });
+            AppLog.LogMessageOnFile("ComSerial.WriteData End with result {0}", result);
 
             return result;
         }
@@ -551,7 +551,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
                 AppLog.LogMessageOnFile(ex);
             }
 
-            AppLog.LogMessageOnFile("ComSerial.SendENQ WriteData End with resultWrite {0}", new Object[] { result });
+            AppLog.LogMessageOnFile("ComSerial.SendENQ WriteData End with resultWrite {0}", result);
 
             // The reply is awaited only if the ENQ was written; otherwise the method returns false
             // at once.
@@ -580,7 +580,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
                 }
             }
 
-            AppLog.LogMessageOnFile("ComSerial.SendENQ ReadData End with nackDetected {0}", new Object[] { nackDetected });
+            AppLog.LogMessageOnFile("ComSerial.SendENQ ReadData End with nackDetected {0}", nackDetected);
 
             return nackDetected;
         }
@@ -716,11 +716,11 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
             // Without a complete frame the partial bytes are logged and a timeout is thrown.
             if (!endMessage)
             {
-                AppLog.LogMessageOnFile("ComSerial.ReadBeldaZaData End with result {0}", new Object[] { msgReceivedLog });
+                AppLog.LogMessageOnFile("ComSerial.ReadBeldaZaData End with result {0}", msgReceivedLog);
                 throw new TimeoutException(Re6Cache.Current.GetTextElement("TimeoutHFooterRS232"));
             }
 
-            AppLog.LogMessageOnFile("ComSerial.ReadBeldaZaData End with result {0}", new Object[] { msgReceivedLog });
+            AppLog.LogMessageOnFile("ComSerial.ReadBeldaZaData End with result {0}", msgReceivedLog);
 
             // Result layout: ACK, 0x01, two length bytes, then the body bytes counted by the
             // length.
@@ -777,8 +777,8 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
                     Thread.Sleep(10);
                 }
             }
-            AppLog.LogMessageOnFile("ComSerial.ReadCustomRxComand: sbVal.Length = {0}", new Object[] { readed.Capacity });
-            AppLog.LogMessageOnFile("ComSerial.ReadCustomRxComand: RXheaderDetected = {0}", new Object[] { RXheaderDetected });
+            AppLog.LogMessageOnFile("ComSerial.ReadCustomRxComand: sbVal.Length = {0}", readed.Capacity);
+            AppLog.LogMessageOnFile("ComSerial.ReadCustomRxComand: RXheaderDetected = {0}", RXheaderDetected);
             // An empty list means no 0x1F byte arrived within the timeout.
             if (readed.Count < 1)
             {
@@ -800,7 +800,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
                 if (this.comPort.BytesToRead > 0)
                 {
                     var tmpByte = Convert.ToByte(this.comPort.ReadByte());
-                    AppLog.LogMessageOnFile("ComSerial.ReadCustomRxComand_ ByteRecived = {0}", new Object[] { tmpByte });
+                    AppLog.LogMessageOnFile("ComSerial.ReadCustomRxComand_ ByteRecived = {0}", tmpByte);
                     if (tmpByte == GlobalConst.RX_HEADER_E)
                     {
                         lenghtOfMsg++;
@@ -814,7 +814,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
                 }
             }
 
-            AppLog.LogMessageOnFile("ComSerial.ReadCustomRxData endMessage {0}", new Object[] { endMessage });
+            AppLog.LogMessageOnFile("ComSerial.ReadCustomRxData endMessage {0}", endMessage);
             for (var i = 0; i < readed.Count; i++)
             {
                 msgReceivedLog += String.Format("[{0:X2}]", readed[i]);
@@ -828,11 +828,11 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
 
             if (!endMessage)
             {
-                AppLog.LogMessageOnFile("ComSerial.ReadCustomRxData End with result {0}", new Object[] { msgReceivedLog });
+                AppLog.LogMessageOnFile("ComSerial.ReadCustomRxData End with result {0}", msgReceivedLog);
                 throw new TimeoutException(Re6Cache.Current.GetTextElement("TimeoutHFooterRS232"));
             }
 
-            AppLog.LogMessageOnFile("ComSerial.ReadCustomRxData End with result {0}", new Object[] { msgReceivedLog });
+            AppLog.LogMessageOnFile("ComSerial.ReadCustomRxData End with result {0}", msgReceivedLog);
 
             return readed.ToArray();
         }
@@ -997,11 +997,11 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
 
             if (!readed2)
             {
-                AppLog.LogMessageOnFile("ComSerial.ReadBeldaZaExtData End with result {0}", new Object[] { msgReceivedLog });
+                AppLog.LogMessageOnFile("ComSerial.ReadBeldaZaExtData End with result {0}", msgReceivedLog);
                 throw new TimeoutException(Re6Cache.Current.GetTextElement("TimeoutHFooterRS232"));
             }
 
-            AppLog.LogMessageOnFile("ComSerial.ReadBeldaZaExtData End with result {0}", new Object[] { msgReceivedLog });
+            AppLog.LogMessageOnFile("ComSerial.ReadBeldaZaExtData End with result {0}", msgReceivedLog);
             return readed.ToArray();
         }
 
@@ -1114,11 +1114,11 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
 
             if (!endMessage)
             {
-                AppLog.LogMessageOnFile("ComSerial.ReadBeldaZaSveltaData End with result {0}", new Object[] { msgReceivedLog });
+                AppLog.LogMessageOnFile("ComSerial.ReadBeldaZaSveltaData End with result {0}", msgReceivedLog);
                 throw new TimeoutException(Re6Cache.Current.GetTextElement("TimeoutHFooterRS232"));
             }
 
-            AppLog.LogMessageOnFile("ComSerial.ReadBeldaZaSveltaData End with result {0}", new Object[] { msgReceivedLog });
+            AppLog.LogMessageOnFile("ComSerial.ReadBeldaZaSveltaData End with result {0}", msgReceivedLog);
             return readed.ToArray();
         }
     }
