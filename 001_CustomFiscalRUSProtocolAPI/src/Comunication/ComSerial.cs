@@ -853,7 +853,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
             var RXack = false;
             var RXnack = false;
             var endMessage = false;
-            var readed2 = false;
+            var bodyRead = false;
             var TimeStart = DateTime.Now;
             var msgReceivedLog = String.Empty;
             var cnt = 0;
@@ -928,7 +928,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
                 cnt = 0;
 
                 // With 0x01 after the ACK, exactly six more bytes are read.
-                while (!readed2 && DateTime.Now.Subtract(TimeStart).TotalMilliseconds < timeout)
+                while (!bodyRead && DateTime.Now.Subtract(TimeStart).TotalMilliseconds < timeout)
                 {
                     if (this.comPort.BytesToRead > 0)
                     {
@@ -938,7 +938,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
 
                         if (cnt == 6)
                         {
-                            readed2 = true;
+                            bodyRead = true;
                         }
                     }
                     else
@@ -954,7 +954,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
                 Int32 msgLenght = -2;
                 cnt = -2;
                 var sbLength = new List<Byte>();
-                while (!readed2 && DateTime.Now.Subtract(TimeStart).TotalMilliseconds < timeout)
+                while (!bodyRead && DateTime.Now.Subtract(TimeStart).TotalMilliseconds < timeout)
                 {
                     if (this.comPort.BytesToRead > 0)
                     {
@@ -975,7 +975,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
 
                         if (cnt == msgLenght)
                         {
-                            readed2 = true;
+                            bodyRead = true;
                         }
                     }
                     else
@@ -988,14 +988,14 @@ namespace Custom.Fiscal.RUSProtocolAPI.Comunication
             // A reply of exactly eight bytes is accepted even if the read above did not complete.
             if (readed.Count == 8)
             {
-                readed2 = true;
+                bodyRead = true;
             }
             for (var i = 0; i < readed.Count; i++)
             {
                 msgReceivedLog += String.Format("[{0:X2}]", readed[i]);
             }
 
-            if (!readed2)
+            if (!bodyRead)
             {
                 AppLog.LogMessageOnFile("ComSerial.ReadBeldaZaExtData End with result {0}", msgReceivedLog);
                 throw new TimeoutException(Re6Cache.Current.GetTextElement("TimeoutHFooterRS232"));
