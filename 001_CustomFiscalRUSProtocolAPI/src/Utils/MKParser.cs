@@ -122,48 +122,48 @@ namespace Custom.Fiscal.RUSProtocolAPI.Utils
                         // the order of these branches decides which AI wins.
                         if (parsed.ElementAt(i).Key.ToString().Contains("01"))  //Тип GTIN, если код КТ-МИ то 01...
                         {
-                            MK.gtin = parsed.ElementAt(i).Value.ToString();
+                            MK.gtin = parsed.ElementAt(i).Value;
                             // The offset counts AI plus value lengths of the fields before the
                             // crypto tail, so that offset91 can point into the raw code.
-                            offset += MK.gtin.ToString().Length + (parsed.ElementAt(i).Key).LengthOfAI; //Длина AI 2
+                            offset += MK.gtin.Length + (parsed.ElementAt(i).Key).LengthOfAI; //Длина AI 2
                             GS1SepCount++;
                         }
-                        else if (parsed.ElementAt(i).Key.ToString().Contains($"{21}")) //Тип Serial, если код КТ-МИ то 21...
+                        else if (parsed.ElementAt(i).Key.ToString().Contains("21")) //Тип Serial, если код КТ-МИ то 21...
                         {
-                            MK.serial = parsed.ElementAt(i).Value.ToString();
-                            offset += MK.serial.ToString().Length + (parsed.ElementAt(i).Key).LengthOfAI;//Длина AI 2
+                            MK.serial = parsed.ElementAt(i).Value;
+                            offset += MK.serial.Length + (parsed.ElementAt(i).Key).LengthOfAI;//Длина AI 2
                         }
                         else if (parsed.ElementAt(i).Key.ToString().Contains("8005")) //Тип price, если код КТ-МИ то 8005...
                         {
-                            MK.price = parsed.ElementAt(i).Value.ToString();
-                            offset += MK.price.ToString().Length + (parsed.ElementAt(i).Key).LengthOfAI;
+                            MK.price = parsed.ElementAt(i).Value;
+                            offset += MK.price.Length + (parsed.ElementAt(i).Key).LengthOfAI;
                             GS1SepCount++;
                         }
                         else if (parsed.ElementAt(i).Key.ToString() != null && (!parsed.ElementAt(i).Key.ToString().Contains("91") && !parsed.ElementAt(i).Key.ToString().Contains("92") && !parsed.ElementAt(i).Key.ToString().Contains("93")))
                         {
-                            offset += parsed.ElementAt(i).Value.ToString().Length + (parsed.ElementAt(i).Key).LengthOfAI;
+                            offset += parsed.ElementAt(i).Value.Length + (parsed.ElementAt(i).Key).LengthOfAI;
                             GS1SepCount++;
                         }
                         else if (parsed.ElementAt(i).Key.ToString().Contains("91"))
                         {
-                            MK.ai91 = parsed.ElementAt(i).Value.ToString();
-                            MK.key = MK.ai91.ToString();
+                            MK.ai91 = parsed.ElementAt(i).Value;
+                            MK.key = MK.ai91;
                             // Adds one GS per separated field before AI 91, giving the position of
                             // AI 91 in the raw string.
                             MK.offset91 = offset + GS1SepCount;
                         }
                         else if (parsed.ElementAt(i).Key.ToString().Contains("92"))
                         {
-                            MK.ai92 = parsed.ElementAt(i).Value.ToString();
-                            MK.key = MK.ai92.ToString();
+                            MK.ai92 = parsed.ElementAt(i).Value;
+                            MK.key = MK.ai92;
                             // Derived from offset91, not counted from the input: with offset91 =
                             // 40 this gives 47.
                             MK.offset92 = MK.offset91 + 7;      //Длина AI 91 + GS
                         }
                         else if (parsed.ElementAt(i).Key.ToString().Contains("93"))
                         {
-                            MK.ai93 = parsed.ElementAt(i).Value.ToString();
-                            MK.key = MK.ai93.ToString();
+                            MK.ai93 = parsed.ElementAt(i).Value;
+                            MK.key = MK.ai93;
                         }
                         else
                         {
