@@ -188,23 +188,23 @@ namespace Custom.Fiscal.RUSProtocolAPI.Utils
                     {
                         // A 44-character Base64 key decodes to 32 bytes: 28 data bytes followed by
                         // a 4-byte CRC32 (44 / 4 * 3 = 33, minus one padding byte).
-                        byte[] dec18 = Convert.FromBase64String(MKParser.MK.key);  //раскодируем строку из 44 символов
-                        byte[] dec19 = new byte[28];                                 //создадим массив в 28 элементов (нужен для crc32)
-                        for (int i = 0; i < dec19.Length; i++)
+                        byte[] decodedKey = Convert.FromBase64String(MKParser.MK.key);  //раскодируем строку из 44 символов
+                        byte[] keyData = new byte[28];                                 //создадим массив в 28 элементов (нужен для crc32)
+                        for (int i = 0; i < keyData.Length; i++)
                         {
-                            dec19[i] = 0x20;
+                            keyData[i] = 0x20;
                         }
-                        byte[] FSBS = new byte[4];
-                        for (int i = 0; i < FSBS.Length; i++)
+                        byte[] keyCrc = new byte[4];
+                        for (int i = 0; i < keyCrc.Length; i++)
                         {
-                            FSBS[i] = 0x20;
+                            keyCrc[i] = 0x20;
                         }
-                        Buffer.BlockCopy(dec18, 0, dec19, 0, 28);        //делаем копию первых 28 элементов из base64
-                        Buffer.BlockCopy(dec18, dec18.Length - 4, FSBS, 0, 4);         //делаем копию последних 4 элементов из base64
+                        Buffer.BlockCopy(decodedKey, 0, keyData, 0, 28);        //делаем копию первых 28 элементов из base64
+                        Buffer.BlockCopy(decodedKey, decodedKey.Length - 4, keyCrc, 0, 4);         //делаем копию последних 4 элементов из base64
                         // BitConverter gives little-endian bytes on the usual platforms, so the
                         // trailing 4 bytes must hold the CRC in that byte order to be classed as
                         // OISM; otherwise the key counts as FM.
-                        if (BitConverter.GetBytes(Crc32Algorithm.Compute(dec19)).SequenceEqual(FSBS))  //сравниваем результат crc32 и последних 4 элементов base64, если все ок то код OISM
+                        if (BitConverter.GetBytes(Crc32Algorithm.Compute(keyData)).SequenceEqual(keyCrc))  //сравниваем результат crc32 и последних 4 элементов base64, если все ок то код OISM
                         {
                             MK.MKCodeType = 1305;
                             MK.MKCheckingType = 0;
