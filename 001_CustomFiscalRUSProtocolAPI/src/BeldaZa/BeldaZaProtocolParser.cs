@@ -75,8 +75,8 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                 "BeldaZaProtocolParser -> SendProtocolMessage End with result: {0} - {1}",
                 new object[2]
                 {
-                    (object) result.OperationIsOK,
-                    (object) result.Message
+                    result.OperationIsOK,
+                    result.Message
                 });
 
             return result;
@@ -107,7 +107,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                 AppLog.LogMessageOnFile("BeldaZaProtocolParser -> SendProtocolMessage Open Port result: {0}",
                     new object[1]
                     {
-                        (object) isOpen
+                        isOpen
                     });
 
                 // If the port fails to open, the result is a failed OperationResult with a
@@ -148,8 +148,8 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                 "BeldaZaProtocolParser -> SendProtocolMessage End with result: {0} - {1}",
                 new object[2]
                 {
-                    (object) result.OperationIsOK,
-                    (object) result.Message
+                    result.OperationIsOK,
+                    result.Message
                 });
 
             return result;
@@ -193,7 +193,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
 
                 AppLog.LogMessageOnFile("BeldaZaProtocolParser ->WriteData {0}", new object[1]
                 {
-                    (object) hexTelegramFromWrite
+                    hexTelegramFromWrite
                 });
                 AppLog.LogMessageOnFile(
                     "BeldaZaProtocolParser -> SendProtocolSveltaMessage start reading on port");
@@ -208,7 +208,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                 }
 
                 AppLog.LogMessageOnFile("BeldaZaProtocolParser ->ReadData {0}",
-                    new object[1] {(object) hexTelegramFromRead});
+                    new object[1] {hexTelegramFromRead});
 
                 // Only the last byte of the reply decides success or failure. See
                 // ConvertByteArraySveltaToResponse.
@@ -233,8 +233,8 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                 "BeldaZaProtocolParser -> SendProtocolSveltaMessage End with result: {0} - {1}",
                 new object[2]
                 {
-                    (object) result.OperationIsOK,
-                    (object) result.Message
+                    result.OperationIsOK,
+                    result.Message
                 });
 
             return result;
@@ -256,14 +256,14 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                 bool isOpen = _port.Open(comunicationType, openParams);
 
                 AppLog.LogMessageOnFile("BeldaZaProtocolParser -> SendProtocolENQ Open Port result: {0}",
-                    new object[1] {(object) isOpen});
+                    new object[1] {isOpen});
 
                 if (isOpen)
                 {
                     bool sendENQ = _port.SendENQ();
 
                     AppLog.LogMessageOnFile("BeldaZaProtocolParser -> SendProtocolENQ send result: {0}",
-                        new object[1] {(object) sendENQ});
+                        new object[1] {sendENQ});
 
                     if (sendENQ)
                     {
@@ -297,8 +297,8 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                 "BeldaZaProtocolParser -> SendProtocolENQ End with result: {0} - {1}",
                 new object[2]
                 {
-                    (object) result.OperationIsOK,
-                    (object) result.Message
+                    result.OperationIsOK,
+                    result.Message
                 });
 
             return result;
@@ -335,7 +335,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
 
                 AppLog.LogMessageOnFile("BeldaZaProtocolParser ->WriteData {0}", new object[1]
                 {
-                    (object) hexTelegramFromWrite
+                    hexTelegramFromWrite
                 });
                 AppLog.LogMessageOnFile(
                     "BeldaZaProtocolParser -> SendProtocol_RX_Message start reading on port");
@@ -370,8 +370,8 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                 "BeldaZaProtocolParser RXRX -> SendProtocolRX End with result: {0} - {1}",
                 new object[2]
                 {
-                    (object) result.OperationIsOK,
-                    (object) result.Message
+                    result.OperationIsOK,
+                    result.Message
                 });
 
             return result;
@@ -408,7 +408,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
 
                 AppLog.LogMessageOnFile("BeldaZaProtocolParser -> EXT WriteData {0}", new object[1]
                 {
-                    (object) hexTelegramFromWrite
+                    hexTelegramFromWrite
                 });
                 AppLog.LogMessageOnFile(
                     "BeldaZaProtocolParser -> SendProtocol_Ext_Message start reading on port");
@@ -443,8 +443,8 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                 "BeldaZaProtocolParser -> SendProtocolMessage End with result: {0} - {1}",
                 new object[2]
                 {
-                    (object) result.OperationIsOK,
-                    (object) result.Message
+                    result.OperationIsOK,
+                    result.Message
                 });
 
             return result;
@@ -3636,9 +3636,9 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                 "BeldaZaProtocolParser -> ConvertByteArrayToResponse ErrorCode:{0} Data:{1} PrinterData:{2}",
                 new object[3]
                 {
-                    (object) response.ErrorCode,
-                    (object) dataToTrace,
-                    (object) GarraVio.GetUnicodeStringFromBytes(response.PrinterData)
+                    response.ErrorCode,
+                    dataToTrace,
+                    GarraVio.GetUnicodeStringFromBytes(response.PrinterData)
                 });
 
             return response;
@@ -3698,7 +3698,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
 
                 response.Data = new object[1]
                 {
-                    (object)drawText
+                    drawText
                 };
             }
 
@@ -3708,9 +3708,9 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                 "BeldaZaProtocolParser -> ConvertByteArraySveltaToResponse ErrorCode:{0} Data:{1} PrinterData:{2}",
                 new object[3]
                 {
-                    (object)response.ErrorCode,
-                    (object)response.Data,
-                    (object)(response.PrinterData == null
+                    response.ErrorCode,
+                    response.Data,
+                    (response.PrinterData == null
                         ? "null"
                         : GarraVio.GetUnicodeStringFromBytes(response.PrinterData))
                 });
@@ -3733,7 +3733,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                 string drawText = string.Empty;
                 // ErrorCode is set to 0 first, so every non-empty reply leaves with a defined code
                 // whichever branch it takes.
-                responseMessage.ErrorCode = (short) 0;
+                responseMessage.ErrorCode = 0;
 
                 if (data[length - 1] == 6)
                 {
@@ -3758,15 +3758,14 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                     drawText = $"PROTOCOL ERROR - RECEIVED [{data[0]:X2}]";
                 }
 
-                responseMessage.Data = new object[1] { (object) drawText };
+                responseMessage.Data = new object[1] { drawText };
             }
 
             AppLog.LogMessageOnFile("BeldaZaProtocolParser -> ConvertRxDataToResponse ErrorCode:{0} Data:{1} PrinterData:{2}",
                 new object[3]
                 {
-                    (object) responseMessage.ErrorCode,
-                    (object) responseMessage.Data,
-                    (object)
+                    responseMessage.ErrorCode,
+                    responseMessage.Data,
                     (responseMessage.PrinterData == null
                         ? "null"
                         : GarraVio.GetUnicodeStringFromBytes(responseMessage.PrinterData))
@@ -3806,7 +3805,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
 
                     if (data[length - 7] == 4)
                     {
-                        responseMessage.ErrorCode = (short) 0;
+                        responseMessage.ErrorCode = 0;
 
                         if (length > 1)
                         {
@@ -3841,7 +3840,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                         drawText = "No valid Error Description. Try PrinterAPI.GetLastError()";
                     }
 
-                    responseMessage.Data = new object[1] { (object) drawText };
+                    responseMessage.Data = new object[1] { drawText };
                 }
             }
             else if (port == ComunicationTypeEnum.Ethernet && data != null && data.Length >= 1)
@@ -3853,7 +3852,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
 
                 if (data[length - 7] == 4)
                 {
-                    responseMessage.ErrorCode = (short) 0;
+                    responseMessage.ErrorCode = 0;
 
                     if (length > 1)
                     {
@@ -3885,15 +3884,14 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                         $"PROTOCOL ERROR - RECEIVED [{BitConverter.ToInt16(((IEnumerable<byte>) data.Skip<byte>(length - 3).Take<byte>(2).ToArray<byte>()).ToArray<byte>(), 0):X2}]";
                 }
 
-                responseMessage.Data = new object[1] { (object) drawText };
+                responseMessage.Data = new object[1] { drawText };
             }
 
             AppLog.LogMessageOnFile("BeldaZaProtocolParser -> ConvertExtDataToResponse ErrorCode:{0} Data:{1} PrinterData:{2}",
                 new object[3]
                 {
-                    (object) responseMessage.ErrorCode,
-                    (object) responseMessage.Data,
-                    (object)
+                    responseMessage.ErrorCode,
+                    responseMessage.Data,
                     (responseMessage.PrinterData == null
                         ? "null"
                         : GarraVio.GetUnicodeStringFromBytes(responseMessage.PrinterData))
