@@ -3800,7 +3800,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                     // The result of this call is discarded. Its only visible effect is that a
                     // reply shorter than 3 bytes throws here, before any field is set.
                     BitConverter.ToInt16(
-                        ((IEnumerable<byte>) data.Skip<byte>(length - 3).Take<byte>(2).ToArray<byte>()).ToArray<byte>(),
+                        data.Skip<byte>(length - 3).Take<byte>(2).ToArray<byte>(),
                         0);
 
                     if (data[length - 7] == 4)
@@ -3813,11 +3813,9 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                             // reply. This differs from the other decoders, which store the full
                             // raw reply.
                             responseMessage.PrinterData =
-                                ((IEnumerable<byte>) data.Skip<byte>(1).Take<byte>(length - 9).ToArray<byte>())
-                                .ToArray<byte>();
+                                data.Skip<byte>(1).Take<byte>(length - 9).ToArray<byte>();
                             responseMessage.ErrorCode = BitConverter.ToInt16(
-                                ((IEnumerable<byte>) data.Skip<byte>(length - 4).Take<byte>(2).ToArray<byte>())
-                                .ToArray<byte>(), 0);
+                                data.Skip<byte>(length - 4).Take<byte>(2).ToArray<byte>(), 0);
                             drawText = "Text Data Recived";
                         }
                     }
@@ -3828,15 +3826,13 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                         if (length > 1)
                         {
                             drawText = GarraVio.GetUnicodeStringFromBytes(
-                                ((IEnumerable<byte>) data.Skip<byte>(1).Take<byte>(length - 9).ToArray<byte>())
-                                .ToArray<byte>());
+                                data.Skip<byte>(1).Take<byte>(length - 9).ToArray<byte>());
                         }
                     }
                     else
                     {
                         responseMessage.ErrorCode = BitConverter.ToInt16(
-                            ((IEnumerable<byte>) data.Skip<byte>(length - 3).Take<byte>(2).ToArray<byte>())
-                            .ToArray<byte>(), 0);
+                            data.Skip<byte>(length - 3).Take<byte>(2).ToArray<byte>(), 0);
                         drawText = "No valid Error Description. Try PrinterAPI.GetLastError()";
                     }
 
@@ -3848,7 +3844,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                 int length = data.Length;
                 string drawText = string.Empty;
                 BitConverter.ToInt16(
-                    ((IEnumerable<byte>) data.Skip<byte>(length - 3).Take<byte>(2).ToArray<byte>()).ToArray<byte>(), 0);
+                    data.Skip<byte>(length - 3).Take<byte>(2).ToArray<byte>(), 0);
 
                 if (data[length - 7] == 4)
                 {
@@ -3857,8 +3853,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                     if (length > 1)
                     {
                         responseMessage.PrinterData =
-                            ((IEnumerable<byte>) data.Skip<byte>(1).Take<byte>(length - 9).ToArray<byte>()).ToArray<byte>
-                            ();
+                            data.Skip<byte>(1).Take<byte>(length - 9).ToArray<byte>();
                         drawText = "Text Data Recived";
                     }
                 }
@@ -3869,8 +3864,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                     if (length > 1)
                     {
                         drawText = GarraVio.GetUnicodeStringFromBytes(
-                            ((IEnumerable<byte>) data.Skip<byte>(1).Take<byte>(length - 9).ToArray<byte>())
-                            .ToArray<byte>());
+                            data.Skip<byte>(1).Take<byte>(length - 9).ToArray<byte>());
                     }
                 }
                 else
@@ -3881,7 +3875,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                     // so it prints with as many hex digits as it needs (for example, 0x1234 prints
                     // as 1234).
                     drawText =
-                        $"PROTOCOL ERROR - RECEIVED [{BitConverter.ToInt16(((IEnumerable<byte>) data.Skip<byte>(length - 3).Take<byte>(2).ToArray<byte>()).ToArray<byte>(), 0):X2}]";
+                        $"PROTOCOL ERROR - RECEIVED [{BitConverter.ToInt16(data.Skip<byte>(length - 3).Take<byte>(2).ToArray<byte>(), 0):X2}]";
                 }
 
                 responseMessage.Data = new object[1] { drawText };
