@@ -476,7 +476,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
             {
                 // Frame start byte. It stays out of the checksum: the checksum call below starts
                 // at index 1.
-                fullMessage.Add(Convert.ToByte((byte) 1));
+                fullMessage.Add(GlobalConst.SOH);
 
                 int len = request.Data.Length;
 
@@ -522,8 +522,8 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
             // PrinterData and CommandEco are not set.
             if (data != null && data.Length >= 3)
             {
-                bool isAck = data[0] == 6;
-                bool isStx = data[1] == 1;
+                bool isAck = data[0] == GlobalConst.ACK;
+                bool isStx = data[1] == GlobalConst.SOH;
                 // The length field minus 2 becomes the payload size used by every "length >= N"
                 // test below. Each threshold N is the field's end offset minus 7. For example, a
                 // 4-byte field at data[8..11] needs length >= 1 + 4 = 5, and an 8-byte field at
@@ -654,15 +654,15 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                 // not collide with status values the printer sends back.
                 if (!isAck)
                 {
-                    response.ErrorCode = 65533;
+                    response.ErrorCode = BeldaZaConst.SERR_65533;
                 }
                 else if (!isStx)
                 {
-                    response.ErrorCode = 65534;
+                    response.ErrorCode = BeldaZaConst.SERR_65534;
                 }
                 else if (checksum != data[data.Length - 1])
                 {
-                    response.ErrorCode = 65535;
+                    response.ErrorCode = BeldaZaConst.SERR_65535;
                 }
                 else
                 {
@@ -670,7 +670,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
 
                     // Payload fields are decoded only for status 0, plus one special case for
                     // status 0x823 further down. Every other status leaves an empty Data array.
-                    if (status == 0)
+                    if (status == GlobalConst.E_SUCCESS)
                     {
                         // The command echo picks the payload layout. A command not listed here
                         // falls to default, and Data is then left untouched.
@@ -3540,7 +3540,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                     }
                     else if (status == 0x823)
                     {
-                        if (command == 0x93)
+                        if (command == BeldaZaConst.SCMD_MK_GK_VERIFICATION)
                         {
                             if (length >= 1)
                             {
@@ -3664,21 +3664,21 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                 int length = data.Length;
                 string drawText = string.Empty;
 
-                if (data[length - 1] == 29)
+                if (data[length - 1] == GlobalConst.GS)
                 {
-                    response.ErrorCode = 0;
+                    response.ErrorCode = GlobalConst.E_SUCCESS;
                 }
-                else if (data[length - 1] == 31)
+                else if (data[length - 1] == GlobalConst.US)
                 {
-                    response.ErrorCode = 0;
+                    response.ErrorCode = GlobalConst.E_SUCCESS;
                 }
-                else if (data[length - 1] == 6)
+                else if (data[length - 1] == GlobalConst.ACK)
                 {
-                    response.ErrorCode = 0;
+                    response.ErrorCode = GlobalConst.E_SUCCESS;
                 }
-                else if (data[length - 1] == 21)
+                else if (data[length - 1] == GlobalConst.NACK)
                 {
-                    response.ErrorCode = 11;
+                    response.ErrorCode = GlobalConst.E_SVELTA_ERROR_1;
 
                     // If a refusal byte arrives with nothing before it, the result is code 11 with
                     // an empty text.
@@ -3690,7 +3690,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                 }
                 else
                 {
-                    response.ErrorCode = 12;
+                    response.ErrorCode = GlobalConst.E_SVELTA_ERROR_2;
                     // The message shows the first byte of the reply, not the last byte that failed
                     // the check. For a one-byte reply these are the same byte.
                     drawText = $"PROTOCOL ERROR - RECEIVED [{data[0]:X2}]";
@@ -3733,17 +3733,17 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                 string drawText = string.Empty;
                 // ErrorCode is set to 0 first, so every non-empty reply leaves with a defined code
                 // whichever branch it takes.
-                responseMessage.ErrorCode = 0;
+                responseMessage.ErrorCode = GlobalConst.E_SUCCESS;
 
-                if (data[length - 1] == 6)
+                if (data[length - 1] == GlobalConst.ACK)
                 {
-                    responseMessage.ErrorCode = 0;
+                    responseMessage.ErrorCode = GlobalConst.E_SUCCESS;
                 }
-                else if (data[length - 1] == 31)
+                else if (data[length - 1] == GlobalConst.US)
                 {
-                    responseMessage.ErrorCode = 0;
+                    responseMessage.ErrorCode = GlobalConst.E_SUCCESS;
                 }
-                else if (data[length - 1] == 21)
+                else if (data[length - 1] == GlobalConst.NACK)
                 {
                     responseMessage.ErrorCode = 11;
 
@@ -3805,7 +3805,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
 
                     if (data[length - 7] == 4)
                     {
-                        responseMessage.ErrorCode = 0;
+                        responseMessage.ErrorCode = GlobalConst.E_SUCCESS;
 
                         if (length > 1)
                         {
@@ -3821,7 +3821,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                     }
                     else if (data[length - 7] == 21)
                     {
-                        responseMessage.ErrorCode = (short) 99;
+                        responseMessage.ErrorCode = GlobalConst.E_GENERIC_ERROR;
 
                         if (length > 1)
                         {
@@ -3848,7 +3848,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
 
                 if (data[length - 7] == 4)
                 {
-                    responseMessage.ErrorCode = 0;
+                    responseMessage.ErrorCode = GlobalConst.E_SUCCESS;
 
                     if (length > 1)
                     {
@@ -3859,7 +3859,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                 }
                 else if (data[length - 7] == 21)
                 {
-                    responseMessage.ErrorCode = (short) 99;
+                    responseMessage.ErrorCode = GlobalConst.E_GENERIC_ERROR;
 
                     if (length > 1)
                     {
@@ -3869,7 +3869,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                 }
                 else
                 {
-                    responseMessage.ErrorCode = (short) 99;
+                    responseMessage.ErrorCode = GlobalConst.E_GENERIC_ERROR;
 
                     // The number in the error text is formatted as X2, but it is a 16-bit value,
                     // so it prints with as many hex digits as it needs (for example, 0x1234 prints
