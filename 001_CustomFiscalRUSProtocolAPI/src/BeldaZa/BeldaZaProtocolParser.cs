@@ -523,7 +523,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
             if (data != null && data.Length >= 3)
             {
                 bool isAck = data[0] == GlobalConst.ACK;
-                bool isStx = data[1] == GlobalConst.SOH;
+                bool isSoh = data[1] == GlobalConst.SOH;
                 // The length field minus 2 becomes the payload size used by every "length >= N"
                 // test below. Each threshold N is the field's end offset minus 7. For example, a
                 // 4-byte field at data[8..11] needs length >= 1 + 4 = 5, and an 8-byte field at
@@ -543,7 +543,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                 // All the locals below start at zero or empty. A field that a short reply does not
                 // reach keeps that default and is still placed in response.Data. Callers cannot
                 // tell a missing field from a real zero.
-                int posItem = 0;
+                int textSize = 0;
                 int availableItem = 0;
                 int itemPrintGroup = 0;
 
@@ -656,7 +656,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                 {
                     response.ErrorCode = BeldaZaConst.SERR_65533;
                 }
-                else if (!isStx)
+                else if (!isSoh)
                 {
                     response.ErrorCode = BeldaZaConst.SERR_65534;
                 }
@@ -940,11 +940,11 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                                 // string rather than an exception.
                                 if (length >= 13)
                                 {
-                                    posItem = BitConverter.ToInt16(data.Skip(18).Take(2).ToArray(), 0);
+                                    textSize = BitConverter.ToInt16(data.Skip(18).Take(2).ToArray(), 0);
 
-                                    if (posItem > 0)
+                                    if (textSize > 0)
                                     {
-                                        text1 = GarraVio.GetUnicodeStringFromBytes(data.Skip(20).Take(posItem).ToArray());
+                                        text1 = GarraVio.GetUnicodeStringFromBytes(data.Skip(20).Take(textSize).ToArray());
                                     }
                                     else
                                     {
@@ -985,11 +985,11 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
 
                                 if (length >= 13)
                                 {
-                                    posItem = BitConverter.ToInt16(data.Skip(18).Take(2).ToArray(), 0);
+                                    textSize = BitConverter.ToInt16(data.Skip(18).Take(2).ToArray(), 0);
 
-                                    if (posItem > 0)
+                                    if (textSize > 0)
                                     {
-                                        text1 = GarraVio.GetUnicodeStringFromBytes(data.Skip(20).Take(posItem).ToArray());
+                                        text1 = GarraVio.GetUnicodeStringFromBytes(data.Skip(20).Take(textSize).ToArray());
                                     }
                                     else
                                     {
@@ -1056,11 +1056,11 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
 
                                 if (length >= 13)
                                 {
-                                    posItem = BitConverter.ToInt16(data.Skip(18).Take(2).ToArray(), 0);
+                                    textSize = BitConverter.ToInt16(data.Skip(18).Take(2).ToArray(), 0);
 
-                                    if (posItem > 0)
+                                    if (textSize > 0)
                                     {
-                                        text1 = GarraVio.GetUnicodeStringFromBytes(data.Skip(20).Take(posItem).ToArray());
+                                        text1 = GarraVio.GetUnicodeStringFromBytes(data.Skip(20).Take(textSize).ToArray());
                                     }
                                     else
                                     {
@@ -1289,11 +1289,11 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
 
                                 if (length >= 23)
                                 {
-                                    posItem = BitConverter.ToInt16(data.Skip(28).Take(2).ToArray(), 0);
+                                    textSize = BitConverter.ToInt16(data.Skip(28).Take(2).ToArray(), 0);
 
-                                    if (posItem > 0)
+                                    if (textSize > 0)
                                     {
-                                        text1 = GarraVio.GetUnicodeStringFromBytes(data.Skip(30).Take(posItem).ToArray());
+                                        text1 = GarraVio.GetUnicodeStringFromBytes(data.Skip(30).Take(textSize).ToArray());
                                     }
                                     else
                                     {
@@ -1303,14 +1303,14 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
 
                                 // The second text's prefix follows the first text, at 30 plus the
                                 // first prefix value. For example, a prefix of 4 puts it at 34.
-                                if (length >= (25 + posItem))
+                                if (length >= (25 + textSize))
                                 {
-                                    int off = 30 + posItem;
-                                    posItem = BitConverter.ToInt16(data.Skip(off).Take(2).ToArray(), 0);
+                                    int off = 30 + textSize;
+                                    textSize = BitConverter.ToInt16(data.Skip(off).Take(2).ToArray(), 0);
 
-                                    if (posItem > 0)
+                                    if (textSize > 0)
                                     {
-                                        text2 = GarraVio.GetUnicodeStringFromBytes(data.Skip(off + 2).Take(posItem).ToArray());
+                                        text2 = GarraVio.GetUnicodeStringFromBytes(data.Skip(off + 2).Take(textSize).ToArray());
                                     }
                                     else
                                     {
@@ -3456,13 +3456,13 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
 
                                 // Bytes 5..6 are the same bytes already read as the status word.
                                 // Here they are reread as unsigned.
-                                ushort lengthField = BitConverter.ToUInt16(data.Skip(5).Take(2).ToArray(), 0);
+                                ushort unsignedStatus = BitConverter.ToUInt16(data.Skip(5).Take(2).ToArray(), 0);
                                 availableItem = Convert.ToInt16(data[7]);
 
                                 // The two branches differ only in their length guards. Both read
                                 // value2 at 12..13, skipping 10..11, and both read the text length
                                 // prefix at 18..19.
-                                if (lengthField == 0x0823)
+                                if (unsignedStatus == 0x0823)
                                 {
                                     value1 = BitConverter.ToUInt16(data.Skip(8).Take(2).ToArray(), 0);
                                     value2 = BitConverter.ToUInt16(data.Skip(12).Take(2).ToArray(), 0);
@@ -3470,11 +3470,11 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                                     value4 = Convert.ToInt16(data[15]);
                                     value5 = Convert.ToInt16(data[16]);
                                     value6 = Convert.ToInt16(data[17]);
-                                    posItem = BitConverter.ToInt16(data.Skip(18).Take(2).ToArray(), 0);
+                                    textSize = BitConverter.ToInt16(data.Skip(18).Take(2).ToArray(), 0);
 
-                                    if (posItem > 0)
+                                    if (textSize > 0)
                                     {
-                                        text1 = GarraVio.GetUnicodeStringFromBytes(data.Skip(20).Take(posItem).ToArray());
+                                        text1 = GarraVio.GetUnicodeStringFromBytes(data.Skip(20).Take(textSize).ToArray());
                                     }
                                     else
                                     {
@@ -3502,11 +3502,11 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                                         value4 = Convert.ToInt16(data[15]);
                                         value5 = Convert.ToInt16(data[16]);
                                         value6 = Convert.ToInt16(data[17]);
-                                        posItem = BitConverter.ToInt16(data.Skip(18).Take(2).ToArray(), 0);
+                                        textSize = BitConverter.ToInt16(data.Skip(18).Take(2).ToArray(), 0);
 
-                                        if (posItem > 0)
+                                        if (textSize > 0)
                                         {
-                                            text1 = GarraVio.GetUnicodeStringFromBytes(data.Skip(20).Take(posItem).ToArray());
+                                            text1 = GarraVio.GetUnicodeStringFromBytes(data.Skip(20).Take(textSize).ToArray());
                                         }
                                         else
                                         {
@@ -3544,13 +3544,13 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                         {
                             if (length >= 1)
                             {
-                                ushort lengthField = BitConverter.ToUInt16(data.Skip(5).Take(2).ToArray(), 0);
+                                ushort unsignedStatus = BitConverter.ToUInt16(data.Skip(5).Take(2).ToArray(), 0);
                                 availableItem = Convert.ToInt16(data[7]);
 
                                 // Under status 0x823, the fields start two bytes earlier than in
                                 // the status-0 layout: value2 is at 10..11 and the text prefix at
                                 // 16..17.
-                                if (lengthField == 0x0823)
+                                if (unsignedStatus == 0x0823)
                                 {
                                     value1 = BitConverter.ToUInt16(data.Skip(8).Take(2).ToArray(), 0);
                                     value2 = BitConverter.ToUInt16(data.Skip(10).Take(2).ToArray(), 0);
@@ -3558,11 +3558,11 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                                     value4 = Convert.ToInt16(data[13]);
                                     value5 = Convert.ToInt16(data[14]);
                                     value6 = Convert.ToInt16(data[15]);
-                                    posItem = BitConverter.ToInt16(data.Skip(16).Take(2).ToArray(), 0);
+                                    textSize = BitConverter.ToInt16(data.Skip(16).Take(2).ToArray(), 0);
 
-                                    if (posItem > 0)
+                                    if (textSize > 0)
                                     {
-                                        text1 = GarraVio.GetUnicodeStringFromBytes(data.Skip(18).Take(posItem).ToArray());
+                                        text1 = GarraVio.GetUnicodeStringFromBytes(data.Skip(18).Take(textSize).ToArray());
                                     }
                                     else
                                     {
@@ -3662,7 +3662,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
             if (data != null && data.Length >= 1)
             {
                 int length = data.Length;
-                string drawText = string.Empty;
+                string description = string.Empty;
 
                 if (data[length - 1] == GlobalConst.GS)
                 {
@@ -3684,7 +3684,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                     // an empty text.
                     if (length > 1)
                     {
-                        drawText =
+                        description =
                             GarraVio.GetUnicodeStringFromBytes(data.Skip(0).Take(length - 1).ToArray());
                     }
                 }
@@ -3693,12 +3693,12 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                     response.ErrorCode = GlobalConst.E_SVELTA_ERROR_2;
                     // The message shows the first byte of the reply, not the last byte that failed
                     // the check. For a one-byte reply these are the same byte.
-                    drawText = $"PROTOCOL ERROR - RECEIVED [{data[0]:X2}]";
+                    description = $"PROTOCOL ERROR - RECEIVED [{data[0]:X2}]";
                 }
 
                 response.Data = new object[1]
                 {
-                    drawText
+                    description
                 };
             }
 
@@ -3730,7 +3730,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
             if (data != null && data.Length >= 1)
             {
                 int length = data.Length;
-                string drawText = string.Empty;
+                string description = string.Empty;
                 // ErrorCode is set to 0 first, so every non-empty reply leaves with a defined code
                 // whichever branch it takes.
                 responseMessage.ErrorCode = GlobalConst.E_SUCCESS;
@@ -3749,16 +3749,16 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
 
                     if (length > 1)
                     {
-                        drawText = GarraVio.GetUnicodeStringFromBytes(data.Skip(0).Take(length - 1).ToArray());
+                        description = GarraVio.GetUnicodeStringFromBytes(data.Skip(0).Take(length - 1).ToArray());
                     }
                 }
                 else
                 {
                     responseMessage.ErrorCode = 12;
-                    drawText = $"PROTOCOL ERROR - RECEIVED [{data[0]:X2}]";
+                    description = $"PROTOCOL ERROR - RECEIVED [{data[0]:X2}]";
                 }
 
-                responseMessage.Data = new object[1] { drawText };
+                responseMessage.Data = new object[1] { description };
             }
 
             AppLog.LogMessageOnFile("BeldaZaProtocolParser -> ConvertRxDataToResponse ErrorCode:{0} Data:{1} PrinterData:{2}",
@@ -3796,7 +3796,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                 if (data != null && data.Length >= 1)
                 {
                     int length = data.Length;
-                    string drawText = string.Empty;
+                    string description = string.Empty;
                     // The result of this call is discarded. Its only visible effect is that a
                     // reply shorter than 3 bytes throws here, before any field is set.
                     BitConverter.ToInt16(
@@ -3816,7 +3816,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                                 data.Skip<byte>(1).Take<byte>(length - 9).ToArray<byte>();
                             responseMessage.ErrorCode = BitConverter.ToInt16(
                                 data.Skip<byte>(length - 4).Take<byte>(2).ToArray<byte>(), 0);
-                            drawText = "Text Data Recived";
+                            description = "Text Data Recived";
                         }
                     }
                     else if (data[length - 7] == 21)
@@ -3825,7 +3825,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
 
                         if (length > 1)
                         {
-                            drawText = GarraVio.GetUnicodeStringFromBytes(
+                            description = GarraVio.GetUnicodeStringFromBytes(
                                 data.Skip<byte>(1).Take<byte>(length - 9).ToArray<byte>());
                         }
                     }
@@ -3833,16 +3833,16 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                     {
                         responseMessage.ErrorCode = BitConverter.ToInt16(
                             data.Skip<byte>(length - 3).Take<byte>(2).ToArray<byte>(), 0);
-                        drawText = "No valid Error Description. Try PrinterAPI.GetLastError()";
+                        description = "No valid Error Description. Try PrinterAPI.GetLastError()";
                     }
 
-                    responseMessage.Data = new object[1] { drawText };
+                    responseMessage.Data = new object[1] { description };
                 }
             }
             else if (port == ComunicationTypeEnum.Ethernet && data != null && data.Length >= 1)
             {
                 int length = data.Length;
-                string drawText = string.Empty;
+                string description = string.Empty;
                 BitConverter.ToInt16(
                     data.Skip<byte>(length - 3).Take<byte>(2).ToArray<byte>(), 0);
 
@@ -3854,7 +3854,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                     {
                         responseMessage.PrinterData =
                             data.Skip<byte>(1).Take<byte>(length - 9).ToArray<byte>();
-                        drawText = "Text Data Recived";
+                        description = "Text Data Recived";
                     }
                 }
                 else if (data[length - 7] == 21)
@@ -3863,7 +3863,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
 
                     if (length > 1)
                     {
-                        drawText = GarraVio.GetUnicodeStringFromBytes(
+                        description = GarraVio.GetUnicodeStringFromBytes(
                             data.Skip<byte>(1).Take<byte>(length - 9).ToArray<byte>());
                     }
                 }
@@ -3874,11 +3874,11 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                     // The number in the error text is formatted as X2, but it is a 16-bit value,
                     // so it prints with as many hex digits as it needs (for example, 0x1234 prints
                     // as 1234).
-                    drawText =
+                    description =
                         $"PROTOCOL ERROR - RECEIVED [{BitConverter.ToInt16(data.Skip<byte>(length - 3).Take<byte>(2).ToArray<byte>(), 0):X2}]";
                 }
 
-                responseMessage.Data = new object[1] { drawText };
+                responseMessage.Data = new object[1] { description };
             }
 
             AppLog.LogMessageOnFile("BeldaZaProtocolParser -> ConvertExtDataToResponse ErrorCode:{0} Data:{1} PrinterData:{2}",
