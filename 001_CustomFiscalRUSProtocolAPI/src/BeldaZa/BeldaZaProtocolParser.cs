@@ -487,7 +487,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
                 // ConvertIntToByteArray. A value above 65535 would lose its high bytes without any
                 // error.
                 fullMessage.AddRange(ConvertIntToByteArray(len, 2));
-                fullMessage.Add(Convert.ToByte(request.Command));
+                fullMessage.Add(request.Command);
 
                 // A request with an empty Data array still produces a valid frame, with length 1
                 // (the command byte only). request.Data must not be null, because its Length is
@@ -3902,7 +3902,6 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
         /// </summary>
         private static byte GetChecksum(byte[] data, int index, int count)
         {
-            int start = index;
             byte checksum = 0;
             int sum = 0;
 
@@ -3911,7 +3910,7 @@ namespace Custom.Fiscal.RUSProtocolAPI.BeldaZa
             // its last byte also happens to be 0.
             if (data != null && data.Length >= index + count)
             {
-                for (int i = start; i < index + count; ++i)
+                for (int i = index; i < index + count; ++i)
                     sum += Convert.ToInt32(data[i]);
 
                 // Only bytes[2] and bytes[3] are folded in. They are bits 8..15 and 0..7 of the
