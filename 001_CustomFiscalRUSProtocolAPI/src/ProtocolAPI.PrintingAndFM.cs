@@ -11,7 +11,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
     public partial class ProtocolAPI
     {
         /// <summary>
-        /// Step 1 - print image
+        /// Print image
         /// </summary>
         /// <param name="operatorPassword"></param>
         /// <returns></returns>
@@ -579,7 +579,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
 
 
         /// <summary>
-        /// Step 2 - GetSessionCounter
+        /// GetSessionCounter
         /// </summary>
         /// <param name="operatorPassword"></param>
         /// <param name="counterType"></param>
@@ -590,7 +590,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         }
 
         /// <summary>
-        /// Step 3 - GetOperationCounter
+        /// GetOperationCounter
         /// </summary>
         /// <param name="operatorPassword"></param>
         /// <param name="counterType"></param>
@@ -602,7 +602,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
 
 
         /// <summary>
-        /// Step 4 - GetSessionCounter
+        /// GetSessionCounter
         /// </summary>
         /// <param name="operatorPassword"></param>
         /// <param name="counterType"></param>
@@ -615,7 +615,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         }
 
         /// <summary>
-        /// Step 5 - GetFormat
+        /// GetFormat
         /// </summary>
         /// <param name="operatorPassword"></param>
         /// <returns></returns>
@@ -645,7 +645,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
 
 
         /// <summary>
-        ///  Step 10 - FMGetFreeMemory
+        /// FMGetFreeMemory
         /// </summary>
         /// <param name="operatorPassword"></param>
         /// <returns></returns>
@@ -655,7 +655,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         }
 
         /// <summary>
-        /// Step 11 - FMNotTrasminttedCounter
+        /// FMNotTrasminttedCounter
         /// </summary>
         /// <param name="operatorPassword"></param>
         /// <returns></returns>
@@ -665,7 +665,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         }
 
         /// <summary>
-        ///  Step 12 - FMGetTotalDataSize
+        /// FMGetTotalDataSize
         /// </summary>
         /// <param name="operatorPassword"></param>
         /// <returns></returns>
@@ -676,7 +676,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
 
 
         /// <summary>
-        /// Step 13 - FMGetRegistrationDocumentTVL
+        /// FMGetRegistrationDocumentTVL
         /// </summary>
         /// <param name="operatorPassword"></param>
         /// <returns></returns>
@@ -686,7 +686,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         }
 
         /// <summary>
-        /// Step 14 - FMGetStatusMC
+        /// FMGetStatusMC
         /// </summary>
         /// <param name="operatorPassword"></param>
         /// <returns></returns>
@@ -696,7 +696,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         }
 
         /// <summary>
-        /// Step 15 - FMGetNotificationMC
+        /// FMGetNotificationMC
         /// </summary>
         /// <param name="operatorPassword"></param>
         /// <returns></returns>
@@ -706,7 +706,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         }
 
         /// <summary>
-        /// Step 20 - FMGetDocumentByNumber
+        /// FMGetDocumentByNumber
         /// </summary>
         /// <param name="operatorPassword"></param>
         /// <param name="documentNumber"></param>
