@@ -452,7 +452,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// The document number goes out as a 4-byte field. Negative numbers are rejected before
         /// anything is sent.
         /// </summary>
-        private BeldaZa.APIFMResponse CallFMCommand_1(string operatorPassword, byte fmCommand, int documentNumber)
+        private BeldaZa.APIFMResponse CallFMCommandWithDocumentNumber(string operatorPassword, byte fmCommand, int documentNumber)
         {
             BeldaZa.APIFMResponse response = new BeldaZa.APIFMResponse(CheckOperatorPassword(operatorPassword));
 
@@ -480,7 +480,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
 
             return response;
         }
-        private BeldaZa.APIFMResponse CallFMCommand_2(string operatorPassword, byte fmCommand, int param1)
+        private BeldaZa.APIFMResponse CallFMCommandWithByte(string operatorPassword, byte fmCommand, int param1)
         {
             BeldaZa.APIFMResponse response = new BeldaZa.APIFMResponse(CheckOperatorPassword(operatorPassword));
 
@@ -514,7 +514,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// Each parameter is sent as one byte. Negative values are rejected, but values above 255
         /// throw OverflowException in Convert.ToByte.
         /// </summary>
-        private BeldaZa.APIFMResponse CallFMCommand_3(string operatorPassword, byte fmCommand, int param1, int param2)
+        private BeldaZa.APIFMResponse CallFMCommandWithTwoBytes(string operatorPassword, byte fmCommand, int param1, int param2)
         {
             BeldaZa.APIFMResponse response = new BeldaZa.APIFMResponse(CheckOperatorPassword(operatorPassword));
 
@@ -546,7 +546,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             }
             return response;
         }
-        private BeldaZa.APIFMResponse CallFMCommand_4(string operatorPassword, byte fmCommand, byte[] paramData)
+        private BeldaZa.APIFMResponse CallFMCommandWithData(string operatorPassword, byte fmCommand, byte[] paramData)
         {
             BeldaZa.APIFMResponse response = new BeldaZa.APIFMResponse(CheckOperatorPassword(operatorPassword));
 
@@ -586,7 +586,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// <returns></returns>
         public BeldaZa.APIFMResponse FMGetSessionCounter(string operatorPassword, FMCounterTypeEnum counterType)
         {
-            return this.CallFMCommand_2(operatorPassword, 0xC0, (int)counterType);
+            return this.CallFMCommandWithByte(operatorPassword, 0xC0, (int)counterType);
         }
 
         /// <summary>
@@ -597,7 +597,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// <returns></returns>
         public BeldaZa.APIFMResponse FMGetOperationCounter(string operatorPassword, FMCounterTypeEnum counterType)
         {
-            return this.CallFMCommand_2(operatorPassword, 0xC1, (int)counterType);
+            return this.CallFMCommandWithByte(operatorPassword, 0xC1, (int)counterType);
         }
 
 
@@ -611,7 +611,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         public BeldaZa.APIFMResponse FMGetSessionCounter(string operatorPassword, FMCounterTypeEnum counterType, FMOperationTypeEnum operationType)
         {
             // This uses the same counter type as 0xC1 plus an operation type byte.
-            return this.CallFMCommand_3(operatorPassword, 0xC2, (int)counterType, (int)operationType);
+            return this.CallFMCommandWithTwoBytes(operatorPassword, 0xC2, (int)counterType, (int)operationType);
         }
 
         /// <summary>
@@ -640,7 +640,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             paramData.Add(Convert.ToByte(date.Hour));
             paramData.Add(Convert.ToByte(date.Minute));
 
-            return this.CallFMCommand_4(operatorPassword, 0xC4, paramData.ToArray());
+            return this.CallFMCommandWithData(operatorPassword, 0xC4, paramData.ToArray());
         }
 
 
@@ -713,7 +713,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// <returns></returns>
         public BeldaZa.APIFMResponse FMGetDocumentByNumber(string operatorPassword, int documentNumber)
         {
-            return this.CallFMCommand_1(operatorPassword, 0xCF, documentNumber);
+            return this.CallFMCommandWithDocumentNumber(operatorPassword, 0xCF, documentNumber);
         }
 
 
@@ -775,7 +775,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// <returns></returns>
         public BeldaZa.APIFMResponse FMGetFiscalDocumentByNumber(string operatorPassword, int documentNumber)
         {
-            return this.CallFMCommand_1(operatorPassword, 0xE5, documentNumber);
+            return this.CallFMCommandWithDocumentNumber(operatorPassword, 0xE5, documentNumber);
         }
 
         /// <summary>
@@ -786,7 +786,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// <returns></returns>
         public BeldaZa.APIFMResponse FMGetFiscalDocumentACKFromServer(string operatorPassword, int documentNumber)
         {
-            return this.CallFMCommand_1(operatorPassword, 0xE6, documentNumber);
+            return this.CallFMCommandWithDocumentNumber(operatorPassword, 0xE6, documentNumber);
         }
 
         /// <summary>
@@ -808,7 +808,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         public BeldaZa.APIFMResponse FMGetFiscalizationTotals(string operatorPassword, int registrationNumber)
         {
             // registrationNumber is sent as a single byte, so it has to be between 0 and 255.
-            return this.CallFMCommand_2(operatorPassword, 0xE8, registrationNumber);
+            return this.CallFMCommandWithByte(operatorPassword, 0xE8, registrationNumber);
         }
 
         /// <summary>
@@ -851,8 +851,8 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 paramData.AddRange(BeldaZa.BeldaZaProtocolParser.ConvertIntToByteArray(tvlTag, 2));
 
                 // This returns straight away. The password is checked a second time inside
-                // CallFMCommand_4.
-                return CallFMCommand_4(operatorPassword, 0xE9, paramData.ToArray());
+                // CallFMCommandWithData.
+                return CallFMCommandWithData(operatorPassword, 0xE9, paramData.ToArray());
             }
 
             return response;
@@ -866,7 +866,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// <returns></returns>
         public BeldaZa.APIFMResponse FMGetFiscalDocument(string operatorPassword, int documentNumber)
         {
-            return this.CallFMCommand_1(operatorPassword, 0xEA, documentNumber);
+            return this.CallFMCommandWithDocumentNumber(operatorPassword, 0xEA, documentNumber);
         }
 
         /// <summary>
@@ -915,8 +915,8 @@ namespace Custom.Fiscal.RUSProtocolAPI
             paramData.AddRange(command);
 
             // paramData is never empty because the fixed fields alone take 6 bytes, so the empty
-            // check in CallFMCommand_4 cannot fail for this call.
-            return CallFMCommand_4(operatorPassword, 0xEF, paramData.ToArray());
+            // check in CallFMCommandWithData cannot fail for this call.
+            return CallFMCommandWithData(operatorPassword, 0xEF, paramData.ToArray());
         }
 
     }
