@@ -176,7 +176,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 }
 
                 //command DD
-                BeldaZa.BeldaZaRequestMessage request = new BeldaZa.BeldaZaRequestMessage(0xDD);
+                BeldaZa.BeldaZaRequestMessage request = new BeldaZa.BeldaZaRequestMessage(BeldaZa.BeldaZaConst.SCMD_PRINT_ICON);
                 request.Data = this.tmpData.ToArray();
 
                 response = SendCommandToPrinter(operatorPass, request);
@@ -247,7 +247,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 this.tmpData.AddRange(PrinterCodePages.GarraVio.GetBytesFromString(text));
 
                 //command DE
-                BeldaZa.BeldaZaRequestMessage request = new BeldaZa.BeldaZaRequestMessage(0xDE);
+                BeldaZa.BeldaZaRequestMessage request = new BeldaZa.BeldaZaRequestMessage(BeldaZa.BeldaZaConst.SCMD_PRINT_BARCODE);
                 // Commands 0xDE for 1D, 2D and compact barcodes are told apart only by the first
                 // data byte after the password: 0, 1 or 2.
                 request.Data = this.tmpData.ToArray();
@@ -298,7 +298,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 this.tmpData.AddRange(PrinterCodePages.GarraVio.GetBytesFromString(inputText));
 
                 //command DE
-                BeldaZa.BeldaZaRequestMessage request = new BeldaZa.BeldaZaRequestMessage(0xDE);
+                BeldaZa.BeldaZaRequestMessage request = new BeldaZa.BeldaZaRequestMessage(BeldaZa.BeldaZaConst.SCMD_PRINT_BARCODE);
                 request.Data = this.tmpData.ToArray();
 
                 response = SendCommandToPrinter(operatorPass, request);
@@ -340,7 +340,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 this.tmpData.AddRange(PrinterCodePages.GarraVio.GetBytesFromString(text));
 
                 //command DE
-                BeldaZa.BeldaZaRequestMessage request = new BeldaZa.BeldaZaRequestMessage(0xDE);
+                BeldaZa.BeldaZaRequestMessage request = new BeldaZa.BeldaZaRequestMessage(BeldaZa.BeldaZaConst.SCMD_PRINT_BARCODE);
                 request.Data = this.tmpData.ToArray();
 
                 response = SendCommandToPrinter(operatorPass, request);
@@ -414,7 +414,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // A trailing zero byte is always sent after the parameter byte.
                 this.tmpData.Add(0);
 
-                BeldaZa.BeldaZaRequestMessage request = new BeldaZa.BeldaZaRequestMessage(0xDF);
+                BeldaZa.BeldaZaRequestMessage request = new BeldaZa.BeldaZaRequestMessage(BeldaZa.BeldaZaConst.SCMD_CLOSE_NOT_FISCAL);
                 request.Data = this.tmpData.ToArray();
 
                 response = SendCommandToPrinter(operatorPass, request);
@@ -586,7 +586,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// <returns></returns>
         public BeldaZa.APIFMResponse FMGetSessionCounter(string operatorPassword, FMCounterTypeEnum counterType)
         {
-            return this.CallFMCommandWithByte(operatorPassword, 0xC0, (int)counterType);
+            return this.CallFMCommandWithByte(operatorPassword, BeldaZa.BeldaZaConst.SCMD_FM_SESSION_COUNTER, (int)counterType);
         }
 
         /// <summary>
@@ -597,7 +597,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// <returns></returns>
         public BeldaZa.APIFMResponse FMGetOperationCounter(string operatorPassword, FMCounterTypeEnum counterType)
         {
-            return this.CallFMCommandWithByte(operatorPassword, 0xC1, (int)counterType);
+            return this.CallFMCommandWithByte(operatorPassword, BeldaZa.BeldaZaConst.SCMD_FM_OPERATIONS_COUNTER, (int)counterType);
         }
 
 
@@ -611,7 +611,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         public BeldaZa.APIFMResponse FMGetSessionCounter(string operatorPassword, FMCounterTypeEnum counterType, FMOperationTypeEnum operationType)
         {
             // This uses the same counter type as 0xC1 plus an operation type byte.
-            return this.CallFMCommandWithTwoBytes(operatorPassword, 0xC2, (int)counterType, (int)operationType);
+            return this.CallFMCommandWithTwoBytes(operatorPassword, BeldaZa.BeldaZaConst.SCMD_FM_SESSION_COUNTER_BY_TYPE, (int)counterType, (int)operationType);
         }
 
         /// <summary>
@@ -621,7 +621,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// <returns></returns>
         public BeldaZa.APIFMResponse FMGetFormat(string operatorPassword)
         {
-            return this.CallFMCommand(operatorPassword, 0xC3);
+            return this.CallFMCommand(operatorPassword, BeldaZa.BeldaZaConst.SCMD_FM_FORMAT);
         }
 
         /// <summary>
@@ -640,7 +640,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             paramData.Add(Convert.ToByte(date.Hour));
             paramData.Add(Convert.ToByte(date.Minute));
 
-            return this.CallFMCommandWithData(operatorPassword, 0xC4, paramData.ToArray());
+            return this.CallFMCommandWithData(operatorPassword, BeldaZa.BeldaZaConst.SCMD_FM_REMAINED_VALIDITY, paramData.ToArray());
         }
 
 
@@ -651,7 +651,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// <returns></returns>
         public BeldaZa.APIFMResponse FMGetFreeMemory(string operatorPassword)
         {
-            return this.CallFMCommand(operatorPassword, 0xC5);
+            return this.CallFMCommand(operatorPassword, BeldaZa.BeldaZaConst.SCMD_FM_FREE_MEM_RESOURCE);
         }
 
         /// <summary>
@@ -661,7 +661,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// <returns></returns>
         public BeldaZa.APIFMResponse FMNotTrasminttedCounter(string operatorPassword)
         {
-            return this.CallFMCommand(operatorPassword, 0xC6);
+            return this.CallFMCommand(operatorPassword, BeldaZa.BeldaZaConst.SCMD_FM_NOT_TRASMITTED_COUNTER);
         }
 
         /// <summary>
@@ -671,7 +671,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// <returns></returns>
         public BeldaZa.APIFMResponse FMGetTotalDataSize(string operatorPassword)
         {
-            return this.CallFMCommand(operatorPassword, 0xC7);
+            return this.CallFMCommand(operatorPassword, BeldaZa.BeldaZaConst.SCMD_FM_TOTAL_DATA_SIZE);
         }
 
 
@@ -682,7 +682,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// <returns></returns>
         public BeldaZa.APIFMResponse FMGetRegistrationDocumentTVL(string operatorPassword)
         {
-            return this.CallFMCommand(operatorPassword, 0xC8);
+            return this.CallFMCommand(operatorPassword, BeldaZa.BeldaZaConst.SCMD_FM_REGISTRATION_DOC_TVL);
         }
 
         /// <summary>
@@ -692,7 +692,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// <returns></returns>
         public BeldaZa.APIFMResponse FMGetStatusMC(string operatorPassword)
         {
-            return this.CallFMCommand(operatorPassword, 0xC9);
+            return this.CallFMCommand(operatorPassword, BeldaZa.BeldaZaConst.SCMD_FM_REQUEST_MC_STATUS);
         }
 
         /// <summary>
@@ -702,7 +702,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// <returns></returns>
         public BeldaZa.APIFMResponse FMGetNotificationMC(string operatorPassword)
         {
-            return this.CallFMCommand(operatorPassword, 0xCA);
+            return this.CallFMCommand(operatorPassword, BeldaZa.BeldaZaConst.SCMD_FM_REQUEST_MC_NOTIFICATION);
         }
 
         /// <summary>
@@ -713,7 +713,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// <returns></returns>
         public BeldaZa.APIFMResponse FMGetDocumentByNumber(string operatorPassword, int documentNumber)
         {
-            return this.CallFMCommandWithDocumentNumber(operatorPassword, 0xCF, documentNumber);
+            return this.CallFMCommandWithDocumentNumber(operatorPassword, BeldaZa.BeldaZaConst.SCMD_FM_FIND_DOCUMENT_BY_NUMBER, documentNumber);
         }
 
 
@@ -724,7 +724,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// <returns></returns>
         public BeldaZa.APIFMResponse FMStatus(string operatorPassword)
         {
-            return this.CallFMCommand(operatorPassword, 0xE0);
+            return this.CallFMCommand(operatorPassword, BeldaZa.BeldaZaConst.SCMD_FM_GET_STATUS);
         }
 
         /// <summary>
@@ -734,7 +734,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// <returns></returns>
         public BeldaZa.APIFMResponse FMSerialNumber(string operatorPassword)
         {
-            return this.CallFMCommand(operatorPassword, 0xE1);
+            return this.CallFMCommand(operatorPassword, BeldaZa.BeldaZaConst.SCMD_FM_GET_SERIAL_NUMBER);
         }
 
         /// <summary>
@@ -744,7 +744,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// <returns></returns>
         public BeldaZa.APIFMResponse FMExpiryDate(string operatorPassword)
         {
-            return this.CallFMCommand(operatorPassword, 0xE2);
+            return this.CallFMCommand(operatorPassword, BeldaZa.BeldaZaConst.SCMD_FM_GET_EXP_DATE);
         }
 
         /// <summary>
@@ -754,7 +754,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// <returns></returns>
         public BeldaZa.APIFMResponse FMVersion(string operatorPassword)
         {
-            return this.CallFMCommand(operatorPassword, 0xE3);
+            return this.CallFMCommand(operatorPassword, BeldaZa.BeldaZaConst.SCMD_FM_GET_MEM_VERSION);
         }
 
         /// <summary>
@@ -764,7 +764,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// <returns></returns>
         public BeldaZa.APIFMResponse FMOfdStatus(string operatorPassword)
         {
-            return this.CallFMCommand(operatorPassword, 0xE4);
+            return this.CallFMCommand(operatorPassword, BeldaZa.BeldaZaConst.SCMD_FM_GET_OFD_STATUS);
         }
 
         /// <summary>
@@ -775,7 +775,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// <returns></returns>
         public BeldaZa.APIFMResponse FMGetFiscalDocumentByNumber(string operatorPassword, int documentNumber)
         {
-            return this.CallFMCommandWithDocumentNumber(operatorPassword, 0xE5, documentNumber);
+            return this.CallFMCommandWithDocumentNumber(operatorPassword, BeldaZa.BeldaZaConst.SCMD_FM_GET_DOCUMENT_BY_NUMBER, documentNumber);
         }
 
         /// <summary>
@@ -786,7 +786,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// <returns></returns>
         public BeldaZa.APIFMResponse FMGetFiscalDocumentACKFromServer(string operatorPassword, int documentNumber)
         {
-            return this.CallFMCommandWithDocumentNumber(operatorPassword, 0xE6, documentNumber);
+            return this.CallFMCommandWithDocumentNumber(operatorPassword, BeldaZa.BeldaZaConst.SCMD_FM_GET_DOCUMENT_ACK_FROM_SERVER, documentNumber);
         }
 
         /// <summary>
@@ -796,7 +796,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// <returns></returns>
         public BeldaZa.APIFMResponse FMGetCountNotACKFromServer(string operatorPassword)
         {
-            return this.CallFMCommand(operatorPassword, 0xE7);
+            return this.CallFMCommand(operatorPassword, BeldaZa.BeldaZaConst.SCMD_FM_GET_DOCUMENT_NACK_NUM_FROM_SERVER);
         }
 
         /// <summary>
@@ -808,7 +808,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         public BeldaZa.APIFMResponse FMGetFiscalizationTotals(string operatorPassword, int registrationNumber)
         {
             // registrationNumber is sent as a single byte, so it has to be between 0 and 255.
-            return this.CallFMCommandWithByte(operatorPassword, 0xE8, registrationNumber);
+            return this.CallFMCommandWithByte(operatorPassword, BeldaZa.BeldaZaConst.SCMD_FM_GET_FISC_TOTALS, registrationNumber);
         }
 
         /// <summary>
@@ -852,7 +852,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
 
                 // This returns straight away. The password is checked a second time inside
                 // CallFMCommandWithData.
-                return CallFMCommandWithData(operatorPassword, 0xE9, paramData.ToArray());
+                return CallFMCommandWithData(operatorPassword, BeldaZa.BeldaZaConst.SCMD_FM_GET_STVL, paramData.ToArray());
             }
 
             return response;
@@ -866,7 +866,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// <returns></returns>
         public BeldaZa.APIFMResponse FMGetFiscalDocument(string operatorPassword, int documentNumber)
         {
-            return this.CallFMCommandWithDocumentNumber(operatorPassword, 0xEA, documentNumber);
+            return this.CallFMCommandWithDocumentNumber(operatorPassword, BeldaZa.BeldaZaConst.SCMD_FM_GET_DOCUMENT, documentNumber);
         }
 
         /// <summary>
@@ -876,7 +876,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// <returns></returns>
         public BeldaZa.APIFMResponse FMGetFiscalDocumentTVL(string operatorPassword)
         {
-            return this.CallFMCommand(operatorPassword, 0xEB);
+            return this.CallFMCommand(operatorPassword, BeldaZa.BeldaZaConst.SCMD_FM_GET_DOCUMENT_TVL);
         }
 
         /// <summary>
@@ -886,7 +886,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// <returns></returns>
         public BeldaZa.APIFMResponse FMGetRecentSessionParams(string operatorPassword)
         {
-            return this.CallFMCommand(operatorPassword, 0xEC);
+            return this.CallFMCommand(operatorPassword, BeldaZa.BeldaZaConst.SCMD_FM_GET_SESSION_PARAMS);
         }
 
         /// <summary>
@@ -916,7 +916,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
 
             // paramData is never empty because the fixed fields alone take 6 bytes, so the empty
             // check in CallFMCommandWithData cannot fail for this call.
-            return CallFMCommandWithData(operatorPassword, 0xEF, paramData.ToArray());
+            return CallFMCommandWithData(operatorPassword, BeldaZa.BeldaZaConst.SCMD_FM_GENERIC_COMMAND, paramData.ToArray());
         }
 
     }
