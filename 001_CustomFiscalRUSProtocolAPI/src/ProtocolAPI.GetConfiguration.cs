@@ -18,7 +18,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // bound moves replies between layouts and shifts every offset after byte 130.
                 if (rawResponse.Value != null && rawResponse.Value.Length >= 140 && rawResponse.Value.Length < 142)
                 {
-                    return new APIGetOFDConfigurationResponse((int)GlobalConst.E_SUCCESS) {
+                    return new APIGetOFDConfigurationResponse(GlobalConst.E_SUCCESS) {
                         FDOWebSiteUrl = GarraVio.GetUnicodeStringFromBytes(rawResponse.Value.Skip(0).Take(128).ToArray()),
                         FDOWebSitePort = BitConverter.ToUInt16(rawResponse.Value.Skip(128).Take(2).ToArray(), 0),
                         TimerFN = BitConverter.ToInt16(rawResponse.Value.Skip(130).Take(2).ToArray(), 0),
@@ -32,7 +32,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // ends at 141.
                 if (rawResponse.Value != null && rawResponse.Value.Length >= 142 && rawResponse.Value.Length < 391)
                 {
-                    return new APIGetOFDConfigurationResponse((int)GlobalConst.E_SUCCESS) {
+                    return new APIGetOFDConfigurationResponse(GlobalConst.E_SUCCESS) {
                         FDOWebSiteUrl = GarraVio.GetUnicodeStringFromBytes(rawResponse.Value.Skip(0).Take(128).ToArray()),
                         FDOWebSitePort = BitConverter.ToUInt16(rawResponse.Value.Skip(128).Take(2).ToArray(), 0),
                         FDOChannel = (FDOChannelEnum)Convert.ToInt16(rawResponse.Value[130].ToString()),
@@ -47,7 +47,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // The last field ends at offset 408 (274 + 128 + 2 + 2 + 2).
                 if (rawResponse.Value != null && rawResponse.Value.Length >= 391 && rawResponse.Value.Length < 410)
                 {
-                    return new APIGetOFDConfigurationResponse((int)GlobalConst.E_SUCCESS) {
+                    return new APIGetOFDConfigurationResponse(GlobalConst.E_SUCCESS) {
                         FDOWebSiteUrl = GarraVio.GetUnicodeStringFromBytes(rawResponse.Value.Skip(0).Take(128).ToArray()),
                         FDOWebSitePort = BitConverter.ToUInt16(rawResponse.Value.Skip(128).Take(2).ToArray(), 0),
                         TimerFN = BitConverter.ToInt16(rawResponse.Value.Skip(130).Take(2).ToArray(), 0),
@@ -69,7 +69,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // the last timeout ends at 409.
                 if (rawResponse.Value != null && rawResponse.Value.Length >= 410)
                 {
-                    return new APIGetOFDConfigurationResponse((int)GlobalConst.E_SUCCESS) {
+                    return new APIGetOFDConfigurationResponse(GlobalConst.E_SUCCESS) {
                         FDOWebSiteUrl = GarraVio.GetUnicodeStringFromBytes(rawResponse.Value.Skip(0).Take(128).ToArray()),
                         FDOWebSitePort = BitConverter.ToUInt16(rawResponse.Value.Skip(128).Take(2).ToArray(), 0),
                         FDOChannel = (FDOChannelEnum)Convert.ToInt16(rawResponse.Value[130].ToString()),
@@ -89,7 +89,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 }
                 // A successful read whose value is null or shorter than 140 bytes is reported as a
                 // communication error, not as an empty configuration.
-                return new APIGetOFDConfigurationResponse((int)GlobalConst.E_PROTOCOL_ERROR) {
+                return new APIGetOFDConfigurationResponse(GlobalConst.E_PROTOCOL_ERROR) {
                     ErrorDescription = "Response malformed"
                 };
             }
@@ -107,7 +107,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // offsets 1–4, and then seven one-byte settings at offsets 5–11.
                 if (rawResponse.Value != null && rawResponse.Value.Length >= 12)
                 {
-                    return new APIGetCommunicationConfigurationResponse((int)GlobalConst.E_SUCCESS) {
+                    return new APIGetCommunicationConfigurationResponse(GlobalConst.E_SUCCESS) {
                         Protocol = (ProtocolEnum)Convert.ToInt16(rawResponse.Value[0]),
                         Baudrate = BitConverter.ToInt32(rawResponse.Value.Skip(1).Take(4).ToArray(), 0),
                         BitNumber = Convert.ToInt16(rawResponse.Value[5]),
@@ -119,7 +119,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                         PaperMissing = (PaperMissingEnum)Convert.ToInt16(rawResponse.Value[11]),
                     };
                 }
-                return new APIGetCommunicationConfigurationResponse((int)GlobalConst.E_PROTOCOL_ERROR) {
+                return new APIGetCommunicationConfigurationResponse(GlobalConst.E_PROTOCOL_ERROR) {
                     ErrorDescription = "Response malformed"
                 };
             }
@@ -143,7 +143,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // The length check here looks only at the baudrate reply.
                 if (rawResponse.Value != null && rawResponse.Value.Length >= 4)
                 {
-                    return new APIGetTK302RS232ConfigurationResponse((int)GlobalConst.E_SUCCESS) {
+                    return new APIGetTK302RS232ConfigurationResponse(GlobalConst.E_SUCCESS) {
                         Baudrate = Convert.ToInt16(rawResponse.Value[0]),
                         DataLength = Convert.ToInt16(rawResponse1.Value[0]),
                         Parity = Convert.ToInt16(rawResponse2.Value[0]),
@@ -151,7 +151,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                         BusyCondition = Convert.ToInt16(rawResponse4.Value[0]),
                     };
                 }
-                return new APIGetTK302RS232ConfigurationResponse((int)GlobalConst.E_PROTOCOL_ERROR) {
+                return new APIGetTK302RS232ConfigurationResponse(GlobalConst.E_PROTOCOL_ERROR) {
                     ErrorDescription = "Response malformed"
                 };
             }
@@ -170,12 +170,12 @@ namespace Custom.Fiscal.RUSProtocolAPI
             {
                 if (rawResponse.Value != null && rawResponse.Value.Length >= 4)
                 {
-                    return new APIGetTK302USBConfigurationResponse((int)GlobalConst.E_SUCCESS) {
+                    return new APIGetTK302USBConfigurationResponse(GlobalConst.E_SUCCESS) {
                         UsbAddress = Convert.ToInt16(rawResponse.Value[0]),
                         UsbClass = (TK302UsbClassEnum)Convert.ToInt16(rawResponse1.Value[0]),
                     };
                 }
-                return new APIGetTK302USBConfigurationResponse((int)GlobalConst.E_PROTOCOL_ERROR) {
+                return new APIGetTK302USBConfigurationResponse(GlobalConst.E_PROTOCOL_ERROR) {
                     ErrorDescription = "Response malformed"
                 };
             }
@@ -197,7 +197,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             {
                 if (rawResponse.Value != null && rawResponse.Value.Length >= 4)
                 {
-                    return new APIGetTK302PaperConfigurationResponse((int)GlobalConst.E_SUCCESS) {
+                    return new APIGetTK302PaperConfigurationResponse(GlobalConst.E_SUCCESS) {
                         CutterEnabled = Convert.ToInt16(rawResponse.Value[0]) > 0,
                         PaperWidth = Convert.ToInt16(rawResponse1.Value[0]),
                         PrintDensity = Convert.ToInt16(rawResponse2.Value[0]),
@@ -205,7 +205,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                         Speed = Convert.ToInt16(rawResponse4.Value[0]),
                     };
                 }
-                return new APIGetTK302PaperConfigurationResponse((int)GlobalConst.E_PROTOCOL_ERROR) {
+                return new APIGetTK302PaperConfigurationResponse(GlobalConst.E_PROTOCOL_ERROR) {
                     ErrorDescription = "Response malformed"
                 };
             }
@@ -223,7 +223,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // 19 to 24.
                 if (rawResponse.Value != null && rawResponse.Value.Length >= 25)
                 {
-                    var result = new APIGetEthernetConfigurationResponse((int)GlobalConst.E_SUCCESS);
+                    var result = new APIGetEthernetConfigurationResponse(GlobalConst.E_SUCCESS);
                     result.DHCPEnabled = rawResponse.Value[0] > 0;
                     result.IPAddress = string.Format("{0}.{1}.{2}.{3}",
                         Convert.ToInt16(rawResponse.Value[1]),
@@ -265,7 +265,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                     }
                     return result;
                 }
-                return new APIGetEthernetConfigurationResponse((int)GlobalConst.E_PROTOCOL_ERROR) {
+                return new APIGetEthernetConfigurationResponse(GlobalConst.E_PROTOCOL_ERROR) {
                     ErrorDescription = "Response malformed"
                 };
             }
@@ -293,7 +293,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // Only the DHCP reply's length is checked before the other replies are read.
                 if (rawResponse.Value != null && rawResponse.Value.Length >= 4)
                 {
-                    return new APIGetTK302EthernetConfigurationResponse((int)GlobalConst.E_SUCCESS) {
+                    return new APIGetTK302EthernetConfigurationResponse(GlobalConst.E_SUCCESS) {
                         DHCPEnabled = rawResponse.Value[0] > 0,
                         IPAddress = GarraVio.GetUnicodeStringFromBytes(rawResponse1.Value.Skip(0).Take(rawResponse1.Value.Length - 1).ToArray()),
                         NetMask = GarraVio.GetUnicodeStringFromBytes(rawResponse2.Value.Skip(0).Take(rawResponse2.Value.Length - 1).ToArray()),
@@ -305,7 +305,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                         printerName = GarraVio.GetUnicodeStringFromBytes(rawResponse9.Value.Skip(0).Take(rawResponse9.Value.Length - 1).ToArray()),
                     };
                 }
-                return new APIGetTK302EthernetConfigurationResponse((int)GlobalConst.E_PROTOCOL_ERROR) {
+                return new APIGetTK302EthernetConfigurationResponse(GlobalConst.E_PROTOCOL_ERROR) {
                     ErrorDescription = "Response malformed"
                 };
             }

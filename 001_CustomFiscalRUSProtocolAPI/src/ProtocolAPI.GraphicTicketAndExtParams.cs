@@ -52,7 +52,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 tmpData.Add(0);
                 tmpData.Add(0);
                 tmpData.AddRange(GarraVio.GetBytesFromLengthPrefixedString(text));
-                BeldaZaRequestMessage message = new BeldaZaRequestMessage((byte)BeldaZaConst.SCMD_GRAPHIC_TICKET_INSERT_BARCODE_QREXT) { Data = tmpData.ToArray() };
+                BeldaZaRequestMessage message = new BeldaZaRequestMessage(BeldaZaConst.SCMD_GRAPHIC_TICKET_INSERT_BARCODE_QREXT) { Data = tmpData.ToArray() };
 
                 apiResp = SendCommandToPrinter(opPassword, message);
 
@@ -88,7 +88,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 tmpData.Add(Convert.ToByte(scale));
                 tmpData.Add(0);
                 tmpData.AddRange(GarraVio.GetBytesFromLengthPrefixedString(text));
-                BeldaZaRequestMessage message = new BeldaZaRequestMessage((byte)BeldaZaConst.SCMD_GRAPHIC_TICKET_INSERT_BARCODE_QR) { Data = tmpData.ToArray() };
+                BeldaZaRequestMessage message = new BeldaZaRequestMessage(BeldaZaConst.SCMD_GRAPHIC_TICKET_INSERT_BARCODE_QR) { Data = tmpData.ToArray() };
 
                 apiResp = SendCommandToPrinter(opPassword, message);
 
@@ -123,7 +123,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 tmpData.Add(Convert.ToByte(TextScaleX));
                 tmpData.Add(Convert.ToByte(TextScaleY));
                 tmpData.AddRange(GarraVio.GetBytesFromLengthPrefixedStringWithSizeAndStyle(FontSize, FontStyle, Text));
-                BeldaZaRequestMessage message = new BeldaZaRequestMessage((byte)BeldaZaConst.SCMD_GRAPHIC_TICKET_INSERT_TEXT) { Data = tmpData.ToArray() };
+                BeldaZaRequestMessage message = new BeldaZaRequestMessage(BeldaZaConst.SCMD_GRAPHIC_TICKET_INSERT_TEXT) { Data = tmpData.ToArray() };
 
                 apiResp = SendCommandToPrinter(opPassword, message);
             }
@@ -148,7 +148,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 tmpData.AddRange(opPassword);
                 BitArray cmdFlags = new BitArray(new bool[] { OFDServerPing, OISMServerPing, ASOKPServerPing, false, false, false, false, false });
                 tmpData.Add(ConvertToByte(cmdFlags));
-                BeldaZaRequestMessage message = new BeldaZaRequestMessage((byte)BeldaZaConst.SCMD_SERVER_STATUS) { Data = tmpData.ToArray() };
+                BeldaZaRequestMessage message = new BeldaZaRequestMessage(BeldaZaConst.SCMD_SERVER_STATUS) { Data = tmpData.ToArray() };
 
                 // The "as" cast gives null if SendCommandToPrinter returns some other response
                 // type, so callers can receive null here.
@@ -170,8 +170,8 @@ namespace Custom.Fiscal.RUSProtocolAPI
             // RTC correction is stored as a 4-byte parameter and read back with BitConverter,
             // which uses host byte order. For example, the bytes FB FF FF FF decode to -5 on a
             // little-endian host.
-            APIGetPrinterParamValueResponse paramResp = GetParamValue(operatorPassword, (int)GlobalConst.FAMILY_RTC_PARAMS);
-            if (paramResp != null && paramResp.ErrorCode == (int)GlobalConst.E_SUCCESS)
+            APIGetPrinterParamValueResponse paramResp = GetParamValue(operatorPassword, GlobalConst.FAMILY_RTC_PARAMS);
+            if (paramResp != null && paramResp.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 if (paramResp.Value != null)
                 {
@@ -183,7 +183,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                     return result;
                 }
 
-                return new APIGetRTCCorrectionResponse((int)GlobalConst.E_PROTOCOL_ERROR) { ErrorDescription = "Response malformed" };
+                return new APIGetRTCCorrectionResponse(GlobalConst.E_PROTOCOL_ERROR) { ErrorDescription = "Response malformed" };
             }
             else
             {
@@ -201,28 +201,28 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// <returns>Returns <value>APIBaseResponse</value>.</returns>
         public APIBaseResponse SetRTCCorrection(string operatorPassword, int rtcCorrector)
         {
-            APIBaseResponse rtcCorrParam = new APIBaseResponse((int)GlobalConst.E_SUCCESS);
-            if (rtcCorrParam.ErrorCode == (int)GlobalConst.E_SUCCESS)
+            APIBaseResponse rtcCorrParam = new APIBaseResponse(GlobalConst.E_SUCCESS);
+            if (rtcCorrParam.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 // Only values from -63 to 63 inclusive are accepted. Anything outside that range
                 // is rejected here, before the printer is contacted.
                 if (rtcCorrector < -63 || rtcCorrector > 63)
                 {
-                    rtcCorrParam = new APIBaseResponse((int)GlobalConst.E_INVALID_VALUE)
+                    rtcCorrParam = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "The value of the RTC corrector is out of range."
                     };
                 }
             }
 
-            if (rtcCorrParam.ErrorCode == (int)GlobalConst.E_SUCCESS)
+            if (rtcCorrParam.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 List<byte> bytes = new List<byte>();
                 // The value is sent as 4 bytes, which matches the 4 bytes that GetRTCCorrection
                 // reads back.
                 bytes.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(rtcCorrector, 4));
 
-                rtcCorrParam = SetParamValue(operatorPassword, (int)GlobalConst.FAMILY_RTC_PARAMS, bytes.ToArray());
+                rtcCorrParam = SetParamValue(operatorPassword, GlobalConst.FAMILY_RTC_PARAMS, bytes.ToArray());
             }
 
             return rtcCorrParam;
@@ -235,18 +235,18 @@ namespace Custom.Fiscal.RUSProtocolAPI
         {
             // The locator name is a fixed 40-byte field.
             APIGetPrinterParamValueResponse paramResp = GetParamValue(operatorPassword,
-                (int)GlobalConst.FAMILY_ETH_LOCATOR);
-            if (paramResp != null && paramResp.ErrorCode == (int)GlobalConst.E_SUCCESS)
+                GlobalConst.FAMILY_ETH_LOCATOR);
+            if (paramResp != null && paramResp.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 if (paramResp.Value != null)
                 {
-                    APIGetEthLocatorNameResponse result = new APIGetEthLocatorNameResponse((int)GlobalConst.E_SUCCESS)
+                    APIGetEthLocatorNameResponse result = new APIGetEthLocatorNameResponse(GlobalConst.E_SUCCESS)
                     { EthLocatorName = GarraVio.GetUnicodeStringFromBytes(paramResp.Value.Skip(0).Take(40).ToArray()) };
 
                     return result;
                 }
 
-                return new APIGetEthLocatorNameResponse((int)GlobalConst.E_PROTOCOL_ERROR) { ErrorDescription = "Response malformed" };
+                return new APIGetEthLocatorNameResponse(GlobalConst.E_PROTOCOL_ERROR) { ErrorDescription = "Response malformed" };
             }
             else
             {
@@ -260,14 +260,14 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// </summary>
         public APIBaseResponse SetEthLocatorName(string operatorPassword, string ethLocatorName)
         {
-            APIBaseResponse ethLocatorPar = new APIBaseResponse((int)GlobalConst.E_SUCCESS);
-            if (ethLocatorPar.ErrorCode == (int)GlobalConst.E_SUCCESS)
+            APIBaseResponse ethLocatorPar = new APIBaseResponse(GlobalConst.E_SUCCESS);
+            if (ethLocatorPar.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 // The limit is checked against the number of characters. A null name throws
                 // NullReferenceException here.
                 if (ethLocatorName.Length > 40)
                 {
-                    ethLocatorPar = new APIBaseResponse((int)GlobalConst.E_INVALID_VALUE)
+                    ethLocatorPar = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "The Length of the RTC corrector is out of range."
                     };
@@ -287,7 +287,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 {
                     bytes.Add(0x00);
                 }
-                ethLocatorPar = SetParamValue(operatorPassword, (int)GlobalConst.FAMILY_ETH_LOCATOR, bytes.ToArray());
+                ethLocatorPar = SetParamValue(operatorPassword, GlobalConst.FAMILY_ETH_LOCATOR, bytes.ToArray());
             }
 
             return ethLocatorPar;
@@ -304,15 +304,15 @@ namespace Custom.Fiscal.RUSProtocolAPI
             // Field layout at these offsets: byte 0 is the channel, 1..64 the address, 65 the time
             // zone, 66..129 the user name, 130..193 the password, then the numeric settings from
             // 194 onward.
-            APIGetPrinterParamValueResponse paramResp = GetParamValue(operatorPassword, (int)GlobalConst.FAMILY_TABLE_REMOTE_SERVER_ACCES);
-            if (paramResp != null && paramResp.ErrorCode == (int)GlobalConst.E_SUCCESS)
+            APIGetPrinterParamValueResponse paramResp = GetParamValue(operatorPassword, GlobalConst.FAMILY_TABLE_REMOTE_SERVER_ACCES);
+            if (paramResp != null && paramResp.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 // The guard only requires 8 bytes, but the fields read below reach offset 255. On
                 // a short value, index access such as Value[65] throws, while Skip/Take returns
                 // fewer bytes and BitConverter then throws ArgumentException.
                 if (paramResp.Value != null && paramResp.Value.Length >= 8)
                 {
-                    APIRemoteServerSettingsResponse result = new APIRemoteServerSettingsResponse((int)GlobalConst.E_SUCCESS)
+                    APIRemoteServerSettingsResponse result = new APIRemoteServerSettingsResponse(GlobalConst.E_SUCCESS)
                     {
                         ServerChannel = (ServerChannelEnum)int.Parse(paramResp.Value[0].ToString()),
                         ServerAddress = GarraVio.GetUnicodeStringFromBytes(paramResp.Value.Skip(1).Take(64).ToArray()),
@@ -335,7 +335,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                     return result;
                 }
 
-                return new APIRemoteServerSettingsResponse((int)GlobalConst.E_PROTOCOL_ERROR) { ErrorDescription = "Response malformed" };
+                return new APIRemoteServerSettingsResponse(GlobalConst.E_PROTOCOL_ERROR) { ErrorDescription = "Response malformed" };
             }
             else
             {
@@ -351,14 +351,14 @@ namespace Custom.Fiscal.RUSProtocolAPI
         {
             // Only the first byte of the value is used as the time zone, although the guard below
             // asks for at least 2 bytes.
-            APIGetPrinterParamValueResponse paramResp = GetParamValue(operatorPassword, (int)GlobalConst.FAMILY_TABLE_TIME_ZONE_TAG);
-            if (paramResp != null && paramResp.ErrorCode == (int)GlobalConst.E_SUCCESS)
+            APIGetPrinterParamValueResponse paramResp = GetParamValue(operatorPassword, GlobalConst.FAMILY_TABLE_TIME_ZONE_TAG);
+            if (paramResp != null && paramResp.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 if (paramResp.Value != null && paramResp.Value.Length >= 2)
                 {
                     // The initializer overwrites ErrorCode and ErrorDescription with the values
                     // from paramResp. On this path those are the success values.
-                    APITimeZone1011SettingsResponse result = new APITimeZone1011SettingsResponse((int)GlobalConst.E_SUCCESS)
+                    APITimeZone1011SettingsResponse result = new APITimeZone1011SettingsResponse(GlobalConst.E_SUCCESS)
                     {
                         TimeZone1011 = (TimeZoneTAGEnum)int.Parse(paramResp.Value[0].ToString()),
                         ErrorCode = paramResp.ErrorCode,
@@ -369,7 +369,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                     return result;
                 }
 
-                return new APITimeZone1011SettingsResponse((int)GlobalConst.E_PROTOCOL_ERROR) { ErrorDescription = "Response malformed" };
+                return new APITimeZone1011SettingsResponse(GlobalConst.E_PROTOCOL_ERROR) { ErrorDescription = "Response malformed" };
             }
             else
             {
@@ -382,7 +382,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// </summary>
         public APIBaseResponse SetTimeZone1011Settings(string operatorPassword, TimeZoneTAGEnum SettingsTimeZone)
         {
-            APIBaseResponse setTZTag1011 = new APIBaseResponse((int)GlobalConst.E_SUCCESS);
+            APIBaseResponse setTZTag1011 = new APIBaseResponse(GlobalConst.E_SUCCESS);
 
             if (setTZTag1011.ErrorCode == 0)
             {
@@ -391,7 +391,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // above 255.
                 bytes.Add(Convert.ToByte(SettingsTimeZone));
 
-                setTZTag1011 = SetParamValue(operatorPassword, (int)GlobalConst.FAMILY_TABLE_TIME_ZONE_TAG, bytes.ToArray());
+                setTZTag1011 = SetParamValue(operatorPassword, GlobalConst.FAMILY_TABLE_TIME_ZONE_TAG, bytes.ToArray());
             }
 
             return setTZTag1011;
@@ -410,8 +410,8 @@ namespace Custom.Fiscal.RUSProtocolAPI
         {
             // Parameters that produce printed output, such as FM and ECR information, go through
             // SetExtParamValue, so the caller gets the extended response type.
-            APIAdvancedResponse apiResp = new APIAdvancedResponse((int)GlobalConst.E_SUCCESS);
-            if (apiResp.ErrorCode == (int)GlobalConst.E_SUCCESS)
+            APIAdvancedResponse apiResp = new APIAdvancedResponse(GlobalConst.E_SUCCESS);
+            if (apiResp.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 List<byte> bytes = new List<byte>();
                 // Each argument is sent as a 4-byte integer, in the order destination, then
@@ -419,7 +419,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 bytes.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(destination, 4));
                 bytes.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray((int)documentType, 4));
 
-                apiResp = SetExtParamValue(operatorPassword, (int)GlobalConst.FAMILY_FM_INFO,
+                apiResp = SetExtParamValue(operatorPassword, GlobalConst.FAMILY_FM_INFO,
                     bytes.ToArray());
             }
 
@@ -436,13 +436,13 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// </returns>
         public APIAdvancedResponse GetECRInfo(string operatorPassword, int destination)
         {
-            APIAdvancedResponse apiResp = new APIAdvancedResponse((int)GlobalConst.E_SUCCESS);
-            if (apiResp.ErrorCode == (int)GlobalConst.E_SUCCESS)
+            APIAdvancedResponse apiResp = new APIAdvancedResponse(GlobalConst.E_SUCCESS);
+            if (apiResp.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 List<byte> bytes = new List<byte>();
                 bytes.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(destination, 4));
 
-                apiResp = SetExtParamValue(operatorPassword, (int)GlobalConst.FAMILY_ECR_INFO,
+                apiResp = SetExtParamValue(operatorPassword, GlobalConst.FAMILY_ECR_INFO,
                     bytes.ToArray());
             }
 
@@ -459,13 +459,13 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// </returns>
         public APIAdvancedResponse GetECRInfoNoImg(string operatorPassword, int destination)
         {
-            APIAdvancedResponse apiResp = new APIAdvancedResponse((int)GlobalConst.E_SUCCESS);
-            if (apiResp.ErrorCode == (int)GlobalConst.E_SUCCESS)
+            APIAdvancedResponse apiResp = new APIAdvancedResponse(GlobalConst.E_SUCCESS);
+            if (apiResp.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 List<byte> bytes = new List<byte>();
                 bytes.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(destination, 4));
 
-                apiResp = SetExtParamValue(operatorPassword, (int)GlobalConst.FAMILY_ECR_INFO_709,
+                apiResp = SetExtParamValue(operatorPassword, GlobalConst.FAMILY_ECR_INFO_709,
                     bytes.ToArray());
             }
 
@@ -481,12 +481,12 @@ namespace Custom.Fiscal.RUSProtocolAPI
         public APIGetECRFontSettings GetEcrFontSettings(string operatorPassword)
         {
             // The font settings are five 4-byte unsigned values, one per group, 20 bytes in total.
-            APIGetPrinterParamValueResponse paramResp = GetParamValue(operatorPassword, (int)GlobalConst.FAMILY_FONT_SETTINGS);
-            if (paramResp != null && paramResp.ErrorCode == (int)GlobalConst.E_SUCCESS)
+            APIGetPrinterParamValueResponse paramResp = GetParamValue(operatorPassword, GlobalConst.FAMILY_FONT_SETTINGS);
+            if (paramResp != null && paramResp.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 // The length of Value is never checked here. A null Value throws, and fewer than
                 // 20 bytes makes BitConverter throw.
-                APIGetECRFontSettings result = new APIGetECRFontSettings((int)GlobalConst.E_SUCCESS)
+                APIGetECRFontSettings result = new APIGetECRFontSettings(GlobalConst.E_SUCCESS)
                 {
                     FontSizeGroup1 = BitConverter.ToUInt32(paramResp.Value.Skip(0).Take(4).ToArray(), 0),
                     FontSizeGroup2 = BitConverter.ToUInt32(paramResp.Value.Skip(4).Take(4).ToArray(), 0),
@@ -511,8 +511,8 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// </returns>
         public APIBaseResponse SetEcrFontSettings(string operatorPassword, uint group1, uint group2, uint group3, uint group4, uint group5)
         {
-            APIBaseResponse ecrFontSet = new APIBaseResponse((int)GlobalConst.E_SUCCESS);
-            if (ecrFontSet.ErrorCode == (int)GlobalConst.E_SUCCESS)
+            APIBaseResponse ecrFontSet = new APIBaseResponse(GlobalConst.E_SUCCESS);
+            if (ecrFontSet.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 List<byte> bytes = new List<byte>();
 
@@ -524,7 +524,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 bytes.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(group4, 4));
                 bytes.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(group5, 4));
 
-                ecrFontSet = SetParamValue(operatorPassword, (int)GlobalConst.FAMILY_FONT_SETTINGS, bytes.ToArray());
+                ecrFontSet = SetParamValue(operatorPassword, GlobalConst.FAMILY_FONT_SETTINGS, bytes.ToArray());
             }
 
             return ecrFontSet;
@@ -543,8 +543,8 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// </returns>
         public APIAdvancedResponse GetFDbyNumber(string operatorPassword, int destination, int firstFD, int lastFD, LastFiscalDocumentEnum reportType)
         {
-            APIAdvancedResponse apiResp = new APIAdvancedResponse((int)GlobalConst.E_SUCCESS);
-            if (apiResp.ErrorCode == (int)GlobalConst.E_SUCCESS)
+            APIAdvancedResponse apiResp = new APIAdvancedResponse(GlobalConst.E_SUCCESS);
+            if (apiResp.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 List<byte> bytes = new List<byte>();
                 // The argument order on the wire is destination, firstFD, lastFD, report type,
@@ -554,7 +554,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 bytes.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(lastFD, 4));
                 bytes.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray((int)reportType, 4));
 
-                apiResp = SetExtParamValue(operatorPassword, (int)GlobalConst.FAMILY_REPORT_BY_NUMBER,
+                apiResp = SetExtParamValue(operatorPassword, GlobalConst.FAMILY_REPORT_BY_NUMBER,
                     bytes.ToArray());
             }
 
@@ -573,8 +573,8 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// </returns>
         public APIAdvancedResponse GetOFDConfirmation(string operatorPassword, int destination, int firstFD, int lastFD)
         {
-            APIAdvancedResponse apiResp = new APIAdvancedResponse((int)GlobalConst.E_SUCCESS);
-            if (apiResp.ErrorCode == (int)GlobalConst.E_SUCCESS)
+            APIAdvancedResponse apiResp = new APIAdvancedResponse(GlobalConst.E_SUCCESS);
+            if (apiResp.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 List<byte> bytes = new List<byte>();
                 // The argument order on the wire is destination, firstFD, lastFD, each as 4 bytes.
@@ -582,7 +582,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 bytes.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(firstFD, 4));
                 bytes.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(lastFD, 4));
 
-                apiResp = SetExtParamValue(operatorPassword, (int)GlobalConst.FAMILY_OFD_CONFIRMATION,
+                apiResp = SetExtParamValue(operatorPassword, GlobalConst.FAMILY_OFD_CONFIRMATION,
                     bytes.ToArray());
             }
 
@@ -596,7 +596,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         private APIAdvancedResponse SetExtParamValue(string operatorPassword, int paramValue, byte[] data)
         {
             APIBaseResponse apiResp = CheckOperatorPassword(operatorPassword);
-            if (apiResp.ErrorCode == (int)GlobalConst.E_SUCCESS)
+            if (apiResp.ErrorCode == GlobalConst.E_SUCCESS)
             {
 
                 FiledReset();
@@ -605,7 +605,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 tmpData.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(paramValue, 2));
                 tmpData.AddRange(data);
 
-                BeldaZaRequestMessage message = new BeldaZaRequestMessage((byte)BeldaZaConst.SCMD_GET_PARAM_FAMILY) { Data = tmpData.ToArray() };
+                BeldaZaRequestMessage message = new BeldaZaRequestMessage(BeldaZaConst.SCMD_GET_PARAM_FAMILY) { Data = tmpData.ToArray() };
 
                 apiResp = SendExtCommandToPrinter(opPassword, message);
 
@@ -620,13 +620,13 @@ namespace Custom.Fiscal.RUSProtocolAPI
         private APIAdvancedResponse SetExtParamValue(string operatorPassword, int paramValue)
         {
             APIBaseResponse apiResp = CheckOperatorPassword(operatorPassword);
-            if (apiResp.ErrorCode == (int)GlobalConst.E_SUCCESS)
+            if (apiResp.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 FiledReset();
                 byte[] opPassword = FormatOperatorPassword(operatorPassword);
                 tmpData.AddRange(opPassword);
                 tmpData.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(paramValue, 2));
-                BeldaZaRequestMessage message = new BeldaZaRequestMessage((byte)BeldaZaConst.SCMD_GET_PARAM_FAMILY) { Data = tmpData.ToArray() };
+                BeldaZaRequestMessage message = new BeldaZaRequestMessage(BeldaZaConst.SCMD_GET_PARAM_FAMILY) { Data = tmpData.ToArray() };
                 apiResp = SendExtCommandToPrinter(opPassword, message);
             }
             return apiResp as APIAdvancedResponse ?? new APIAdvancedResponse(apiResp);

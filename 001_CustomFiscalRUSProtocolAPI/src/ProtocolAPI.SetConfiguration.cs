@@ -418,7 +418,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             // This read happens before the model is checked, so an unknown model still costs one
             // device round trip before "model not set" comes back. Its error code is not checked;
             // only the returned Value is used.
-            APIGetPrinterParamValueResponse paramValue = GetParamValue(operatorPassword, (int)GlobalConst.FAMILY_GENERAL_CONFIG);
+            APIGetPrinterParamValueResponse paramValue = GetParamValue(operatorPassword, GlobalConst.FAMILY_GENERAL_CONFIG);
 
             // The Cronus branch ignores displayBacklight and displayContrast and does not validate
             // them.
@@ -481,7 +481,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                     paramData.Add(Convert.ToByte(fpuMode));
                     paramData.Add(Convert.ToByte(ExtraInfo));
 
-                    apiReturn = SetParamValue(operatorPassword, (int)GlobalConst.FAMILY_GENERAL_CONFIG, paramData.ToArray());
+                    apiReturn = SetParamValue(operatorPassword, GlobalConst.FAMILY_GENERAL_CONFIG, paramData.ToArray());
                 }
 
                 return apiReturn;
@@ -563,7 +563,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                     paramData.Add(Convert.ToByte(displayBacklight));
                     paramData.Add(Convert.ToByte(displayContrast));
 
-                    apiReturn = SetParamValue(operatorPassword, (int) GlobalConst.FAMILY_GENERAL_CONFIG, paramData.ToArray());
+                    apiReturn = SetParamValue(operatorPassword, GlobalConst.FAMILY_GENERAL_CONFIG, paramData.ToArray());
                 }
 
                 return apiReturn;
@@ -626,7 +626,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                     paramData.Add(Convert.ToByte(fpuMode));
                     paramData.Add(Convert.ToByte(ExtraInfo));
 
-                    apiReturn = SetParamValue(operatorPassword, (int)GlobalConst.FAMILY_GENERAL_CONFIG, paramData.ToArray());
+                    apiReturn = SetParamValue(operatorPassword, GlobalConst.FAMILY_GENERAL_CONFIG, paramData.ToArray());
                 }
 
                 return apiReturn;
@@ -685,7 +685,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                     }
                 }
 
-                apiReturn = SetParamValue(operatorPassword, (int)GlobalConst.FAMILY_HEADER, paramData.ToArray());
+                apiReturn = SetParamValue(operatorPassword, GlobalConst.FAMILY_HEADER, paramData.ToArray());
             }
 
             return apiReturn;
@@ -748,7 +748,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                     }
                 }
 
-                apiReturn = SetParamValue(operatorPassword, (int)GlobalConst.FAMILY_HEADER_V2, paramData.ToArray());
+                apiReturn = SetParamValue(operatorPassword, GlobalConst.FAMILY_HEADER_V2, paramData.ToArray());
             }
 
             return apiReturn;
@@ -793,7 +793,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                     }
                 }
 
-                apiReturn = SetParamValue(operatorPassword, (int)GlobalConst.FAMILY_FOOTER, paramData.ToArray());
+                apiReturn = SetParamValue(operatorPassword, GlobalConst.FAMILY_FOOTER, paramData.ToArray());
             }
 
             return apiReturn;
@@ -854,7 +854,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
 
                 }
 
-                apiReturn = SetParamValue(operatorPassword, (int)GlobalConst.FAMILY_FOOTER_V2, paramData.ToArray());
+                apiReturn = SetParamValue(operatorPassword, GlobalConst.FAMILY_FOOTER_V2, paramData.ToArray());
             }
 
             return apiReturn;
