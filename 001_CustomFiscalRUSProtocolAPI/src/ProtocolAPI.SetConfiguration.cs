@@ -75,7 +75,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 paramData.Add(Convert.ToByte(filenameConfiguration));
                 paramData.Add(Convert.ToByte(filenameExtension));
 
-                apiReturn = SetParamValue(operatorPassword, 18, paramData.ToArray());
+                apiReturn = SetParamValue(operatorPassword, GlobalConst.FAMILY_PRN_PARAMS, paramData.ToArray());
             }
 
             return apiReturn;
@@ -136,13 +136,13 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // Parameter block 17 carries both ticket format words; if the device answers that
                 // it does not support it, the same bytes are resent as block 18 and that second
                 // answer is what the caller gets.
-                apiReturn = SetParamValue(operatorPassword, 17, paramData.ToArray());
+                apiReturn = SetParamValue(operatorPassword, GlobalConst.FAMILY_PRN_PARAMS_017, paramData.ToArray());
 
                 if (apiReturn.ErrorCode == GlobalConst.E_UNSUPPORTED_COMMAND)
                 {
                     // The retry reuses the payload unchanged, so block 18 on such a device
                     // receives the 13-byte layout built for block 17.
-                    apiReturn = SetParamValue(operatorPassword, 18, paramData.ToArray());
+                    apiReturn = SetParamValue(operatorPassword, GlobalConst.FAMILY_PRN_PARAMS, paramData.ToArray());
                 }
             }
 
@@ -193,11 +193,11 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 paramData.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(ticketFormat, 4));
                 paramData.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(ticketFormat2, 4));
 
-                apiReturn = SetParamValue(operatorPassword, 17, paramData.ToArray());
+                apiReturn = SetParamValue(operatorPassword, GlobalConst.FAMILY_PRN_PARAMS_017, paramData.ToArray());
 
                 if (apiReturn.ErrorCode == GlobalConst.E_UNSUPPORTED_COMMAND)
                 {
-                    apiReturn = SetParamValue(operatorPassword, 18, paramData.ToArray());
+                    apiReturn = SetParamValue(operatorPassword, GlobalConst.FAMILY_PRN_PARAMS, paramData.ToArray());
                 }
             }
 
@@ -264,11 +264,11 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 paramData.Add(Convert.ToByte(filenameConfiguration));
                 paramData.Add(Convert.ToByte(filenameExtension));
 
-                apiReturn = SetParamValue(operatorPassword, 17, paramData.ToArray());
+                apiReturn = SetParamValue(operatorPassword, GlobalConst.FAMILY_PRN_PARAMS_017, paramData.ToArray());
 
                 if (apiReturn.ErrorCode == GlobalConst.E_UNSUPPORTED_COMMAND)
                 {
-                    apiReturn = SetParamValue(operatorPassword, 18, paramData.ToArray());
+                    apiReturn = SetParamValue(operatorPassword, GlobalConst.FAMILY_PRN_PARAMS, paramData.ToArray());
                 }
             }
 
@@ -343,11 +343,11 @@ namespace Custom.Fiscal.RUSProtocolAPI
 
                 // The fallback to block 18 works the same way as in the other two-format
                 // overloads.
-                apiReturn = SetParamValue(operatorPassword, 17, paramData.ToArray());
+                apiReturn = SetParamValue(operatorPassword, GlobalConst.FAMILY_PRN_PARAMS_017, paramData.ToArray());
 
                 if (apiReturn.ErrorCode == GlobalConst.E_UNSUPPORTED_COMMAND)
                 {
-                    apiReturn = SetParamValue(operatorPassword, 18, paramData.ToArray());
+                    apiReturn = SetParamValue(operatorPassword, GlobalConst.FAMILY_PRN_PARAMS, paramData.ToArray());
                 }
             }
 
@@ -400,7 +400,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 paramData.Add(Convert.ToByte(printDetailVat));
                 paramData.Add(Convert.ToByte(saveTicketBmp));
 
-                apiReturn = SetParamValue(operatorPassword, 20, paramData.ToArray());
+                apiReturn = SetParamValue(operatorPassword, GlobalConst.FAMILY_TICKET_CONFIG, paramData.ToArray());
             }
 
             return apiReturn;

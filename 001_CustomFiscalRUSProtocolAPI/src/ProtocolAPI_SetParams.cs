@@ -12,7 +12,7 @@ namespace Custom.Fiscal.RUSProtocolAPI {
     /// </summary>
     public APIGetWiFiConfigurationResponse GetWifiConfiguration(string operatorPassword) {
       APIGetWiFiConfigurationResponse result;
-      var baseResult = GetParamValue(operatorPassword, 912);
+      var baseResult = GetParamValue(operatorPassword, GlobalConst.FAMILY_WIFI_PARAMS);
       if (baseResult != null && baseResult.ErrorCode == 0) {
         // The Wi-Fi record is 91 bytes: enabled flag (1), SSID (32), security type (1), password
         // (32), DHCP flag (1), four 4-byte addresses (16), port (2) and MAC (6).
@@ -53,7 +53,7 @@ namespace Custom.Fiscal.RUSProtocolAPI {
     }
     public APIGetUSBProfileConfigurationResponse GetUSBProfileConfiguration(string operatorPassword) {
       APIGetUSBProfileConfigurationResponse result;
-      var baseResult = GetParamValue(operatorPassword, 647);
+      var baseResult = GetParamValue(operatorPassword, GlobalConst.FAMILY_USB_PARAMS);
       if (baseResult != null && baseResult.ErrorCode == 0) {
         if (baseResult.Value != null && baseResult.Value.Length >= 5) {
           result = new APIGetUSBProfileConfigurationResponse(0);
@@ -79,7 +79,7 @@ namespace Custom.Fiscal.RUSProtocolAPI {
         }
       }
       if (result.ErrorCode == 0) {
-        var baseResult = GetParamRowValue(operatorPassword, 120, rowIndex);
+        var baseResult = GetParamRowValue(operatorPassword, GlobalConst.FAMILY_TABLE_DEPARTMENT, rowIndex);
         // The department row is 71 bytes: description (30), price (8), single bytes at 38 to 43,
         // min and max amounts (8 each from 44 and 52), mode and macro at 60 and 61, Price1 (8 from
         // 62) and the group at 70.
@@ -117,7 +117,7 @@ namespace Custom.Fiscal.RUSProtocolAPI {
         }
       }
       if (result.ErrorCode == 0) {
-        var baseResult = GetParamRowValue(operatorPassword, 320, rowIndex);
+        var baseResult = GetParamRowValue(operatorPassword, GlobalConst.FAMILY_TABLE_OPERATOR, rowIndex);
         // The operator row is 96 bytes: code (1), 2-byte password, description (64), TIN (12),
         // then 17 single-byte flags from index 79 to 95.
         if (baseResult != null && baseResult.ErrorCode == 0 && baseResult.Value != null && baseResult.Value.Length >= 96) {
@@ -160,7 +160,7 @@ namespace Custom.Fiscal.RUSProtocolAPI {
         }
       }
       if (result.ErrorCode == 0) {
-        var baseResult = GetParamRowValue(operatorPassword, 520, rowIndex);
+        var baseResult = GetParamRowValue(operatorPassword, GlobalConst.FAMILY_TABLE_PAYMENT, rowIndex);
         // The payment row from table 520 is 54 bytes: 38 bytes of flags and description, followed
         // by two 8-byte amounts at 38 and 46.
         if (baseResult != null && baseResult.ErrorCode == 0 && baseResult.Value != null && baseResult.Value.Length >= 54) {
@@ -192,7 +192,7 @@ namespace Custom.Fiscal.RUSProtocolAPI {
         }
       }
       if (result.ErrorCode == 0) {
-        var baseResult = GetParamRowValue(operatorPassword, 521, rowIndex);
+        var baseResult = GetParamRowValue(operatorPassword, GlobalConst.FAMILY_TABLE_PAYMENT_521, rowIndex);
         // Table 521 widens the description to 33 bytes, so each later field sits 3 bytes further
         // on than in table 520. It also adds a redirection byte at 57, which makes 58 bytes in
         // all.
@@ -226,7 +226,7 @@ namespace Custom.Fiscal.RUSProtocolAPI {
         }
       }
       if (result.ErrorCode == 0) {
-        var baseResult = GetParamRowValue(operatorPassword, 673, rowIndex);
+        var baseResult = GetParamRowValue(operatorPassword, GlobalConst.FAMILY_TABLE_EJECTOR_673, rowIndex);
         // Only the first four bytes of the ejector row are decoded.
         if (baseResult != null && baseResult.ErrorCode == 0 && baseResult.Value != null && baseResult.Value.Length >= 5) {
           APIEjector oper = new APIEjector();
@@ -263,7 +263,7 @@ namespace Custom.Fiscal.RUSProtocolAPI {
         data.Add(Convert.ToByte(value.Presentation));
         data.Add(Convert.ToByte(value.Ejection));
         data.Add(Convert.ToByte(value.Direction));
-        result = SetParamRowValue(operatorPassword, 673, data.ToArray(), rowIndex);
+        result = SetParamRowValue(operatorPassword, GlobalConst.FAMILY_TABLE_EJECTOR_673, data.ToArray(), rowIndex);
       }
       return result;
     }
@@ -316,7 +316,7 @@ namespace Custom.Fiscal.RUSProtocolAPI {
           // it would shift every following rate.
           data.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(items[i], 2));
         }
-        result = SetParamValue(operatorPassword, 16, data.ToArray());
+        result = SetParamValue(operatorPassword, GlobalConst.FAMILY_VAT_TABLE, data.ToArray());
       }
       return result;
     }
@@ -358,7 +358,7 @@ namespace Custom.Fiscal.RUSProtocolAPI {
         data.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(ticketFormat, 4));
         data.Add(Convert.ToByte(cutterEnabled));
 
-        result = SetParamValue(operatorPassword, 18, data.ToArray());
+        result = SetParamValue(operatorPassword, GlobalConst.FAMILY_PRN_PARAMS, data.ToArray());
       }
       return result;
     }
@@ -399,7 +399,7 @@ namespace Custom.Fiscal.RUSProtocolAPI {
         data.Add(Convert.ToByte(filenameConfiguration));
         data.Add(Convert.ToByte(filenameExtension));
 
-        result = SetParamValue(operatorPassword, 18, data.ToArray());
+        result = SetParamValue(operatorPassword, GlobalConst.FAMILY_PRN_PARAMS, data.ToArray());
       }
       return result;
     }
