@@ -166,7 +166,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 }
                 // The request is sent only when every check passed. Otherwise the local error
                 // response is returned unchanged in substance.
-                BeldaZaRequestMessage request = new BeldaZaRequestMessage(0x85) { Data = tmpData.ToArray() };
+                BeldaZaRequestMessage request = new BeldaZaRequestMessage(BeldaZaConst.SCMD_CHECK_CLOSING) { Data = tmpData.ToArray() };
                 // If the reply is not an APICheckClosingResponse, the cast yields null.
                 response = SendCommandToPrinter(operatorPasswordToSend, request) as APICheckClosingResponse;
             }
@@ -329,7 +329,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                     tmpData.AddRange(GarraVio.GetBytesFromLengthPrefixedString(automatNumber));
                 }
 
-                BeldaZaRequestMessage request = new BeldaZaRequestMessage(0x85) { Data = tmpData.ToArray() };
+                BeldaZaRequestMessage request = new BeldaZaRequestMessage(BeldaZaConst.SCMD_CHECK_CLOSING) { Data = tmpData.ToArray() };
                 response = SendCommandToPrinter(operatorPasswordToSend, request) as APICheckClosingResponse;
             }
 
@@ -498,7 +498,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                     tmpData.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(kopecsRoundingSum, 1));
                 }
 
-                BeldaZaRequestMessage request = new BeldaZaRequestMessage(0x85) { Data = tmpData.ToArray() };
+                BeldaZaRequestMessage request = new BeldaZaRequestMessage(BeldaZaConst.SCMD_CHECK_CLOSING) { Data = tmpData.ToArray() };
                 response = SendCommandToPrinter(operatorPasswordToSend, request) as APICheckClosingResponse;
             }
 

@@ -245,7 +245,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             }
 
             // Command 0x93 carries the whole buffer built above.
-            BeldaZa.BeldaZaRequestMessage requestMex = new BeldaZa.BeldaZaRequestMessage(0x93);
+            BeldaZa.BeldaZaRequestMessage requestMex = new BeldaZa.BeldaZaRequestMessage(BeldaZaConst.SCMD_MK_GK_VERIFICATION);
             requestMex.Data = tmpData.ToArray();
 
             // The full request payload, including the password bytes, goes to the log file.
@@ -352,7 +352,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
 
                 // Command 0x84. The payload is password, 5-byte quantity, 8-byte amount,
                 // department byte and length-prefixed text.
-                BeldaZa.BeldaZaRequestMessage requestMex = new BeldaZa.BeldaZaRequestMessage(0x84);
+                BeldaZa.BeldaZaRequestMessage requestMex = new BeldaZa.BeldaZaRequestMessage(BeldaZaConst.SCMD_ENTRY_REVERSE);
                 requestMex.Data = tmpData.ToArray();
                
                 retValue = (SendCommandToPrinter(numPassword, requestMex) as BeldaZa.APIEntryReverseResponse);
@@ -457,7 +457,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                     tmpData.AddRange(GarraVio.GetBytesFromLengthPrefixedString(receiverInn));
                 }
 
-                BeldaZa.BeldaZaRequestMessage requestMex = new BeldaZa.BeldaZaRequestMessage(0x85);
+                BeldaZa.BeldaZaRequestMessage requestMex = new BeldaZa.BeldaZaRequestMessage(BeldaZaConst.SCMD_CHECK_CLOSING);
                 requestMex.Data = tmpData.ToArray();
                 
                 retValue = (SendCommandToPrinter(numPassword, requestMex) as BeldaZa.APICheckClosingResponse);
@@ -640,7 +640,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
 
                 // This uses the same command code as the shorter overload. The extra flag bits and
                 // the user property pair are what tell the two layouts apart.
-                BeldaZa.BeldaZaRequestMessage requestMex = new BeldaZa.BeldaZaRequestMessage(0x85);
+                BeldaZa.BeldaZaRequestMessage requestMex = new BeldaZa.BeldaZaRequestMessage(BeldaZaConst.SCMD_CHECK_CLOSING);
                 requestMex.Data = tmpData.ToArray();
 
                 retValue = (SendCommandToPrinter(numPassword, requestMex) as BeldaZa.APICheckClosingResponse);

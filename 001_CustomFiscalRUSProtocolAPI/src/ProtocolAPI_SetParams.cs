@@ -279,7 +279,7 @@ namespace Custom.Fiscal.RUSProtocolAPI {
         // then the raw value bytes.
         tmpData.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(paramValue, 2));
         tmpData.AddRange(data);
-        BeldaZaRequestMessage requestMessage = new BeldaZaRequestMessage(0x05);
+        BeldaZaRequestMessage requestMessage = new BeldaZaRequestMessage(BeldaZaConst.SCMD_SET_PARAM_FAMILY);
         requestMessage.Data = tmpData.ToArray();
         cancelResult = SendCommandToPrinter(opPass, requestMessage);
       }
@@ -296,7 +296,7 @@ namespace Custom.Fiscal.RUSProtocolAPI {
         // the data. The data is otherwise laid out the same as for single parameters.
         tmpData.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(row, 2));
         tmpData.AddRange(data);
-        BeldaZaRequestMessage requestMessage = new BeldaZaRequestMessage(0x0A);
+        BeldaZaRequestMessage requestMessage = new BeldaZaRequestMessage(BeldaZaConst.SCMD_SET_PARAM_FAMILY_ROW);
         requestMessage.Data = tmpData.ToArray();
         cancelResult = SendCommandToPrinter(opPass, requestMessage);
       }
