@@ -268,8 +268,8 @@ namespace Custom.Fiscal.RUSProtocolAPI {
       return result;
     }
     APIBaseResponse SetParamValue(string operatorPassword, int paramValue, byte[] data) {
-      APIBaseResponse cancelResult = CheckOperatorPassword(operatorPassword);
-      if (cancelResult.ErrorCode == 0) {
+      APIBaseResponse response = CheckOperatorPassword(operatorPassword);
+      if (response.ErrorCode == 0) {
         // The payload is built up in the instance field tmpData. The password is checked first, so
         // a rejected password sends nothing and returns the check result.
         FiledReset();
@@ -281,13 +281,13 @@ namespace Custom.Fiscal.RUSProtocolAPI {
         tmpData.AddRange(data);
         BeldaZaRequestMessage requestMessage = new BeldaZaRequestMessage(BeldaZaConst.SCMD_SET_PARAM_FAMILY);
         requestMessage.Data = tmpData.ToArray();
-        cancelResult = SendCommandToPrinter(opPass, requestMessage);
+        response = SendCommandToPrinter(opPass, requestMessage);
       }
-      return cancelResult;
+      return response;
     }
     APIBaseResponse SetParamRowValue(string operatorPassword, int paramValue, byte[] data, int row) {
-      APIBaseResponse cancelResult = CheckOperatorPassword(operatorPassword);
-      if (cancelResult.ErrorCode == 0) {
+      APIBaseResponse response = CheckOperatorPassword(operatorPassword);
+      if (response.ErrorCode == 0) {
         FiledReset();
         var opPass = FormatOperatorPassword(operatorPassword);
         tmpData.AddRange(opPass);
@@ -298,9 +298,9 @@ namespace Custom.Fiscal.RUSProtocolAPI {
         tmpData.AddRange(data);
         BeldaZaRequestMessage requestMessage = new BeldaZaRequestMessage(BeldaZaConst.SCMD_SET_PARAM_FAMILY_ROW);
         requestMessage.Data = tmpData.ToArray();
-        cancelResult = SendCommandToPrinter(opPass, requestMessage);
+        response = SendCommandToPrinter(opPass, requestMessage);
       }
-      return cancelResult;
+      return response;
     }
     public APIBaseResponse SetVATTable(string operatorPassword, int[] items) {
       var result = new APIBaseResponse(0);
