@@ -89,7 +89,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 // Substring throw ArgumentOutOfRangeException.
                                 string prefAI01 = KMCode_tag2000.Substring(0, CodeField91Position - 1);
                                 string AI91Val = KMCode_tag2000.Substring(CodeField91Position - 1, CodeField92Position - CodeField91Position);
-                                string AI92Vla = KMCode_tag2000.Substring(CodeField92Position - 1, KMCodeLength - CodeField92Position + 1);
+                                string AI92Val = KMCode_tag2000.Substring(CodeField92Position - 1, KMCodeLength - CodeField92Position + 1);
 
                                 tmpData2.AddRange(GarraVio.GetBytesFromString(prefAI01));
                                 // A 0x1D group separator goes between the three parts, so the
@@ -97,7 +97,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 tmpData2.Add(0x1D);
                                 tmpData2.AddRange(GarraVio.GetBytesFromString(AI91Val));
                                 tmpData2.Add(0x1D);
-                                tmpData2.AddRange(GarraVio.GetBytesFromString(AI92Vla));
+                                tmpData2.AddRange(GarraVio.GetBytesFromString(AI92Val));
                             }
                             else
                             {
