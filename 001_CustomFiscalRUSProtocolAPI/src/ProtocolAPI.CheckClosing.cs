@@ -25,7 +25,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             {
                 if (additionalPropertyCheckText.Length > 16)
                 {
-                     response = new APICheckClosingResponse(0x03)
+                     response = new APICheckClosingResponse(GlobalConst.E_INVALID_VALUE)
                      { 
                          ErrorDescription = "additionalPropertyCheckText too long"
                      };
@@ -36,7 +36,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             {
                 if (receiver.Length > 256)
                 {
-                    response = new APICheckClosingResponse(0x03)
+                    response = new APICheckClosingResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "receiver too long"
                     };
@@ -47,7 +47,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             { 
                 if (receiverInn.Length > 12)
                 {
-                    response = new APICheckClosingResponse(0x03)
+                    response = new APICheckClosingResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "receiverInn too long"
                     };
@@ -58,7 +58,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             {
                 if (additionalUserPropertyName.Length > 64)
                 {
-                    response = new APICheckClosingResponse(0x03)
+                    response = new APICheckClosingResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "additional User Property Name too long"
                     };
@@ -69,7 +69,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             {
                 if (additionalUserPropertyValue.Length > 256)
                 {
-                    response = new APICheckClosingResponse(0x03)
+                    response = new APICheckClosingResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "additional User Property Value too long"
                     };
@@ -195,7 +195,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             {
                 if (additionalPropertyCheckText.Length > 16)
                 {
-                    response = new APICheckClosingResponse(0x03)
+                    response = new APICheckClosingResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "additionalPropertyCheckText too long"
                     };
@@ -206,7 +206,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             {
                 if (receiver.Length > 256)
                 {
-                    response = new APICheckClosingResponse(0x03)
+                    response = new APICheckClosingResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "receiver too long"
                     };
@@ -217,7 +217,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             {
                 if (receiverInn.Length > 12)
                 {
-                    response = new APICheckClosingResponse(0x03)
+                    response = new APICheckClosingResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "receiverInn too long"
                     };
@@ -228,7 +228,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             {
                 if (additionalUserPropertyName.Length > 64)
                 {
-                    response = new APICheckClosingResponse(0x03)
+                    response = new APICheckClosingResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "additional User Property Name too long"
                     };
@@ -239,7 +239,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             {
                 if (additionalUserPropertyValue.Length > 256)
                 {
-                    response = new APICheckClosingResponse(0x03)
+                    response = new APICheckClosingResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "additional User Property Value too long"
                     };
@@ -355,7 +355,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             {
                 if (additionalPropertyCheckText.Length > 16)
                 {
-                    response = new APICheckClosingResponse(0x03)
+                    response = new APICheckClosingResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "additionalPropertyCheckText too long"
                     };
@@ -366,7 +366,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             {
                 if (receiver.Length > 256)
                 {
-                    response = new APICheckClosingResponse(0x03)
+                    response = new APICheckClosingResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "receiver too long"
                     };
@@ -377,7 +377,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             {
                 if (receiverInn.Length > 12)
                 {
-                    response = new APICheckClosingResponse(0x03)
+                    response = new APICheckClosingResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "receiverInn too long"
                     };
@@ -388,7 +388,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             {
                 if (additionalUserPropertyName.Length > 64)
                 {
-                    response = new APICheckClosingResponse(0x03)
+                    response = new APICheckClosingResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "additional User Property Name too long"
                     };
@@ -399,7 +399,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             {
                 if (additionalUserPropertyValue.Length > 256)
                 {
-                    response = new APICheckClosingResponse(0x03)
+                    response = new APICheckClosingResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "additional User Property Value too long"
                     };

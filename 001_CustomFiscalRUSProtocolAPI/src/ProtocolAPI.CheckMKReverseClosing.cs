@@ -116,7 +116,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                             }
                             else
                             {
-                                BeldaZa.APICheckMKResponse errorResponse = new BeldaZa.APICheckMKResponse(3);
+                                BeldaZa.APICheckMKResponse errorResponse = new BeldaZa.APICheckMKResponse(GlobalConst.E_INVALID_VALUE);
                                 errorResponse.ErrorDescription = "Error in MK_Code, probably missing 0x1D <GS>";
                                 return errorResponse;
                             }
@@ -129,7 +129,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                             }
                             else
                             {
-                                BeldaZa.APICheckMKResponse errorResponse = new BeldaZa.APICheckMKResponse(3);
+                                BeldaZa.APICheckMKResponse errorResponse = new BeldaZa.APICheckMKResponse(GlobalConst.E_INVALID_VALUE);
                                 errorResponse.ErrorDescription = "Error in MK_Code, probably missing 0x1D <GS>";
                                 return errorResponse;
                             }
@@ -142,7 +142,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                             }
                             else
                             {
-                                BeldaZa.APICheckMKResponse errorResponse = new BeldaZa.APICheckMKResponse(3);
+                                BeldaZa.APICheckMKResponse errorResponse = new BeldaZa.APICheckMKResponse(GlobalConst.E_INVALID_VALUE);
                                 errorResponse.ErrorDescription = "Error in MK_Code, probably missing 0x1D <GS>";
                                 return errorResponse;
                             }
@@ -155,7 +155,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                             }
                             else
                             {
-                                BeldaZa.APICheckMKResponse errorResponse = new BeldaZa.APICheckMKResponse(3);
+                                BeldaZa.APICheckMKResponse errorResponse = new BeldaZa.APICheckMKResponse(GlobalConst.E_INVALID_VALUE);
                                 errorResponse.ErrorDescription = "Error in MK_Code, probably missing 0x1D <GS>";
                                 return errorResponse;
                             }
@@ -299,7 +299,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // 9999999999 fits in the 5-byte field written below.
                 if ((quantity < 0) || (quantity > 9999999999))
                 {
-                    retValue = new BeldaZa.APIEntryReverseResponse(3)
+                    retValue = new BeldaZa.APIEntryReverseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "quantity out of bound"
                     }; ;
@@ -312,7 +312,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // written.
                 if ((deptNumber < 0) || (deptNumber > 16))
                 {
-                    retValue = new BeldaZa.APIEntryReverseResponse(3)
+                    retValue = new BeldaZa.APIEntryReverseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "deptNumber out of bound"
                     };
@@ -325,7 +325,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // response.
                 if ((text.Length > 57))
                 {
-                    retValue = new BeldaZa.APIEntryReverseResponse(3)
+                    retValue = new BeldaZa.APIEntryReverseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "text too long"
                     };
@@ -385,7 +385,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // property, 256 for the receiver, 12 for the INN.
                 if(additionalPropertyCheckText.Length > 16)
                 {
-                    retValue = new BeldaZa.APICheckClosingResponse(3)
+                    retValue = new BeldaZa.APICheckClosingResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "additionalPropertyCheckText too long"
                     };
@@ -395,7 +395,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             {
                 if (receiver.Length > 256)
                 {
-                    retValue = new BeldaZa.APICheckClosingResponse(3)
+                    retValue = new BeldaZa.APICheckClosingResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "receiver too long"
                     };
@@ -405,7 +405,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             {
                 if (receiverInn.Length > 12)
                 {
-                    retValue = new BeldaZa.APICheckClosingResponse(3)
+                    retValue = new BeldaZa.APICheckClosingResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "receiverInn too long"
                     };
@@ -524,7 +524,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             {
                 if (additionalPropertyCheckText.Length > 16)
                 {
-                    retValue = new BeldaZa.APICheckClosingResponse(3)
+                    retValue = new BeldaZa.APICheckClosingResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "additionalPropertyCheckText too long"
                     };
@@ -534,7 +534,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             {
                 if (receiver.Length > 256)
                 {
-                    retValue = new BeldaZa.APICheckClosingResponse(3)
+                    retValue = new BeldaZa.APICheckClosingResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "receiver too long"
                     };
@@ -544,7 +544,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             {
                 if (receiverInn.Length > 12)
                 {
-                    retValue = new BeldaZa.APICheckClosingResponse(3)
+                    retValue = new BeldaZa.APICheckClosingResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "receiverInn too long"
                     };
@@ -556,7 +556,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // when the pair is requested.
                 if (additionalUserPropertyName.Length > 64)
                 {
-                    retValue = new BeldaZa.APICheckClosingResponse(3)
+                    retValue = new BeldaZa.APICheckClosingResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "additional User Property Name too long"
                     };
@@ -566,7 +566,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             {
                 if (additionalUserPropertyValue.Length > 256)
                 {
-                    retValue = new BeldaZa.APICheckClosingResponse(3)
+                    retValue = new BeldaZa.APICheckClosingResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "additional User Property Value too long"
                     };
