@@ -38,7 +38,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 tmpData.AddRange(operatorPasswordBytes);
                 tmpData.Add(ConvertToByte(OptionsReport));
                 tmpData.Add(ConvertToByte(OptionsArray));
-                BeldaZa.BeldaZaRequestMessage xReportRequest = new BeldaZa.BeldaZaRequestMessage(0x40)
+                BeldaZa.BeldaZaRequestMessage xReportRequest = new BeldaZa.BeldaZaRequestMessage(BeldaZaConst.SCMD_DAILY_REPORT_NO_CLEAR)
                 {
                     Data = tmpData.ToArray()
                 };
@@ -68,7 +68,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 tmpData.AddRange(operatorPasswordBytes);
                 tmpData.Add(ConvertToByte(OptionsReport));
                 tmpData.Add(ConvertToByte(OptionsArray));
-                BeldaZa.BeldaZaRequestMessage xReportRequest = new BeldaZa.BeldaZaRequestMessage(0x40)
+                BeldaZa.BeldaZaRequestMessage xReportRequest = new BeldaZa.BeldaZaRequestMessage(BeldaZaConst.SCMD_DAILY_REPORT_NO_CLEAR)
                 {
                     Data = tmpData.ToArray()
                 };
@@ -100,7 +100,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // A zero second option byte keeps the two-byte option layout that the other Z
                 // overloads also send, with no extras and no drawer opening.
                 tmpData.Add(0x00);
-                BeldaZa.BeldaZaRequestMessage zReportRequest = new BeldaZa.BeldaZaRequestMessage(0x41)
+                BeldaZa.BeldaZaRequestMessage zReportRequest = new BeldaZa.BeldaZaRequestMessage(BeldaZaConst.SCMD_DAILY_REPORT_CLEAR)
                 {
                     Data = tmpData.ToArray()
                 };
@@ -124,7 +124,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 tmpData.AddRange(operatorPasswordBytes);
                 tmpData.Add(ConvertToByte(OptionsReport));
                 tmpData.Add(ConvertToByte(OptionsArray));
-                BeldaZa.BeldaZaRequestMessage zReportRequest = new BeldaZa.BeldaZaRequestMessage(0x41)
+                BeldaZa.BeldaZaRequestMessage zReportRequest = new BeldaZa.BeldaZaRequestMessage(BeldaZaConst.SCMD_DAILY_REPORT_CLEAR)
                 {
                     Data = tmpData.ToArray()
                 };
@@ -150,7 +150,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 tmpData.AddRange(operatorPasswordBytes);
                 tmpData.Add(ConvertToByte(OptionsReport));
                 tmpData.Add(ConvertToByte(OptionsArray));
-                BeldaZa.BeldaZaRequestMessage zReportRequest = new BeldaZa.BeldaZaRequestMessage(0x41)
+                BeldaZa.BeldaZaRequestMessage zReportRequest = new BeldaZa.BeldaZaRequestMessage(BeldaZaConst.SCMD_DAILY_REPORT_CLEAR)
                 {
                     Data = tmpData.ToArray()
                 };
@@ -191,7 +191,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                     tmpData.AddRange(GarraVio.GetBytesFromLengthPrefixedString(placeOfPayment));
                 }
 
-                BeldaZa.BeldaZaRequestMessage zReportRequest = new BeldaZa.BeldaZaRequestMessage(0x41)
+                BeldaZa.BeldaZaRequestMessage zReportRequest = new BeldaZa.BeldaZaRequestMessage(BeldaZaConst.SCMD_DAILY_REPORT_CLEAR)
                 {
                     Data = tmpData.ToArray()
                 };
@@ -228,7 +228,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                     tmpData.AddRange(GarraVio.GetBytesFromLengthPrefixedString(placeOfPayment));
                 }
 
-                BeldaZa.BeldaZaRequestMessage zReportRequest = new BeldaZa.BeldaZaRequestMessage(0x41)
+                BeldaZa.BeldaZaRequestMessage zReportRequest = new BeldaZa.BeldaZaRequestMessage(BeldaZaConst.SCMD_DAILY_REPORT_CLEAR)
                 {
                     Data = tmpData.ToArray()
                 };
@@ -279,7 +279,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                     tmpData.AddRange(DataOfSession_1279);
                 }
 
-                BeldaZa.BeldaZaRequestMessage zReportRequest = new BeldaZa.BeldaZaRequestMessage(0x41)
+                BeldaZa.BeldaZaRequestMessage zReportRequest = new BeldaZa.BeldaZaRequestMessage(BeldaZaConst.SCMD_DAILY_REPORT_CLEAR)
                 {
                     Data = tmpData.ToArray()
                 };
@@ -327,7 +327,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                     tmpData.AddRange(DataOfSession_1279);
                 }
 
-                BeldaZa.BeldaZaRequestMessage zReportRequest = new BeldaZa.BeldaZaRequestMessage(0x41)
+                BeldaZa.BeldaZaRequestMessage zReportRequest = new BeldaZa.BeldaZaRequestMessage(BeldaZaConst.SCMD_DAILY_REPORT_CLEAR)
                 {
                     Data = tmpData.ToArray()
                 };
@@ -376,7 +376,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 byte[] operatorPasswordBytes = FormatOperatorPassword(operatorPassword);
                 tmpData.AddRange(operatorPasswordBytes);
                 tmpData.AddRange(BeldaZa.BeldaZaProtocolParser.ConvertIntToByteArray(tmpShortValue, 2));
-                BeldaZa.BeldaZaRequestMessage statisticReportRequest = new BeldaZa.BeldaZaRequestMessage(0x42)
+                BeldaZa.BeldaZaRequestMessage statisticReportRequest = new BeldaZa.BeldaZaRequestMessage(BeldaZaConst.SCMD_STATISTIC_REPORT_NO_CLEAR)
                 {
                     Data = tmpData.ToArray()
                 };
@@ -432,7 +432,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 }
 
                 tmpData.AddRange(BeldaZa.BeldaZaProtocolParser.ConvertIntToByteArray(tmpShortValue, 2));
-                BeldaZa.BeldaZaRequestMessage statisticReportRequest = new BeldaZa.BeldaZaRequestMessage(0x42)
+                BeldaZa.BeldaZaRequestMessage statisticReportRequest = new BeldaZa.BeldaZaRequestMessage(BeldaZaConst.SCMD_STATISTIC_REPORT_NO_CLEAR)
                 {
                     Data = tmpData.ToArray()
                 };
@@ -481,7 +481,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                     byte[] operatorPasswordBytes = FormatOperatorPassword(operatorPassword);
                     tmpData.AddRange(operatorPasswordBytes);
                     tmpData.AddRange(BeldaZa.BeldaZaProtocolParser.ConvertIntToByteArray(tmpShortValue, 2));
-                    BeldaZa.BeldaZaRequestMessage statisticReportRequest = new BeldaZa.BeldaZaRequestMessage(0x43)
+                    BeldaZa.BeldaZaRequestMessage statisticReportRequest = new BeldaZa.BeldaZaRequestMessage(BeldaZaConst.SCMD_STATISTIC_REPORT_CLEAR)
                     {
                         Data = tmpData.ToArray()
                     };
@@ -509,7 +509,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // The amount is sent as an 8-byte integer, so the full long range fits. Its unit
                 // is whatever the printer expects, and no conversion is done here.
                 tmpData.AddRange(BeldaZa.BeldaZaProtocolParser.ConvertIntToByteArray(tmpLongValue, 8));
-                BeldaZa.BeldaZaRequestMessage DWRequest = new BeldaZa.BeldaZaRequestMessage(0x50)
+                BeldaZa.BeldaZaRequestMessage DWRequest = new BeldaZa.BeldaZaRequestMessage(BeldaZaConst.SCMD_DEPOSIT)
                 {
                     Data = tmpData.ToArray()
                 };
@@ -545,7 +545,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
 
                 tmpLongValue = amount;
                 tmpData.AddRange(BeldaZa.BeldaZaProtocolParser.ConvertIntToByteArray(tmpLongValue, 8));
-                BeldaZa.BeldaZaRequestMessage DWRequest = new BeldaZa.BeldaZaRequestMessage(0x50)
+                BeldaZa.BeldaZaRequestMessage DWRequest = new BeldaZa.BeldaZaRequestMessage(BeldaZaConst.SCMD_DEPOSIT)
                 {
                     Data = tmpData.ToArray()
                 };
@@ -573,7 +573,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 tmpData.AddRange(operatorPasswordBytes);
                 tmpLongValue = amount;
                 tmpData.AddRange(BeldaZa.BeldaZaProtocolParser.ConvertIntToByteArray(tmpLongValue, 8));
-                BeldaZa.BeldaZaRequestMessage WDRequest = new BeldaZa.BeldaZaRequestMessage(0x51)
+                BeldaZa.BeldaZaRequestMessage WDRequest = new BeldaZa.BeldaZaRequestMessage(BeldaZaConst.SCMD_WITHDRAWAL)
                 {
                     Data = tmpData.ToArray()
                 };
@@ -604,7 +604,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 tmpData.Add(ConvertToByte(OptionsArray));
                 tmpLongValue = amount;
                 tmpData.AddRange(BeldaZa.BeldaZaProtocolParser.ConvertIntToByteArray(tmpLongValue, 8));
-                BeldaZa.BeldaZaRequestMessage WDRequest = new BeldaZa.BeldaZaRequestMessage(0x51)
+                BeldaZa.BeldaZaRequestMessage WDRequest = new BeldaZa.BeldaZaRequestMessage(BeldaZaConst.SCMD_WITHDRAWAL)
                 {
                     Data = tmpData.ToArray()
                 };
