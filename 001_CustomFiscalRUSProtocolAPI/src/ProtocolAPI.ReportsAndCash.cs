@@ -19,7 +19,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         {
             BeldaZa.APIXReportResponse XReportResponse = new BeldaZa.APIXReportResponse(CheckOperatorPassword(operatorPassword));
 
-            if (XReportResponse.ErrorCode == 0)
+            if (XReportResponse.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 // The first option byte is all zero, so this overload always prints and saves
                 // nothing.
@@ -57,7 +57,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         {
             BeldaZa.APIXReportResponse XReportResponse = new BeldaZa.APIXReportResponse(CheckOperatorPassword(operatorPassword));
 
-            if (XReportResponse.ErrorCode == 0)
+            if (XReportResponse.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 BitArray OptionsReport = new BitArray(new bool[8]);
                 BitArray OptionsArray = new BitArray(new bool[] { false, false, false, ignorePaper, false, false, AddCashDrawer, false });
@@ -85,7 +85,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         {
             BeldaZa.APIZReportResponse ZReportResponse = new BeldaZa.APIZReportResponse(CheckOperatorPassword(operatorPassword));
 
-            if (ZReportResponse.ErrorCode == 0)
+            if (ZReportResponse.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 // Index 1 is a "do not print" flag, so it takes the negation of print. Passing
                 // print=false sets it and suppresses the paper report. Index 2 requests saving to
@@ -113,7 +113,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         {
             BeldaZa.APIZReportResponse ZReportResponse = new BeldaZa.APIZReportResponse(CheckOperatorPassword(operatorPassword));
 
-            if (ZReportResponse.ErrorCode == 0)
+            if (ZReportResponse.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 BitArray OptionsReport = new BitArray(new bool[] { false, !print, saveOnFile, false, false, false, false, false });
                 BitArray OptionsArray = new BitArray(new bool[] { false, false, false, false, false, false, AddCashDrawer, false });
@@ -137,7 +137,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         {
             BeldaZa.APIZReportResponse ZReportResponse = new BeldaZa.APIZReportResponse(CheckOperatorPassword(operatorPassword));
 
-            if (ZReportResponse.ErrorCode == 0)
+            if (ZReportResponse.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 // Indexes 3 to 5 choose the extra outputs: save on SD, save as text, and save the
                 // text on SD.
@@ -163,7 +163,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         {
             BeldaZa.APIZReportResponse ZReportResponse = new BeldaZa.APIZReportResponse(CheckOperatorPassword(operatorPassword));
 
-            if (ZReportResponse.ErrorCode == 0)
+            if (ZReportResponse.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 BitArray OptionsReport = new BitArray(new bool[] { false, !print, saveOnFile, SaveOnSD, saveTXT, saveTXTonSD, false, false });
                 // Indexes 0 and 1 tell the printer which optional strings follow. Each flag must
@@ -204,7 +204,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         {
             BeldaZa.APIZReportResponse ZReportResponse = new BeldaZa.APIZReportResponse(CheckOperatorPassword(operatorPassword));
 
-            if (ZReportResponse.ErrorCode == 0)
+            if (ZReportResponse.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 BitArray OptionsReport = new BitArray(new bool[] { false, !print, saveOnFile, SaveOnSD, saveTXT, saveTXTonSD, false, false });
                 // This combines the payment address and place flags with ignorePaper at index 3,
@@ -241,7 +241,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         {
             BeldaZa.APIZReportResponse ZReportResponse = new BeldaZa.APIZReportResponse(CheckOperatorPassword(operatorPassword));
 
-            if (ZReportResponse.ErrorCode == 0)
+            if (ZReportResponse.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 BitArray OptionsReport = new BitArray(new bool[] { false, !print, saveOnFile, SaveOnSD, saveTXT, saveTXTonSD, false, false });
                 // Index 4 announces the 1278 string and index 5 announces the 1279 byte block.
@@ -292,7 +292,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         {
             BeldaZa.APIZReportResponse ZReportResponse = new BeldaZa.APIZReportResponse(CheckOperatorPassword(operatorPassword));
 
-            if (ZReportResponse.ErrorCode == 0)
+            if (ZReportResponse.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 BitArray OptionsReport = new BitArray(new bool[] { false, !print, saveOnFile, SaveOnSD, saveTXT, saveTXTonSD, false, false });
                 // This is the fullest layout: address, place, ignorePaper, 1278, 1279 and drawer,
@@ -346,7 +346,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             int tmpShortValue = 0;
             BeldaZa.APIBaseResponse APIBaseResponseUser = CheckOperatorPassword(operatorPassword);
 
-            if (APIBaseResponseUser.ErrorCode == 0)
+            if (APIBaseResponseUser.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 // An enum value not listed here leaves the code at 0.
                 switch (reportType)
@@ -407,7 +407,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             tmpData.Add(ConvertToByte(OptionsReport));
             tmpData.Add(ConvertToByte(OptionsArray));
 
-            if (APIBaseResponseUser.ErrorCode == 0)
+            if (APIBaseResponseUser.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 switch (reportType)
                 {
@@ -450,19 +450,19 @@ namespace Custom.Fiscal.RUSProtocolAPI
             int tmpShortValue = 0;
             BeldaZa.APIBaseResponse APIBaseResponseUser = CheckOperatorPassword(operatorPassword);
 
-            if (APIBaseResponseUser.ErrorCode == 0)
+            if (APIBaseResponseUser.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 // The daily department report cannot be zeroed here. It returns error 3 without
                 // contacting the printer.
                 if (reportType == StatisticReportEnum.DepartmentDay)
                 {
-                    APIBaseResponseUser = new BeldaZa.APIBaseResponse(3)
+                    APIBaseResponseUser = new BeldaZa.APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "Report type not allowed"
                     };
                 }
 
-                if (APIBaseResponseUser.ErrorCode == 0)
+                if (APIBaseResponseUser.ErrorCode == GlobalConst.E_SUCCESS)
                 {
                     // Only DepartmentPeriod and VAT get a code in this switch. Any other allowed
                     // type is sent with code 0.
@@ -499,7 +499,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         {
             BeldaZa.APIDWResponse APIBaseResponseUser = new BeldaZa.APIDWResponse(CheckOperatorPassword(operatorPassword));
 
-            if (APIBaseResponseUser.ErrorCode == 0)
+            if (APIBaseResponseUser.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 FiledReset();
                 byte[] operatorPasswordBytes = FormatOperatorPassword(operatorPassword);
@@ -529,7 +529,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
 
             BeldaZa.APIDWResponse APIBaseResponseUser = new BeldaZa.APIDWResponse(CheckOperatorPassword(operatorPassword));
 
-            if (APIBaseResponseUser.ErrorCode == 0)
+            if (APIBaseResponseUser.ErrorCode == GlobalConst.E_SUCCESS)
             {
 
                 BitArray OptionsReport = new BitArray(new bool[] { false, !print, false, false, saveTXT, false, false, false });
@@ -563,9 +563,9 @@ namespace Custom.Fiscal.RUSProtocolAPI
         {
             // The response starts with error code 99. It stays that way when the password check
             // fails, and the check's own error is not returned.
-            BeldaZa.APIDWResponse APIBaseResponseUser = new BeldaZa.APIDWResponse(99);
+            BeldaZa.APIDWResponse APIBaseResponseUser = new BeldaZa.APIDWResponse(GlobalConst.E_GENERIC_ERROR);
 
-            if (CheckOperatorPassword(operatorPassword).ErrorCode == 0)
+            if (CheckOperatorPassword(operatorPassword).ErrorCode == GlobalConst.E_SUCCESS)
             {
                 FiledReset();
                 byte[] operatorPasswordBytes = FormatOperatorPassword(operatorPassword);
@@ -587,9 +587,9 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// </summary>
         public APIDWResponse Withdrawal(string operatorPassword, bool print, bool saveTXT, bool ignorePaper, long amount)
         {
-            BeldaZa.APIDWResponse APIBaseResponseUser = new BeldaZa.APIDWResponse(99);
+            BeldaZa.APIDWResponse APIBaseResponseUser = new BeldaZa.APIDWResponse(GlobalConst.E_GENERIC_ERROR);
 
-            if (CheckOperatorPassword(operatorPassword).ErrorCode == 0)
+            if (CheckOperatorPassword(operatorPassword).ErrorCode == GlobalConst.E_SUCCESS)
             {
 
                 BitArray OptionsReport = new BitArray(new bool[] { false, !print, false, false, saveTXT, false, false, false });
