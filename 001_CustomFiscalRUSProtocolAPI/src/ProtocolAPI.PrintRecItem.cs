@@ -519,16 +519,16 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 switch (itemType)
                 {
                     case ReceiptItemTypeEnum.Sale:
-                        itemCommand = 128;
+                        itemCommand = BeldaZaConst.SCMD_SALE;
                         break;
                     case ReceiptItemTypeEnum.Purchase:
-                        itemCommand = 129;
+                        itemCommand = BeldaZaConst.SCMD_PURCHASE;
                         break;
                     case ReceiptItemTypeEnum.SaleReturn:
-                        itemCommand = 130;
+                        itemCommand = BeldaZaConst.SCMD_SALE_RETURN;
                         break;
                     case ReceiptItemTypeEnum.PurchaseReturn:
-                        itemCommand = 131;
+                        itemCommand = BeldaZaConst.SCMD_PURCHASE_RETURN;
                         break;
                     default:
                         break;

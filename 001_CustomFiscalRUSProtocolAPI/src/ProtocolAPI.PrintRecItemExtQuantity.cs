@@ -658,16 +658,16 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 switch (itemType)
                 {
                     case ReceiptItemTypeEnum.Sale:
-                        command = 0x80;
+                        command = BeldaZaConst.SCMD_SALE;
                         break;
                     case ReceiptItemTypeEnum.Purchase:
-                        command = 0x81;
+                        command = BeldaZaConst.SCMD_PURCHASE;
                         break;
                     case ReceiptItemTypeEnum.SaleReturn:
-                        command = 0x82;
+                        command = BeldaZaConst.SCMD_SALE_RETURN;
                         break;
                     case ReceiptItemTypeEnum.PurchaseReturn:
-                        command = 0x83;
+                        command = BeldaZaConst.SCMD_PURCHASE_RETURN;
                         break;
                 }
 

@@ -543,16 +543,16 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 switch (itemType)
                 {
                     case ReceiptItemTypeEnum.Sale:
-                        recItemTypeID = 0x80;
+                        recItemTypeID = BeldaZaConst.SCMD_SALE;
                         break;
                     case ReceiptItemTypeEnum.Purchase:
-                        recItemTypeID = 0x81;
+                        recItemTypeID = BeldaZaConst.SCMD_PURCHASE;
                         break;
                     case ReceiptItemTypeEnum.SaleReturn:
-                        recItemTypeID = 0x82;
+                        recItemTypeID = BeldaZaConst.SCMD_SALE_RETURN;
                         break;
                     case ReceiptItemTypeEnum.PurchaseReturn:
-                        recItemTypeID = 0x83;
+                        recItemTypeID = BeldaZaConst.SCMD_PURCHASE_RETURN;
                         break;
                 }
 

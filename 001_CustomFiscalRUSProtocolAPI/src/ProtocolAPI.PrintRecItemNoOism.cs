@@ -542,16 +542,16 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 switch (itemType)
                 {
                     case ReceiptItemTypeEnum.Sale:
-                        itemTypeCode = 128;
+                        itemTypeCode = BeldaZaConst.SCMD_SALE;
                         break;
                     case ReceiptItemTypeEnum.Purchase:
-                        itemTypeCode = 129;
+                        itemTypeCode = BeldaZaConst.SCMD_PURCHASE;
                         break;
                     case ReceiptItemTypeEnum.SaleReturn:
-                        itemTypeCode = 130;
+                        itemTypeCode = BeldaZaConst.SCMD_SALE_RETURN;
                         break;
                     case ReceiptItemTypeEnum.PurchaseReturn:
-                        itemTypeCode = 131;
+                        itemTypeCode = BeldaZaConst.SCMD_PURCHASE_RETURN;
                         break;
                 }
                 BeldaZa.BeldaZaRequestMessage requestMex = new BeldaZa.BeldaZaRequestMessage(itemTypeCode);
