@@ -42,48 +42,48 @@ namespace Custom.Fiscal.RUSProtocolAPI
             var response = CheckOperatorPassword(operatorPassword);
 
             /// Для метода RUS-82
-            if ((response.ErrorCode == 0) && (!string.IsNullOrEmpty(codeCountryProducer) && (codeCountryProducer.Length > 3)))
-                response = new APIBaseResponse(3)
+            if ((response.ErrorCode == GlobalConst.E_SUCCESS) && (!string.IsNullOrEmpty(codeCountryProducer) && (codeCountryProducer.Length > 3)))
+                response = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                 {
                     ErrorDescription = "code of country producer out of bound"
                 };
             // The ten-nines limit matches the 5-byte quantity field written below, since 5 bytes
             // hold up to 1099511627775. Amount and excise share the same limit even though they
             // are written in 8 bytes.
-            if ((response.ErrorCode == 0) && (quantity < 0 || quantity > 9999999999))
-                response = new APIBaseResponse(3)
+            if ((response.ErrorCode == GlobalConst.E_SUCCESS) && (quantity < 0 || quantity > 9999999999))
+                response = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                 {
                     ErrorDescription = "quantity out of bound"
                 };
-            if ((response.ErrorCode == 0) && (amount < 0 || amount > 9999999999))
-                response = new APIBaseResponse(3)
+            if ((response.ErrorCode == GlobalConst.E_SUCCESS) && (amount < 0 || amount > 9999999999))
+                response = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                 {
                     ErrorDescription = "amount out of bound"
                 };
-            if ((response.ErrorCode == 0) && (excise < 0 || excise > 9999999999))
-                response = new APIBaseResponse(3)
+            if ((response.ErrorCode == GlobalConst.E_SUCCESS) && (excise < 0 || excise > 9999999999))
+                response = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                 {
                     ErrorDescription = "excise out of bound"
                 };
             // Department numbers 0 to 16 pass this check. The value is later written as a single
             // byte.
-            if (response.ErrorCode == 0)
+            if (response.ErrorCode == GlobalConst.E_SUCCESS)
                 if ((deptNumber < 0) || (deptNumber > 16))
-                    response = new APIBaseResponse(3)
+                    response = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "deptNumber out of bound"
                     };
             // Each discount type becomes a single bit in the discount flag byte, so only 0 and 1
             // are accepted.
-            if (response.ErrorCode == 0)
+            if (response.ErrorCode == GlobalConst.E_SUCCESS)
                 if ((discountAddonType1 < 0) || (discountAddonType1 > 1))
-                    response = new APIBaseResponse(3)
+                    response = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "discountAddonType1 out of bound"
                     };
-            if (response.ErrorCode == 0)
+            if (response.ErrorCode == GlobalConst.E_SUCCESS)
                 if ((discountAddonType2 < 0) || (discountAddonType2 > 1))
-                    response = new APIBaseResponse(3)
+                    response = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "discountAddonType2 out of bound"
                     };
@@ -92,33 +92,33 @@ namespace Custom.Fiscal.RUSProtocolAPI
             // paymentSubjectText, goodsAssortmentGTIN, goodsAssortmentSerial and
             // numberCustomsDeclarationText must therefore be non-null even when their flag is
             // false and the field is never sent.
-            if ((response.ErrorCode == 0) && text.Length > 128)
-                response = new APIBaseResponse(3)
+            if ((response.ErrorCode == GlobalConst.E_SUCCESS) && text.Length > 128)
+                response = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                 {
                     ErrorDescription = "text too long"
                 };
 
-            if ((response.ErrorCode == 0) && paymentSubjectText.Length > 64)
-                response = new APIBaseResponse(3)
+            if ((response.ErrorCode == GlobalConst.E_SUCCESS) && paymentSubjectText.Length > 64)
+                response = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                 {
                     ErrorDescription = "paymentSubjectText too long"
                 };
 
             /// Для метода RUS-170 FD2.0
-            if ((response.ErrorCode == 0) && goodsAssortmentGTIN.Length > 14)
-                response = new APIBaseResponse(3)
+            if ((response.ErrorCode == GlobalConst.E_SUCCESS) && goodsAssortmentGTIN.Length > 14)
+                response = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                 {
                     ErrorDescription = "goodsAssortmentGTIN too long"
                 };
 
-            if ((response.ErrorCode == 0) && goodsAssortmentSerial.Length > 256)
-                response = new APIBaseResponse(3)
+            if ((response.ErrorCode == GlobalConst.E_SUCCESS) && goodsAssortmentSerial.Length > 256)
+                response = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                 {
                     ErrorDescription = "goodsAssortmentSerial too long"
                 };
 
-            if ((response.ErrorCode == 0) && numberCustomsDeclarationText.Length > 32)
-                response = new APIBaseResponse(3)
+            if ((response.ErrorCode == GlobalConst.E_SUCCESS) && numberCustomsDeclarationText.Length > 32)
+                response = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                 {
                     ErrorDescription = "numberCustomsDeclarationText too long"
                 };
@@ -127,15 +127,15 @@ namespace Custom.Fiscal.RUSProtocolAPI
             bool ocfdForm = checkHexStr(goodsAssortmentSerial);
             // The hex test runs for every goods type, but a failure is reported only for ofd_data,
             // the only branch that parses the serial as hex.
-            if ((response.ErrorCode == 0) && (ocfdForm != true && goodsType == CodeOfGoodsEnum.ofd_data))
-                response = new APIBaseResponse(3)
+            if ((response.ErrorCode == GlobalConst.E_SUCCESS) && (ocfdForm != true && goodsType == CodeOfGoodsEnum.ofd_data))
+                response = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                 {
                     ErrorDescription = "OFD Data format not correct"
                 };
 
             #endregion Проверка параметров
 
-            if (response.ErrorCode == 0)
+            if (response.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 /// Для метода RUS-168 FD2.0
                 BitArray tmpFlags = new BitArray(new[] { hasDiscountAddon, hasPaymentSubj, hasGoodsAssortment, hasNumberCustomsDeclaration, excludeModifier, hasDiscountAddon2, false, false });

@@ -71,141 +71,141 @@ namespace Custom.Fiscal.RUSProtocolAPI
             // and is the one returned. Validation errors use code 3.
             APIBaseResponse res = CheckOperatorPassword(operatorPassword);
             
-            if (res.ErrorCode == 0)
+            if (res.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 // verificare parametri in regola
                 if ((!string.IsNullOrEmpty(codeCountryProducer) && (codeCountryProducer.Length > 3)))
                 {
-                    res = new APIBaseResponse(3)
+                    res = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "code of country producer out of bound"
                     };
                 }
             }
-            if (res.ErrorCode == 0)
+            if (res.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 // verificare parametri in regola
                 if ((quantity < 0) || (quantity > 9999999999L))
                 {
-                    res = new APIBaseResponse(3)
+                    res = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "quantity out of bound"
                     };
                 }
             }
-            if (res.ErrorCode == 0)
+            if (res.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 // verificare parametri in regola
                 if ((amount < 0) || (amount > 9999999999L))
                 {
-                    res = new APIBaseResponse(3)
+                    res = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "amount out of bound"
                     };
                 }
             }
-            if (res.ErrorCode == 0)
+            if (res.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 // verificare parametri in regola
                 if ((excise < 0) || (excise > 9999999999L))
                 {
-                    res = new APIBaseResponse(3)
+                    res = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "excise out of bound"
                     };
                 }
             }
 
-            if (res.ErrorCode == 0)
+            if (res.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 // verificare parametri in regola
                 if ((deptNumber < 0) || (deptNumber > 16))
                 {
-                    res = new APIBaseResponse(3)
+                    res = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "deptNumber out of bound"
                     };
                 }
             }
 
-            if (res.ErrorCode == 0)
+            if (res.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 // verificare parametri in regola
                 if ((discountAddonType1 < 0) || (discountAddonType1 > 1))
                 {
-                    res = new APIBaseResponse(3)
+                    res = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "discountAddonType1 out of bound"
                     };
                 }
             }
 
-            if (res.ErrorCode == 0)
+            if (res.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 // verificare parametri in regola
                 if ((discountAddonType2 < 0) || (discountAddonType2 > 1))
                 {
-                    res = new APIBaseResponse(3)
+                    res = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "discountAddonType2 out of bound"
                     };
                 }
             }
 
-            if (res.ErrorCode == 0)
+            if (res.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 // verificare parametri in regola
                 if ((text.Length > 128))
                 {
-                    res = new APIBaseResponse(3)
+                    res = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "text too long"
                     };
                 }
             }
 
-            if (res.ErrorCode == 0)
+            if (res.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 // verificare parametri in regola
                 if ((paymentSubjectText.Length > 64))
                 {
-                    res = new APIBaseResponse(3)
+                    res = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "paymentSubjectText too long"
                     };
                 }
             }
 
-            if (res.ErrorCode == 0)
+            if (res.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 // verificare parametri in regola
                 if ((goodsAssortmentGTIN.Length > 14))
                 {
-                    res = new APIBaseResponse(3)
+                    res = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "goodsAssortmentGTIN too long"
                     };
                 }
             }
 
-            if (res.ErrorCode == 0)
+            if (res.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 // verificare parametri in regola
                 if ((goodsAssortmentSerial.Length > 256))
                 {
-                    res = new APIBaseResponse(3)
+                    res = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "goodsAssortmentSerial too long"
                     };
                 }
             }
 
-            if (res.ErrorCode == 0)
+            if (res.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 // verificare parametri in regola
                 if ((numberCustomsDeclarationText.Length > 32))
                 {
-                    res = new APIBaseResponse(3)
+                    res = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "numberCustomsDeclarationText too long"
                     };
@@ -215,17 +215,17 @@ namespace Custom.Fiscal.RUSProtocolAPI
             // The hex check is computed for every item, but it is enforced only for ofd_data,
             // where the serial is later parsed as hex byte pairs.
             bool hasTextOnlyHex = checkHexStr(goodsAssortmentSerial);
-            if (res.ErrorCode == 0){
+            if (res.ErrorCode == GlobalConst.E_SUCCESS){
                 if (!hasTextOnlyHex && goodsType == CodeOfGoodsEnum.ofd_data)
                 {
-                    res = new APIBaseResponse(3)
+                    res = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "OFD Data format not correct"
                     };
                 }
             }
 
-            if (res.ErrorCode == 0)
+            if (res.ErrorCode == GlobalConst.E_SUCCESS)
             {
 
                 // The position of each flag in this array fixes its bit in the first flags byte,
@@ -492,7 +492,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     else
                                     {
-                                        res = new APIBaseResponse(3)
+                                        res = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                                         {
                                             ErrorDescription = "Error in MK_Code, probably missing 0x1D <GS>"
                                         };
@@ -506,7 +506,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     else
                                     {
-                                        res = new APIBaseResponse(3)
+                                        res = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                                         {
                                             ErrorDescription = "Error in MK_Code, probably missing 0x1D <GS>"
                                         };
@@ -520,7 +520,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     else
                                     {
-                                        res = new APIBaseResponse(3)
+                                        res = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                                         {
                                             ErrorDescription = "Error in MK_Code, probably missing 0x1D <GS>"
                                         };
@@ -534,7 +534,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     else
                                     {
-                                        res = new APIBaseResponse(3)
+                                        res = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                                         {
                                             ErrorDescription = "Error in MK_Code, probably missing 0x1D <GS>"
                                         };
@@ -678,7 +678,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // written to the log file.
                 AppLog.LogMessageOnFile("requestMex.Data -> {0}", requestMex.Data.Skip(passwordFormatted.Length).ToArray());
                 // send message
-                if (res.ErrorCode == 0)
+                if (res.ErrorCode == GlobalConst.E_SUCCESS)
                 {
                     res = SendCommandToPrinter(passwordFormatted, requestMex);
                 }

@@ -36,13 +36,13 @@ namespace Custom.Fiscal.RUSProtocolAPI
             BeldaZaRequestMessage requestMex;
             APIBaseResponse apiResponse = CheckOperatorPassword(operatorPassword);
 
-            if (apiResponse.ErrorCode == 0)
+            if (apiResponse.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 // A null or empty country code passes here. Codes longer than three characters are
                 // rejected.
                 if (!string.IsNullOrEmpty(codeCountryProducer) && codeCountryProducer.Length > 3)
                 {
-                    apiResponse = new APIBaseResponse(3)
+                    apiResponse = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "code of country producer out of bound"
                     };
@@ -50,13 +50,13 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 }
             }
 
-            if (apiResponse.ErrorCode == 0)
+            if (apiResponse.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 // 9999999999 is the largest ten-digit value, so each of these fields fits the
                 // fixed-width integer it is written as later.
                 if (quantity < 0 || quantity > 9999999999)
                 {
-                    apiResponse = new APIBaseResponse(3)
+                    apiResponse = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "quantity out of bound"
                     };
@@ -64,116 +64,116 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 }
             }
 
-            if (apiResponse.ErrorCode == 0)
+            if (apiResponse.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 if (amount < 0 || amount > 9999999999)
                 {
-                    apiResponse = new APIBaseResponse(3)
+                    apiResponse = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "amount out of bound"
                     };
                 }
             }
 
-            if (apiResponse.ErrorCode == 0)
+            if (apiResponse.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 if (excise < 0 || excise > 9999999999)
                 {
-                    apiResponse = new APIBaseResponse(3)
+                    apiResponse = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "excise out of bound"
                     };
                 }
             }
 
-            if (apiResponse.ErrorCode == 0)
+            if (apiResponse.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 // Department 0 is accepted along with 1 to 16, and the value is written as a
                 // single byte.
                 if (deptNumber < 0 || deptNumber > 16)
                 {
-                    apiResponse = new APIBaseResponse(3)
+                    apiResponse = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "deptNumber out of bound"
                     };
                 }
             }
 
-            if (apiResponse.ErrorCode == 0)
+            if (apiResponse.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 // Only 0 and 1 are accepted, because each type becomes a single bit of the
                 // discount flags byte.
                 if (discountAddonType1 < 0 || discountAddonType1 > 1)
                 {
-                    apiResponse = new APIBaseResponse(3)
+                    apiResponse = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "discountAddonType1 out of bound"
                     };
                 }
             }
 
-            if (apiResponse.ErrorCode == 0)
+            if (apiResponse.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 if (discountAddonType2 < 0 || discountAddonType2 > 1)
                 {
-                    apiResponse = new APIBaseResponse(3)
+                    apiResponse = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "discountAddonType2 out of bound"
                     };
                 }
             }
 
-            if (apiResponse.ErrorCode == 0)
+            if (apiResponse.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 // These length checks read .Length directly, so a null string throws here and is
                 // not returned as an error.
                 if (text.Length > 128)
                 {
-                    apiResponse = new APIBaseResponse(3)
+                    apiResponse = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "text too long"
                     };
                 }
             }
 
-            if (apiResponse.ErrorCode == 0)
+            if (apiResponse.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 if (paymentSubjectText.Length > 64)
                 {
-                    apiResponse = new APIBaseResponse(3)
+                    apiResponse = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "paymentSubjectText too long"
                     };
                 }
             }
 
-            if (apiResponse.ErrorCode == 0)
+            if (apiResponse.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 if (goodsAssortmentGTIN.Length > 14)
                 {
-                    apiResponse = new APIBaseResponse(3)
+                    apiResponse = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "goodsAssortmentGTIN too long"
                     };
                 }
             }
 
-            if (apiResponse.ErrorCode == 0)
+            if (apiResponse.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 if (goodsAssortmentSerial.Length > 256)
                 {
-                    apiResponse = new APIBaseResponse(3)
+                    apiResponse = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "goodsAssortmentSerial too long"
                     };
                 }
             }
 
-            if (apiResponse.ErrorCode == 0)
+            if (apiResponse.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 if (numberCustomsDeclarationText.Length > 32)
                 {
-                    apiResponse = new APIBaseResponse(3)
+                    apiResponse = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "numberCustomsDeclarationText too long"
                     };
@@ -184,13 +184,13 @@ namespace Custom.Fiscal.RUSProtocolAPI
             // null at this point.
             bool IsHexStr = checkHexStr(goodsAssortmentSerial);
 
-            if (apiResponse.ErrorCode == 0)
+            if (apiResponse.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 // ofd_data is parsed two hex digits at a time further down, so a non-hex serial is
                 // rejected here before any bytes are built.
                 if (!IsHexStr && goodsType == CodeOfGoodsEnum.ofd_data)
                 {
-                    apiResponse = new APIBaseResponse(3)
+                    apiResponse = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                     {
                         ErrorDescription = "OFD Data format not correct"
                     };
@@ -198,7 +198,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             }
 
 
-            if (apiResponse.ErrorCode == 0)
+            if (apiResponse.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 // BitArray index 0 becomes bit 0 of the byte, so the order of this list is the
                 // order of the flag bits on the wire. For example, hasDiscountAddon plus
@@ -406,7 +406,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     else
                                     {
-                                        apiResponse = new APIBaseResponse(3)
+                                        apiResponse = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                                         {
                                             ErrorDescription = "Error in MK_Code, probably missing 0x1D <GS>"
                                         };
@@ -420,7 +420,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     else
                                     {
-                                        apiResponse = new APIBaseResponse(3)
+                                        apiResponse = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                                         {
                                             ErrorDescription = "Error in MK_Code, probably missing 0x1D <GS>"
                                         };
@@ -434,7 +434,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     else
                                     {
-                                        apiResponse = new APIBaseResponse(3)
+                                        apiResponse = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                                         {
                                             ErrorDescription = "Error in MK_Code, probably missing 0x1D <GS>"
                                         };
@@ -448,7 +448,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     else
                                     {
-                                        apiResponse = new APIBaseResponse(3)
+                                        apiResponse = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                                         {
                                             ErrorDescription = "Error in MK_Code, probably missing 0x1D <GS>"
                                         };
@@ -563,7 +563,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 AppLog.LogMessageOnFile("requestMex.Data -> {0}", requestMex.Data);
                 // The message is still built and logged after an MK parse error, but it is sent
                 // only when no error has been recorded.
-                if (apiResponse.ErrorCode == 0)
+                if (apiResponse.ErrorCode == GlobalConst.E_SUCCESS)
                 {
                     apiResponse = SendCommandToPrinter(operatorID, requestMex);
                 }
