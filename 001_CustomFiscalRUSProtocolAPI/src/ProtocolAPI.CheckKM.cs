@@ -228,7 +228,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                     tmpData.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(CodeMeasureType_tag2108, 1));
                 }
 
-                BeldaZaRequestMessage requestMex = new BeldaZaRequestMessage(0x80);
+                BeldaZaRequestMessage requestMex = new BeldaZaRequestMessage(BeldaZaConst.SCMD_SALE);
                 requestMex.Data = tmpData.ToArray();
                 AppLog.LogMessageOnFile("requestMex.Data -> {0}", requestMex.Data);
 
@@ -548,7 +548,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 tmpData.AddRange(tmpData2);
             }
            
-            var requestMex = new BeldaZaRequestMessage(0x93);
+            var requestMex = new BeldaZaRequestMessage(BeldaZaConst.SCMD_MK_GK_VERIFICATION);
             requestMex.Data = tmpData.ToArray();
             
             AppLog.LogMessageOnFile("requestMex.Data -> {0}", requestMex.Data);
