@@ -47,8 +47,8 @@ namespace Custom.Fiscal.RUSProtocolAPI
             // sending; that error response is returned.
             APIBaseResponse response = this.CheckOperatorPassword(operatorPassword);
 
-            if (response.ErrorCode == 0 && text.Length > 128)
-                response = new APIBaseResponse(3)
+            if (response.ErrorCode == GlobalConst.E_SUCCESS && text.Length > 128)
+                response = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                 {
                     ErrorDescription = "text too long"
                 };
@@ -60,7 +60,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             // CodeOfGoods is fixed to MK, so the MK block below is always built.
             Enum CodeOfGoods = Enums.CodeOfGoodsEnum.MK;
 
-            if (response.ErrorCode == 0)
+            if (response.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 // Only bit 2 is set, so this byte is always 0x04.
                 BitArray PaymentType = new BitArray(new bool[8] { false, false, true, false, false, false, false, false });
@@ -144,7 +144,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                             }
                             else
                             {
-                                response = new APIBaseResponse(3)
+                                response = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                                 {
                                     ErrorDescription = "Error in MK_Code, probably missing 0x1D <GS>"
                                 };
@@ -158,7 +158,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                             }
                             else
                             {
-                                response = new APIBaseResponse(3)
+                                response = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                                 {
                                     ErrorDescription = "Error in MK_Code, probably missing 0x1D <GS>"
                                 };
@@ -172,7 +172,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                             }
                             else
                             {
-                                response = new APIBaseResponse(3)
+                                response = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                                 {
                                     ErrorDescription = "Error in MK_Code, probably missing 0x1D <GS>"
                                 };
@@ -186,7 +186,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                             }
                             else
                             {
-                                response = new APIBaseResponse(3)
+                                response = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                                 {
                                     ErrorDescription = "Error in MK_Code, probably missing 0x1D <GS>"
                                 };
@@ -232,7 +232,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 requestMex.Data = tmpData.ToArray();
                 AppLog.LogMessageOnFile("requestMex.Data -> {0}", requestMex.Data);
 
-                if (response.ErrorCode == 0)
+                if (response.ErrorCode == GlobalConst.E_SUCCESS)
                     response = (APIBaseResponse)this.SendCommandToPrinter(operatorPasswordInBytes, requestMex);
             }
 
@@ -303,7 +303,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             // value returned is the cast of whatever comes back from the device, so it is null
             // when that reply is not an APICheckMKResponse.
             APICheckMKResponse apiCheckMKResponse = new APICheckMKResponse(this.CheckOperatorPassword(operatorPassword));
-            if (apiCheckMKResponse.ErrorCode != 0)
+            if (apiCheckMKResponse.ErrorCode != GlobalConst.E_SUCCESS)
                 return apiCheckMKResponse;
             byte[] operatorPasswordInBytes = this.FormatOperatorPassword(operatorPassword);
 
@@ -388,7 +388,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                             }
                             else
                             {
-                                return new APICheckMKResponse(3) { ErrorDescription = "Error in MK_Code, probably missing 0x1D <GS>" };
+                                return new APICheckMKResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "Error in MK_Code, probably missing 0x1D <GS>" };
                             }
                             break;
                         case 3:
@@ -399,7 +399,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                             }
                             else
                             {
-                                return new APICheckMKResponse(3) { ErrorDescription = "Error in MK_Code, probably missing 0x1D <GS>" };
+                                return new APICheckMKResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "Error in MK_Code, probably missing 0x1D <GS>" };
                             }
                             break;
                         case 4:
@@ -410,7 +410,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                             }
                             else
                             {
-                                return new APICheckMKResponse(3) { ErrorDescription = "Error in MK_Code, probably missing 0x1D <GS>" };
+                                return new APICheckMKResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "Error in MK_Code, probably missing 0x1D <GS>" };
                             }
                             break;
                         case 0x05:
@@ -421,7 +421,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                             }
                             else
                             {
-                                return new APICheckMKResponse(3) { ErrorDescription = "Error in MK_Code, probably missing 0x1D <GS>" };
+                                return new APICheckMKResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "Error in MK_Code, probably missing 0x1D <GS>" };
                             }
                             break;
                         case 0xFF:
