@@ -233,7 +233,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 AppLog.LogMessageOnFile("requestMex.Data -> {0}", requestMex.Data);
 
                 if (response.ErrorCode == GlobalConst.E_SUCCESS)
-                    response = (APIBaseResponse)this.SendCommandToPrinter(operatorPasswordInBytes, requestMex);
+                    response = this.SendCommandToPrinter(operatorPasswordInBytes, requestMex);
             }
 
             return response;
@@ -455,22 +455,22 @@ namespace Custom.Fiscal.RUSProtocolAPI
                         // The MKID length comes from the string's character count, not from an
                         // encoded byte count. The prefix matches only when each character encodes
                         // to one byte.
-                        tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray((long)MKID_tag2101.Length, 1));
+                        tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(MKID_tag2101.Length, 1));
                         tmpData2.AddRange(GarraVio.GetBytesFromString(MKID_tag2101));
                     }
                     else if (!hasMKID_tag2101 & hasPlaningStatus_tag2003)
                     {
                         tmpData2.Add(0x02);
                         tmpData2.Add(0x00);
-                        tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray((long)PlaningStatus_tag2003, 1));
+                        tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(PlaningStatus_tag2003, 1));
                     }
                     else if (hasMKID_tag2101 & hasPlaningStatus_tag2003)
                     {
                         tmpData2.Add(0x03);
                         tmpData2.Add(0x00);
-                        tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray((long)MKID_tag2101.Length, 1));
+                        tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(MKID_tag2101.Length, 1));
                         tmpData2.AddRange(GarraVio.GetBytesFromString(MKID_tag2101));
-                        tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray((long)PlaningStatus_tag2003, 1));
+                        tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(PlaningStatus_tag2003, 1));
                     }
                     else
                     {
@@ -483,9 +483,9 @@ namespace Custom.Fiscal.RUSProtocolAPI
                     // A GK block uses tag 0x34. It holds the length, the code and then the code
                     // type, with no position fields.
                     tmpData2.Add(0x34);
-                    tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray((long)KMCodeLength, 1));
+                    tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(KMCodeLength, 1));
                     tmpData2.AddRange(GarraVio.GetBytesFromString(KMCode_tag2000));
-                    tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray((long)CodeType_tag13XX, 1));
+                    tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(CodeType_tag13XX, 1));
                     break;
                 default:
                     tmpData2.Clear();
@@ -497,7 +497,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             int lengthTlv = tmpData2.Count;
 
 
-            tmpData.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray((long)lengthTlv, 2));
+            tmpData.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(lengthTlv, 2));
             tmpData.AddRange(tmpData2);
 
             // Numerator and denominator are sent only for split goods. Each is divided by 100 and
@@ -505,15 +505,15 @@ namespace Custom.Fiscal.RUSProtocolAPI
             if (subdividedKMGoods_tag1291)
             {
                 tmpLongValue = Numerator_tag1293 / 100;
-                tmpData.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray((long)tmpLongValue, 8));
+                tmpData.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(tmpLongValue, 8));
 
                 tmpLongValue = Denominator_tag1294 / 100;
-                tmpData.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray((long)tmpLongValue, 8));
+                tmpData.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(tmpLongValue, 8));
             }
 
             // The measure type byte is always written here, unlike CheckKM, which writes it only
             // when its flag is set.
-            tmpData.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray((long)CodeMeasureType_tag2108, 1));
+            tmpData.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(CodeMeasureType_tag2108, 1));
 
             // Extra goods codes reuse tmpData2 as TLVs tagged 0x34. Each one's length comes from
             // the string's character count, not from CodeOfGoods2Length. The code 2 block must
@@ -523,13 +523,13 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 tmpData2.Clear();
                 tmpData2.Add(0x34);
                  
-                tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray((long)CodeOfGoods2.Length, 1));
+                tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(CodeOfGoods2.Length, 1));
                 tmpData2.AddRange(GarraVio.GetBytesFromString(CodeOfGoods2));
-                tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray((long)CodeOfGoods2Type_tag13XX, 1));
+                tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(CodeOfGoods2Type_tag13XX, 1));
 
                 lengthTlv = tmpData2.Count;
 
-                tmpData.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray((long)lengthTlv, 2));
+                tmpData.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(lengthTlv, 2));
                 tmpData.AddRange(tmpData2);
             }
 
@@ -538,13 +538,13 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 tmpData2.Clear();
                 tmpData2.Add(0x34);
                  
-                tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray((long)CodeOfGoods3.Length, 1));
+                tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(CodeOfGoods3.Length, 1));
                 tmpData2.AddRange(GarraVio.GetBytesFromString(CodeOfGoods3));
-                tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray((long)CodeOfGoods3Type_tag13XX, 1));
+                tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(CodeOfGoods3Type_tag13XX, 1));
 
                 lengthTlv = tmpData2.Count;
                
-                tmpData.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray((long)lengthTlv, 2));
+                tmpData.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(lengthTlv, 2));
                 tmpData.AddRange(tmpData2);
             }
            
