@@ -477,12 +477,12 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     {
                                         // Without both field positions, the code is sent as a
                                         // length byte followed by the raw code text.
-                                        tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray((long)MKCodeLength, 1));
+                                        tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(MKCodeLength, 1));
                                         tmpData2.AddRange(GarraVio.GetBytesFromString(MKCode_tag2000));
                                     }
                                     break;
                                 case 2:
-                                    tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray((long)MKCodeLength, 1));
+                                    tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(MKCodeLength, 1));
                                     // When parsing fails, res is set to an error but building
                                     // continues. The send at line 608 is then skipped because it
                                     // checks res again.
@@ -499,7 +499,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     break;
                                 case 3:
-                                    tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray((long)MKCodeLength, 1));
+                                    tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(MKCodeLength, 1));
                                     if (MKParser.ParseMK(MKCode_tag2000, true, 29))
                                     {
                                         tmpData2.AddRange(GarraVio.GetBytesFromString(MKCode_tag2000));
@@ -513,7 +513,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     break;
                                 case 4:
-                                    tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray((long)MKCodeLength, 1));
+                                    tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(MKCodeLength, 1));
                                     if (MKParser.ParseMK(MKCode_tag2000, true, 29))
                                     {
                                         tmpData2.AddRange(GarraVio.GetBytesFromString(MKCode_tag2000));
@@ -527,7 +527,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     break;
                                 case 5:
-                                    tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray((long)MKCodeLength, 1));
+                                    tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(MKCodeLength, 1));
                                     if ( MKParser.ParseMK(MKCode_tag2000, true, 29) )
                                     {
                                         tmpData2.AddRange(GarraVio.GetBytesFromString(MKCode_tag2000));
@@ -541,16 +541,16 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                     }
                                     break;
                                 case 255:
-                                    tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray((long)MKCodeLength, 1));
+                                    tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(MKCodeLength, 1));
                                     tmpData2.AddRange(GarraVio.GetBytesFromString(MKCode_tag2000));
                                     break;
                             }
 
                             // These three position/type bytes and the OISM byte follow the code
                             // body for every MK code type.
-                            tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray((long)CodeField91Position, 1));
-                            tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray((long)CodeField92Position, 1));
-                            tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray((long)CodeType_13XX, 1));
+                            tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(CodeField91Position, 1));
+                            tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(CodeField92Position, 1));
+                            tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(CodeType_13XX, 1));
 
                             if (MKCodeNoOism)
                             {
@@ -567,9 +567,9 @@ namespace Custom.Fiscal.RUSProtocolAPI
                             // GK has its own layout: a length byte, the raw code, then the
                             // CodeType_13XX byte, with no field positions.
                             tmpData2.Add(0x34);
-                            tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray((long)MKCodeLength, 1));
+                            tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(MKCodeLength, 1));
                             tmpData2.AddRange(GarraVio.GetBytesFromString(MKCode_tag2000));
-                            tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray((long)CodeType_13XX, 1));
+                            tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(CodeType_13XX, 1));
                             break;
                     }
 
