@@ -228,8 +228,8 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // command is not sent again.
                 FiledReset();
 
-                byte[] operatorID = FormatOperatorPassword(operatorPassword);
-                tmpData.AddRange(operatorID);
+                byte[] passwordBytes = FormatOperatorPassword(operatorPassword);
+                tmpData.AddRange(passwordBytes);
 
                 tmpData.Add(ConvertToByte(flags1));
                 tmpData.Add(ConvertToByte(flags2));
@@ -565,7 +565,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // only when no error has been recorded.
                 if (apiResponse.ErrorCode == GlobalConst.E_SUCCESS)
                 {
-                    apiResponse = SendCommandToPrinter(operatorID, requestMex);
+                    apiResponse = SendCommandToPrinter(passwordBytes, requestMex);
                 }
             }
 
