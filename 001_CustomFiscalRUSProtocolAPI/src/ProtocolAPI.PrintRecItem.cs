@@ -124,10 +124,10 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 };
 
             /// Проверка serial number на то, что это строка в НЕХ формате
-            bool ocfdForm = checkHexStr(goodsAssortmentSerial);
+            bool isHexSerial = checkHexStr(goodsAssortmentSerial);
             // The hex test runs for every goods type, but a failure is reported only for ofd_data,
             // the only branch that parses the serial as hex.
-            if ((response.ErrorCode == GlobalConst.E_SUCCESS) && (ocfdForm != true && goodsType == CodeOfGoodsEnum.ofd_data))
+            if ((response.ErrorCode == GlobalConst.E_SUCCESS) && (isHexSerial != true && goodsType == CodeOfGoodsEnum.ofd_data))
                 response = new APIBaseResponse(GlobalConst.E_INVALID_VALUE)
                 {
                     ErrorDescription = "OFD Data format not correct"
@@ -274,8 +274,8 @@ namespace Custom.Fiscal.RUSProtocolAPI
                             /// HEX
                             for (int i = 0; i < goodsAssortmentSerial.Length; i += 2)
                             {
-                                byte ocfdRes = byte.Parse((goodsAssortmentSerial.Substring(i, 2)), System.Globalization.NumberStyles.HexNumber);
-                                tmpData2.Add(ocfdRes);
+                                byte ofdByte = byte.Parse((goodsAssortmentSerial.Substring(i, 2)), System.Globalization.NumberStyles.HexNumber);
+                                tmpData2.Add(ofdByte);
                             }
                             break;
                         case CodeOfGoodsEnum.MK:
