@@ -63,7 +63,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             if (response.ErrorCode == GlobalConst.E_SUCCESS)
             {
                 // Only bit 2 is set, so this byte is always 0x04.
-                BitArray PaymentType = new BitArray(new bool[8] { false, false, true, false, false, false, false, false });
+                BitArray itemFlags = new BitArray(new bool[8] { false, false, true, false, false, false, false, false });
                 // Bit 1 flags split goods, bit 3 flags the measure type byte and bit 4 is always
                 // set. For example, split goods with a measure type give 0x1A.
                 BitArray typeOfCheckMK = new BitArray(new bool[] { false, subdividedMKGoods_tag1291, false, hasCodeMeasureType_tag2108, true, false, false, false });
@@ -75,7 +75,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
 
                 tmpData.AddRange(operatorPasswordInBytes);
 
-                tmpData.Add(this.ConvertToByte(PaymentType));
+                tmpData.Add(this.ConvertToByte(itemFlags));
 
                 tmpData.Add(this.ConvertToByte(typeOfCheckMK));
 
