@@ -246,7 +246,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
 
                 if (goodsType == CodeOfGoodsEnum.GK)
                 {
-                    // For GK the subdivided-goods bit is forced to 0. This matches line 559, where
+                    // For GK the subdivided-goods bit is forced to 0. This matches the block below, where
                     // the numerator and denominator are written only for non-GK goods, so the flag
                     // and the payload stay consistent.
                     bitArray2 = new BitArray(new[] {
@@ -291,14 +291,14 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 tmpData.Add(Convert.ToByte(paymentWayType));
                 tmpData.Add(Convert.ToByte(paymentSubject));
                 // The country code is sent without a length prefix. Its length is capped at 3
-                // characters at line 91, and a shorter code is padded with zero bytes to 3.
+                // characters by the checks above, and a shorter code is padded with zero bytes to 3.
                 tmpData.AddRange(GarraVio.GetBytesFromString(codeCountryProducer));
                 for (int i = string.IsNullOrEmpty(codeCountryProducer) ? 0 : codeCountryProducer.Length; i < 3; i++)
                     tmpData.Add(0x00);
                 if (extQuantity)
                 {
                     // The extended-quantity flag is bit 39 of the 5-byte quantity field. The
-                    // 9999999999 cap at line 102 is below 0x8000000000 (549755813888), so the flag
+                    // 9999999999 cap checked above is below 0x8000000000 (549755813888), so the flag
                     // never collides with the value. For example, quantity 1500 with extQuantity
                     // becomes 0x80000005DC.
                     long factor = 0x8000000000;
@@ -320,7 +320,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 tmpLongValue = excise;
                 tmpData.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(tmpLongValue, 8));
 
-                // deptNumber was checked at line 136 to be within 0..16, so this conversion cannot
+                // deptNumber was checked above to be within 0..16, so this conversion cannot
                 // overflow.
                 tmpData.Add(Convert.ToByte(deptNumber));
 
@@ -484,7 +484,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                                 case 2:
                                     tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(MKCodeLength, 1));
                                     // When parsing fails, res is set to an error but building
-                                    // continues. The send at line 608 is then skipped because it
+                                    // continues. The send at the end is then skipped because it
                                     // checks res again.
                                     if (MKParser.ParseMK(MKCode_tag2000, true, 29))
                                     {
@@ -594,7 +594,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 if (hasNumberCustomsDeclaration)
                 {
                     // The customs declaration number is length-prefixed and was limited to 32
-                    // characters at line 220.
+                    // characters by the checks above.
                     tmpData.AddRange(GarraVio.GetBytesFromLengthPrefixedString(numberCustomsDeclarationText));
                 }
 
