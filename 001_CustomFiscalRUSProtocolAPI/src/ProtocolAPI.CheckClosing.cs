@@ -111,7 +111,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
 
                 // tmpData and tmpLongValue are shared fields, so they are reset before this
                 // command's payload is built.
-                FiledReset();
+                FieldReset();
 
                 Byte[] operatorPasswordToSend = FormatOperatorPassword(operatorPassword);
 
@@ -276,7 +276,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 BitArray b2 = new BitArray(new Boolean[] { hasAddresOfPayment, hasPlaceOfPayment, operationBetweenOrganizations, automatMode, false, false, false, false });
 
                 // The shared buffer is reset before anything is appended.
-                FiledReset();
+                FieldReset();
 
                 Byte[] operatorPasswordToSend = FormatOperatorPassword(operatorPassword);
 
@@ -436,7 +436,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 BitArray b2 = new BitArray(new Boolean[] { hasAddresOfPayment, hasPlaceOfPayment, operationBetweenOrganizations, automatMode, kopecsRounding, false, false, false });
 
                 // The shared buffer is reset before anything is appended.
-                FiledReset();
+                FieldReset();
 
                 Byte[] operatorPasswordToSend = FormatOperatorPassword(operatorPassword);
 

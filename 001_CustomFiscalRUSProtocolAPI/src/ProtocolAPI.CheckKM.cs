@@ -70,7 +70,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
 
                 // This is called before anything is appended, so earlier command data does not
                 // carry over into tmpData.
-                this.FiledReset();
+                this.FieldReset();
                 byte[] operatorPasswordInBytes = this.FormatOperatorPassword(operatorPassword);
 
                 tmpData.AddRange(operatorPasswordInBytes);

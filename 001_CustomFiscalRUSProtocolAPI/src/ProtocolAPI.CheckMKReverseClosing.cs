@@ -40,7 +40,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 return retValue;
 
             // Reset filed before first use.
-            FiledReset();
+            FieldReset();
             // The same password bytes are also passed to SendCommandToPrinter along with the
             // request.
             byte[] numPassword = FormatOperatorPassword(operatorPassword);
@@ -109,7 +109,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                             tmpData2.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(KMCodeLength, 1));
                             // A code that does not parse with the GS separator returns error 3
                             // before any command is sent. The data already gathered stays in the
-                            // buffers until the next FiledReset.
+                            // buffers until the next FieldReset.
                             if (MKParser.ParseMK(KMCode_tag2000, true, 0x1D))
                             {
                                 tmpData2.AddRange(GarraVio.GetBytesFromString(KMCode_tag2000));
@@ -335,7 +335,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             if (retValue.ErrorCode == 0)
             {
                 // Reset filed before first use.
-                FiledReset();
+                FieldReset();
 
                 byte[] numPassword = FormatOperatorPassword(operatorPassword);
                 tmpData.AddRange(numPassword);
@@ -419,7 +419,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 BitArray confByte = new BitArray(new bool[]{ hasAdditionalPropertyCheck, hasFieldReceiver, hasFieldReceiverInn, subtotalRounding, false, false, false, false });
 
                 // Reset filed before first use.
-                FiledReset();
+                FieldReset();
 
                 byte[] numPassword = FormatOperatorPassword(operatorPassword);
                 tmpData.AddRange(numPassword);
@@ -601,7 +601,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
 
                 }
                 // Reset filed before first use.
-                FiledReset();
+                FieldReset();
 
                 byte[] numPassword = FormatOperatorPassword(operatorPassword);
                 tmpData.AddRange(numPassword);

@@ -135,7 +135,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
         /// <summary>
         /// Clears the shared payload buffers before a command is built.
         /// </summary>
-        private void FiledReset()
+        private void FieldReset()
         {
             tmpData.Clear();
             tmpData2.Clear();
@@ -179,7 +179,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             APIBaseResponse response = CheckOperatorPassword(operatorPassword);
             if (response.ErrorCode == GlobalConst.E_SUCCESS)
             {
-                FiledReset();
+                FieldReset();
                 byte[] opPass = FormatOperatorPassword(operatorPassword);
                 tmpData.AddRange(opPass);
                 tmpData.AddRange(data);

@@ -34,7 +34,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 byte codetype = Convert.ToByte((int)CodeType);
                 // The shared tmpData buffer is reset before any bytes are added. Without this,
                 // data left from an earlier command would stay at the front of this frame.
-                FiledReset();
+                FieldReset();
                 byte[] opPassword = FormatOperatorPassword(operatorPassword);
 
                 tmpData.AddRange(opPassword);
@@ -74,7 +74,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             BitArray cmdFlags = new BitArray(new bool[] { Print, SaveOnFile, false, false, false, false, false, false });
             if (apiResp.ErrorCode == 0)
             {
-                FiledReset();
+                FieldReset();
                 byte[] opPassword = FormatOperatorPassword(operatorPassword);
 
                 tmpData.AddRange(opPassword);
@@ -110,7 +110,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // Bit 0 of the flag byte means print and bit 1 means save to file, as in the two
                 // barcode commands above.
                 BitArray cmdFlags = new BitArray(new bool[] { Print, SaveOnFile, false, false, false, false, false, false });
-                FiledReset();
+                FieldReset();
                 byte[] opPassword = FormatOperatorPassword(operatorPassword);
 
                 tmpData.AddRange(opPassword);
@@ -143,7 +143,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
 
             if (serverAps.ErrorCode == 0)
             {
-                FiledReset();
+                FieldReset();
                 byte[] opPassword = FormatOperatorPassword(operatorPassword);
                 tmpData.AddRange(opPassword);
                 BitArray cmdFlags = new BitArray(new bool[] { OFDServerPing, OISMServerPing, ASOKPServerPing, false, false, false, false, false });
@@ -599,7 +599,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             if (apiResp.ErrorCode == GlobalConst.E_SUCCESS)
             {
 
-                FiledReset();
+                FieldReset();
                 byte[] opPassword = FormatOperatorPassword(operatorPassword);
                 tmpData.AddRange(opPassword);
                 tmpData.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(paramValue, 2));
@@ -622,7 +622,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             APIBaseResponse apiResp = CheckOperatorPassword(operatorPassword);
             if (apiResp.ErrorCode == GlobalConst.E_SUCCESS)
             {
-                FiledReset();
+                FieldReset();
                 byte[] opPassword = FormatOperatorPassword(operatorPassword);
                 tmpData.AddRange(opPassword);
                 tmpData.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(paramValue, 2));

@@ -144,7 +144,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 BitArray tmpFlags2 = new BitArray(new[] { operationBetweenOrganizations, subdividedMKGoods_tag1291, branchOfpaymentSubject_tag1260, false, false, false, false, false });
                 // tmpData and tmpData2 are fields rather than locals. The payload is built by
                 // appending to them, so this reset must come before the first append.
-                FiledReset();
+                FieldReset();
                 
                 // The formatted password is the first field of the payload. The same bytes are
                 // passed again to SendCommandToPrinter.

@@ -275,7 +275,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
 
                 // This must run before anything is appended to tmpData and tmpData2, which are
                 // fields shared with other commands rather than locals.
-                FiledReset();
+                FieldReset();
 
                 byte[] passwordFormatted = FormatOperatorPassword(operatorPassword);
 

@@ -226,7 +226,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
 
                 // Clears the shared buffers before the payload is built, so data from an earlier
                 // command is not sent again.
-                FiledReset();
+                FieldReset();
 
                 byte[] passwordBytes = FormatOperatorPassword(operatorPassword);
                 tmpData.AddRange(passwordBytes);

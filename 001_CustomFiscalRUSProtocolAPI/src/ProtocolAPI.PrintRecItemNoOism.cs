@@ -210,7 +210,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
 
                 // Clears the shared buffers, tmpData and tmpData2, so bytes from a previous
                 // command do not leak into this one.
-                FiledReset();
+                FieldReset();
                 // The password goes first in the payload and is also passed separately when the
                 // command is sent.
                 byte[] passwordBytes = FormatOperatorPassword(operatorPassword);

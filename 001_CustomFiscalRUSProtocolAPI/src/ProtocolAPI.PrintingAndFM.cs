@@ -74,7 +74,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
             {
                 // The shared tmpData buffer is cleared before each frame so bytes from an earlier
                 // command are not carried into this one.
-                this.FiledReset();
+                this.FieldReset();
 
                 //password
                 byte[] operatorPass = this.FormatOperatorPassword(operatorPassword);
@@ -216,7 +216,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
 
             if (response.ErrorCode == 0)
             {
-                this.FiledReset();
+                this.FieldReset();
 
                 //password
                 byte[] operatorPass = this.FormatOperatorPassword(operatorPassword);
@@ -276,7 +276,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
 
             if (response.ErrorCode == 0)
             {
-                this.FiledReset();
+                this.FieldReset();
 
                 //password
                 byte[] operatorPass = this.FormatOperatorPassword(operatorPassword);
@@ -324,7 +324,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
 
             if (response.ErrorCode == 0)
             {
-                this.FiledReset();
+                this.FieldReset();
 
                 //password
                 byte[] operatorPass = this.FormatOperatorPassword(operatorPassword);
@@ -367,7 +367,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
 
             if (response.ErrorCode == 0)
             {
-                this.FiledReset();
+                this.FieldReset();
 
                 //password
                 byte[] operatorPass = this.FormatOperatorPassword(operatorPassword);
@@ -404,7 +404,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // set suppresses the paper cut. For example, with both options false the byte is
                 // 0x06.
                 System.Collections.BitArray docParamByte = new System.Collections.BitArray(new bool[] { false, !printSerialNum, !paperCut, false, false, false, false, false });
-                this.FiledReset();
+                this.FieldReset();
 
                 byte[] operatorPass = this.FormatOperatorPassword(operatorPassword);
                 this.tmpData.AddRange(operatorPass);
@@ -434,7 +434,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
 
             if (response.ErrorCode == 0)
             {
-                this.FiledReset();
+                this.FieldReset();
 
                 byte[] operatorPass = this.FormatOperatorPassword(operatorPassword);
                 this.tmpData.AddRange(operatorPass);
@@ -464,7 +464,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 }
                 else
                 {
-                    this.FiledReset();
+                    this.FieldReset();
 
                     byte[] operatorPass = this.FormatOperatorPassword(operatorPassword);
                     this.tmpData.AddRange(operatorPass);
@@ -495,7 +495,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 }
                 else
                 {
-                    this.FiledReset();
+                    this.FieldReset();
 
                     byte[] operatorPass = this.FormatOperatorPassword(operatorPassword);
                     this.tmpData.AddRange(operatorPass);
@@ -530,7 +530,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 }
                 else
                 {
-                    this.FiledReset();
+                    this.FieldReset();
 
                     byte[] operatorPass = this.FormatOperatorPassword(operatorPassword);
                     this.tmpData.AddRange(operatorPass);
@@ -561,7 +561,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 }
                 else
                 {
-                    this.FiledReset();
+                    this.FieldReset();
 
                     byte[] operatorPass = this.FormatOperatorPassword(operatorPassword);
                     this.tmpData.AddRange(operatorPass);

@@ -30,7 +30,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
 
                 // tmpData is a shared member that every command fills. It is reset before each
                 // request is built so the payload holds only this command's bytes.
-                FiledReset();
+                FieldReset();
 
                 byte[] operatorPasswordBytes = FormatOperatorPassword(operatorPassword);
                 // Payload layout: formatted password, then the report option byte, then the array
@@ -62,7 +62,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 BitArray OptionsReport = new BitArray(new bool[8]);
                 BitArray OptionsArray = new BitArray(new bool[] { false, false, false, ignorePaper, false, false, AddCashDrawer, false });
 
-                FiledReset();
+                FieldReset();
 
                 byte[] operatorPasswordBytes = FormatOperatorPassword(operatorPassword);
                 tmpData.AddRange(operatorPasswordBytes);
@@ -92,7 +92,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // a file.
                 BitArray OptionsReport = new BitArray(new bool[] { false, !print, saveOnFile, false, false, false, false, false });
 
-                FiledReset();
+                FieldReset();
 
                 byte[] operatorPasswordBytes = FormatOperatorPassword(operatorPassword);
                 tmpData.AddRange(operatorPasswordBytes);
@@ -118,7 +118,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 BitArray OptionsReport = new BitArray(new bool[] { false, !print, saveOnFile, false, false, false, false, false });
                 BitArray OptionsArray = new BitArray(new bool[] { false, false, false, false, false, false, AddCashDrawer, false });
 
-                FiledReset();
+                FieldReset();
 
                 byte[] operatorPasswordBytes = FormatOperatorPassword(operatorPassword);
                 tmpData.AddRange(operatorPasswordBytes);
@@ -144,7 +144,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 BitArray OptionsReport = new BitArray(new bool[] { false, !print, saveOnFile, SaveOnSD, saveTXT, saveTXTonSD, false, false });
                 BitArray OptionsArray = new BitArray(new bool[] { false, false, false, false, false, false, AddCashDrawer, false });
 
-                FiledReset();
+                FieldReset();
 
                 byte[] operatorPasswordBytes = FormatOperatorPassword(operatorPassword);
                 tmpData.AddRange(operatorPasswordBytes);
@@ -171,7 +171,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // the payload.
                 BitArray OptionsArray = new BitArray(new bool[] { hasAddressOfPayment, hasPlaceOfPayment, false, false, false, false, AddCashDrawer, false });
 
-                FiledReset();
+                FieldReset();
 
                 byte[] operatorPasswordBytes = FormatOperatorPassword(operatorPassword);
                 tmpData.AddRange(operatorPasswordBytes);
@@ -211,7 +211,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // the same index the X report uses.
                 BitArray OptionsArray = new BitArray(new bool[] { hasAddressOfPayment, hasPlaceOfPayment, false, ignorePaper, false, false, AddCashDrawer, false });
 
-                FiledReset();
+                FieldReset();
 
                 byte[] operatorPasswordBytes = FormatOperatorPassword(operatorPassword);
                 tmpData.AddRange(operatorPasswordBytes);
@@ -248,7 +248,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // Index 3 stays clear because this overload has no ignorePaper option.
                 BitArray OptionsArray = new BitArray(new bool[] { hasAddressOfPayment, hasPlaceOfPayment, false, false, hasPropOfSession_1278, hasDataOfSession_1279, AddCashDrawer, false });
 
-                FiledReset();
+                FieldReset();
 
                 byte[] operatorPasswordBytes = FormatOperatorPassword(operatorPassword);
                 tmpData.AddRange(operatorPasswordBytes);
@@ -299,7 +299,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 // at indexes 0, 1, 3, 4, 5 and 6.
                 BitArray OptionsArray = new BitArray(new bool[] { hasAddressOfPayment, hasPlaceOfPayment, false, ignorePaper, hasPropOfSession_1278, hasDataOfSession_1279, AddCashDrawer, false });
 
-                FiledReset();
+                FieldReset();
 
                 byte[] operatorPasswordBytes = FormatOperatorPassword(operatorPassword);
                 tmpData.AddRange(operatorPasswordBytes);
@@ -371,7 +371,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                         break;
                 }
 
-                FiledReset();
+                FieldReset();
 
                 byte[] operatorPasswordBytes = FormatOperatorPassword(operatorPassword);
                 tmpData.AddRange(operatorPasswordBytes);
@@ -400,7 +400,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
 
             // The payload is built before the password check. It is only sent when the check
             // succeeds, and the failed check's response is returned otherwise.
-            FiledReset();
+            FieldReset();
 
             byte[] operatorPasswordBytes = FormatOperatorPassword(operatorPassword);
             tmpData.AddRange(operatorPasswordBytes);
@@ -476,7 +476,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                             break;
                     }
 
-                    FiledReset();
+                    FieldReset();
 
                     byte[] operatorPasswordBytes = FormatOperatorPassword(operatorPassword);
                     tmpData.AddRange(operatorPasswordBytes);
@@ -501,7 +501,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
 
             if (APIBaseResponseUser.ErrorCode == GlobalConst.E_SUCCESS)
             {
-                FiledReset();
+                FieldReset();
                 byte[] operatorPasswordBytes = FormatOperatorPassword(operatorPassword);
 
                 tmpData.AddRange(operatorPasswordBytes);
@@ -535,7 +535,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 BitArray OptionsReport = new BitArray(new bool[] { false, !print, false, false, saveTXT, false, false, false });
                 BitArray OptionsArray = new BitArray(new bool[] { false, false, false, ignorePaper, false, false, false, false });
                 
-                FiledReset();
+                FieldReset();
                 byte[] operatorPasswordBytes = FormatOperatorPassword(operatorPassword);
 
                 tmpData.AddRange(operatorPasswordBytes);
@@ -567,7 +567,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
 
             if (CheckOperatorPassword(operatorPassword).ErrorCode == GlobalConst.E_SUCCESS)
             {
-                FiledReset();
+                FieldReset();
                 byte[] operatorPasswordBytes = FormatOperatorPassword(operatorPassword);
 
                 tmpData.AddRange(operatorPasswordBytes);
@@ -595,7 +595,7 @@ namespace Custom.Fiscal.RUSProtocolAPI
                 BitArray OptionsReport = new BitArray(new bool[] { false, !print, false, false, saveTXT, false, false, false });
                 BitArray OptionsArray = new BitArray(new bool[] { false, false, false, ignorePaper, false, false, false, false });
 
-                FiledReset();
+                FieldReset();
                 byte[] operatorPasswordBytes = FormatOperatorPassword(operatorPassword);
 
                 tmpData.AddRange(operatorPasswordBytes);

@@ -272,7 +272,7 @@ namespace Custom.Fiscal.RUSProtocolAPI {
       if (response.ErrorCode == 0) {
         // The payload is built up in the instance field tmpData. The password is checked first, so
         // a rejected password sends nothing and returns the check result.
-        FiledReset();
+        FieldReset();
         var opPass = FormatOperatorPassword(operatorPassword);
         tmpData.AddRange(opPass);
         // Command 0x05 payload: formatted operator password, then the parameter number as 2 bytes,
@@ -288,7 +288,7 @@ namespace Custom.Fiscal.RUSProtocolAPI {
     APIBaseResponse SetParamRowValue(string operatorPassword, int paramValue, byte[] data, int row) {
       APIBaseResponse response = CheckOperatorPassword(operatorPassword);
       if (response.ErrorCode == 0) {
-        FiledReset();
+        FieldReset();
         var opPass = FormatOperatorPassword(operatorPassword);
         tmpData.AddRange(opPass);
         tmpData.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(paramValue, 2));
