@@ -13,11 +13,11 @@ namespace Custom.Fiscal.RUSProtocolAPI {
     public APIGetWiFiConfigurationResponse GetWifiConfiguration(string operatorPassword) {
       APIGetWiFiConfigurationResponse result;
       var baseResult = GetParamValue(operatorPassword, GlobalConst.FAMILY_WIFI_PARAMS);
-      if (baseResult != null && baseResult.ErrorCode == 0) {
+      if (baseResult != null && baseResult.ErrorCode == GlobalConst.E_SUCCESS) {
         // The Wi-Fi record is 91 bytes: enabled flag (1), SSID (32), security type (1), password
         // (32), DHCP flag (1), four 4-byte addresses (16), port (2) and MAC (6).
         if (baseResult.Value != null && baseResult.Value.Length >= 91) {
-          result = new APIGetWiFiConfigurationResponse(0);
+          result = new APIGetWiFiConfigurationResponse(GlobalConst.E_SUCCESS);
           result.WiFiEnabled = (baseResult.Value[0] > 0);
           result.SSID = PrinterCodePages.GarraVio.GetUnicodeStringFromBytes(baseResult.Value.Skip(1).Take(32).ToArray());
           result.SecurityType = (Enums.SecurityTypeEnum)Convert.ToInt16(baseResult.Value[33]);
@@ -44,7 +44,7 @@ namespace Custom.Fiscal.RUSProtocolAPI {
         } else {
           // Code 4 marks a reply too short to hold the expected layout. Code 3 marks a rejected
           // argument.
-          return new APIGetWiFiConfigurationResponse(4) { ErrorDescription = "Response malformed" };
+          return new APIGetWiFiConfigurationResponse(GlobalConst.E_PROTOCOL_ERROR) { ErrorDescription = "Response malformed" };
         }
       } else {
         return new APIGetWiFiConfigurationResponse(baseResult.ErrorCode) { ErrorDescription = baseResult.ErrorDescription };
@@ -54,13 +54,13 @@ namespace Custom.Fiscal.RUSProtocolAPI {
     public APIGetUSBProfileConfigurationResponse GetUSBProfileConfiguration(string operatorPassword) {
       APIGetUSBProfileConfigurationResponse result;
       var baseResult = GetParamValue(operatorPassword, GlobalConst.FAMILY_USB_PARAMS);
-      if (baseResult != null && baseResult.ErrorCode == 0) {
+      if (baseResult != null && baseResult.ErrorCode == GlobalConst.E_SUCCESS) {
         if (baseResult.Value != null && baseResult.Value.Length >= 5) {
-          result = new APIGetUSBProfileConfigurationResponse(0);
+          result = new APIGetUSBProfileConfigurationResponse(GlobalConst.E_SUCCESS);
           // The profile is the first four bytes read as an Int32 in host byte order.
           result.Profile = (Enums.UsbProfileEnum)BitConverter.ToInt32(baseResult.Value.Skip(0).Take(4).ToArray(), 0);
         } else {
-          return new APIGetUSBProfileConfigurationResponse(4) { ErrorDescription = "Response malformed" };
+          return new APIGetUSBProfileConfigurationResponse(GlobalConst.E_PROTOCOL_ERROR) { ErrorDescription = "Response malformed" };
         }
       } else {
         return new APIGetUSBProfileConfigurationResponse(baseResult.ErrorCode) { ErrorDescription = baseResult.ErrorDescription };
@@ -71,19 +71,19 @@ namespace Custom.Fiscal.RUSProtocolAPI {
     public APIGetDepartmentTableRowResponse GetDepartmentTableRow(string operatorPassword, int rowIndex) {
       // The result starts as success so the checks can chain. The first failing check sets the
       // error, and every later step is skipped.
-      APIGetDepartmentTableRowResponse result = new APIGetDepartmentTableRowResponse(0);
-      if (result.ErrorCode == 0) {
+      APIGetDepartmentTableRowResponse result = new APIGetDepartmentTableRowResponse(GlobalConst.E_SUCCESS);
+      if (result.ErrorCode == GlobalConst.E_SUCCESS) {
         // Valid rows are 0 to 16 inclusive, which is 17 rows.
         if (rowIndex < 0 || rowIndex > 16) {
-          result = new APIGetDepartmentTableRowResponse(3) { ErrorDescription = "rowIndex out of bound" };
+          result = new APIGetDepartmentTableRowResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "rowIndex out of bound" };
         }
       }
-      if (result.ErrorCode == 0) {
+      if (result.ErrorCode == GlobalConst.E_SUCCESS) {
         var baseResult = GetParamRowValue(operatorPassword, GlobalConst.FAMILY_TABLE_DEPARTMENT, rowIndex);
         // The department row is 71 bytes: description (30), price (8), single bytes at 38 to 43,
         // min and max amounts (8 each from 44 and 52), mode and macro at 60 and 61, Price1 (8 from
         // 62) and the group at 70.
-        if (baseResult != null && baseResult.ErrorCode == 0 && baseResult.Value != null && baseResult.Value.Length >= 71) {
+        if (baseResult != null && baseResult.ErrorCode == GlobalConst.E_SUCCESS && baseResult.Value != null && baseResult.Value.Length >= 71) {
           APIDepartment dep = new APIDepartment();
           dep.Description = PrinterCodePages.GarraVio.GetUnicodeStringFromBytes(baseResult.Value.Skip(0).Take(30).ToArray());
           // Prices and amounts are 8-byte integers in host byte order.
@@ -103,24 +103,24 @@ namespace Custom.Fiscal.RUSProtocolAPI {
           result.Item = dep;
           result.OperatorCode = baseResult.OperatorCode;
         } else {
-          result = new APIGetDepartmentTableRowResponse(4) { ErrorDescription = "Response malformed" };
+          result = new APIGetDepartmentTableRowResponse(GlobalConst.E_PROTOCOL_ERROR) { ErrorDescription = "Response malformed" };
         }
       }
       return result;
     }
     public APIGetOperatorTableRowResponse GetOperatorTableRow(string operatorPassword, int rowIndex) {
-      APIGetOperatorTableRowResponse result = new APIGetOperatorTableRowResponse(0);
-      if (result.ErrorCode == 0) {
+      APIGetOperatorTableRowResponse result = new APIGetOperatorTableRowResponse(GlobalConst.E_SUCCESS);
+      if (result.ErrorCode == GlobalConst.E_SUCCESS) {
         // Valid rows are 0 to 30 inclusive.
         if (rowIndex < 0 || rowIndex > 30) {
-          result = new APIGetOperatorTableRowResponse(3) { ErrorDescription = "rowIndex out of bound" };
+          result = new APIGetOperatorTableRowResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "rowIndex out of bound" };
         }
       }
-      if (result.ErrorCode == 0) {
+      if (result.ErrorCode == GlobalConst.E_SUCCESS) {
         var baseResult = GetParamRowValue(operatorPassword, GlobalConst.FAMILY_TABLE_OPERATOR, rowIndex);
         // The operator row is 96 bytes: code (1), 2-byte password, description (64), TIN (12),
         // then 17 single-byte flags from index 79 to 95.
-        if (baseResult != null && baseResult.ErrorCode == 0 && baseResult.Value != null && baseResult.Value.Length >= 96) {
+        if (baseResult != null && baseResult.ErrorCode == GlobalConst.E_SUCCESS && baseResult.Value != null && baseResult.Value.Length >= 96) {
           APIOperator oper = new APIOperator();
           oper.Code = Convert.ToInt16(baseResult.Value[0]);
           oper.Password = BitConverter.ToInt16(baseResult.Value.Skip(1).Take(2).ToArray(), 0);
@@ -146,24 +146,24 @@ namespace Custom.Fiscal.RUSProtocolAPI {
           result.Item = oper;
           result.OperatorCode = baseResult.OperatorCode;
         } else {
-          return new APIGetOperatorTableRowResponse(4) { ErrorDescription = "Response malformed" };
+          return new APIGetOperatorTableRowResponse(GlobalConst.E_PROTOCOL_ERROR) { ErrorDescription = "Response malformed" };
         }
       }
       return result;
     }
     public APIGetPaymentTableRowResponse GetPaymenytTableRow(string operatorPassword, int rowIndex) {
-      APIGetPaymentTableRowResponse result = new APIGetPaymentTableRowResponse(0);
-      if (result.ErrorCode == 0) {
+      APIGetPaymentTableRowResponse result = new APIGetPaymentTableRowResponse(GlobalConst.E_SUCCESS);
+      if (result.ErrorCode == GlobalConst.E_SUCCESS) {
         // Valid rows are 0 to 7 inclusive, which is eight payment rows.
         if (rowIndex < 0 || rowIndex > 7) {
-          result = new APIGetPaymentTableRowResponse(3) { ErrorDescription = "rowIndex out of bound" };
+          result = new APIGetPaymentTableRowResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "rowIndex out of bound" };
         }
       }
-      if (result.ErrorCode == 0) {
+      if (result.ErrorCode == GlobalConst.E_SUCCESS) {
         var baseResult = GetParamRowValue(operatorPassword, GlobalConst.FAMILY_TABLE_PAYMENT, rowIndex);
         // The payment row from table 520 is 54 bytes: 38 bytes of flags and description, followed
         // by two 8-byte amounts at 38 and 46.
-        if (baseResult != null && baseResult.ErrorCode == 0 && baseResult.Value != null && baseResult.Value.Length >= 54) {
+        if (baseResult != null && baseResult.ErrorCode == GlobalConst.E_SUCCESS && baseResult.Value != null && baseResult.Value.Length >= 54) {
           APIPayment payment = new APIPayment();
           payment.Enabled = Convert.ToInt16(baseResult.Value[0]);
           payment.Description = PrinterCodePages.GarraVio.GetUnicodeStringFromBytes(baseResult.Value.Skip(1).Take(30).ToArray());
@@ -179,24 +179,24 @@ namespace Custom.Fiscal.RUSProtocolAPI {
           result.Item = payment;
           result.OperatorCode = baseResult.OperatorCode;
         } else {
-          return new APIGetPaymentTableRowResponse(4) { ErrorDescription = "Response malformed" };
+          return new APIGetPaymentTableRowResponse(GlobalConst.E_PROTOCOL_ERROR) { ErrorDescription = "Response malformed" };
         }
       }
       return result;
     }
     public APIGetPaymentTableRowResponse GetPaymenytTableRow_v2(string operatorPassword, int rowIndex) {
-      APIGetPaymentTableRowResponse result = new APIGetPaymentTableRowResponse(0);
-      if (result.ErrorCode == 0) {
+      APIGetPaymentTableRowResponse result = new APIGetPaymentTableRowResponse(GlobalConst.E_SUCCESS);
+      if (result.ErrorCode == GlobalConst.E_SUCCESS) {
         if (rowIndex < 0 || rowIndex > 7) {
-          result = new APIGetPaymentTableRowResponse(3) { ErrorDescription = "rowIndex out of bound" };
+          result = new APIGetPaymentTableRowResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "rowIndex out of bound" };
         }
       }
-      if (result.ErrorCode == 0) {
+      if (result.ErrorCode == GlobalConst.E_SUCCESS) {
         var baseResult = GetParamRowValue(operatorPassword, GlobalConst.FAMILY_TABLE_PAYMENT_521, rowIndex);
         // Table 521 widens the description to 33 bytes, so each later field sits 3 bytes further
         // on than in table 520. It also adds a redirection byte at 57, which makes 58 bytes in
         // all.
-        if (baseResult != null && baseResult.ErrorCode == 0 && baseResult.Value != null && baseResult.Value.Length >= 58) {
+        if (baseResult != null && baseResult.ErrorCode == GlobalConst.E_SUCCESS && baseResult.Value != null && baseResult.Value.Length >= 58) {
           APIPayment payment = new APIPayment();
           payment.Enabled = Convert.ToInt16(baseResult.Value[0]);
           payment.Description = PrinterCodePages.GarraVio.GetUnicodeStringFromBytes(baseResult.Value.Skip(1).Take(33).ToArray());
@@ -219,16 +219,16 @@ namespace Custom.Fiscal.RUSProtocolAPI {
       return result;
     }
     public APIGetEjectorTableRowResponse GetEjectorTableRow(string operatorPassword, int rowIndex) {
-      APIGetEjectorTableRowResponse result = new APIGetEjectorTableRowResponse(0);
-      if (result.ErrorCode == 0) {
+      APIGetEjectorTableRowResponse result = new APIGetEjectorTableRowResponse(GlobalConst.E_SUCCESS);
+      if (result.ErrorCode == GlobalConst.E_SUCCESS) {
         if (rowIndex < 0 || rowIndex > 30) {
-          result = new APIGetEjectorTableRowResponse(3) { ErrorDescription = "rowIndex out of bound" };
+          result = new APIGetEjectorTableRowResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "rowIndex out of bound" };
         }
       }
-      if (result.ErrorCode == 0) {
+      if (result.ErrorCode == GlobalConst.E_SUCCESS) {
         var baseResult = GetParamRowValue(operatorPassword, GlobalConst.FAMILY_TABLE_EJECTOR_673, rowIndex);
         // Only the first four bytes of the ejector row are decoded.
-        if (baseResult != null && baseResult.ErrorCode == 0 && baseResult.Value != null && baseResult.Value.Length >= 5) {
+        if (baseResult != null && baseResult.ErrorCode == GlobalConst.E_SUCCESS && baseResult.Value != null && baseResult.Value.Length >= 5) {
           APIEjector oper = new APIEjector();
           oper.TicketMode = Convert.ToInt16(baseResult.Value[0]);
           oper.Presentation = Convert.ToInt16(baseResult.Value[1]);
@@ -238,23 +238,23 @@ namespace Custom.Fiscal.RUSProtocolAPI {
           result.Item = oper;
           result.OperatorCode = baseResult.OperatorCode;
         } else {
-          return new APIGetEjectorTableRowResponse(4) { ErrorDescription = "Response malformed" };
+          return new APIGetEjectorTableRowResponse(GlobalConst.E_PROTOCOL_ERROR) { ErrorDescription = "Response malformed" };
         }
       }
       return result;
     }
     public APIBaseResponse SetEjectorTableRow(string operatorPassword, int rowIndex, APIEjector value) {
-      APIBaseResponse result = new APIBaseResponse(0);
+      APIBaseResponse result = new APIBaseResponse(GlobalConst.E_SUCCESS);
       if (value == null) {
-        result = new APIBaseResponse(3) { ErrorDescription = "value null" };
+        result = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "value null" };
       }
-      if (result.ErrorCode == 0) {
+      if (result.ErrorCode == GlobalConst.E_SUCCESS) {
         // The same rows 0 to 30 that GetEjectorTableRow reads.
         if (rowIndex < 0 || rowIndex > 30) {
-          result = new APIBaseResponse(3) { ErrorDescription = "rowIndex out of bound" };
+          result = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "rowIndex out of bound" };
         }
       }
-      if (result.ErrorCode == 0) {
+      if (result.ErrorCode == GlobalConst.E_SUCCESS) {
         // The four bytes are written in the same order GetEjectorTableRow reads them back.
         List<byte> data = new List<byte>();
         // Convert.ToByte throws OverflowException for values outside 0 to 255. These fields are
@@ -269,7 +269,7 @@ namespace Custom.Fiscal.RUSProtocolAPI {
     }
     APIBaseResponse SetParamValue(string operatorPassword, int paramValue, byte[] data) {
       APIBaseResponse response = CheckOperatorPassword(operatorPassword);
-      if (response.ErrorCode == 0) {
+      if (response.ErrorCode == GlobalConst.E_SUCCESS) {
         // The payload is built up in the instance field tmpData. The password is checked first, so
         // a rejected password sends nothing and returns the check result.
         FieldReset();
@@ -287,7 +287,7 @@ namespace Custom.Fiscal.RUSProtocolAPI {
     }
     APIBaseResponse SetParamRowValue(string operatorPassword, int paramValue, byte[] data, int row) {
       APIBaseResponse response = CheckOperatorPassword(operatorPassword);
-      if (response.ErrorCode == 0) {
+      if (response.ErrorCode == GlobalConst.E_SUCCESS) {
         FieldReset();
         var opPass = FormatOperatorPassword(operatorPassword);
         tmpData.AddRange(opPass);
@@ -303,13 +303,13 @@ namespace Custom.Fiscal.RUSProtocolAPI {
       return response;
     }
     public APIBaseResponse SetVATTable(string operatorPassword, int[] items) {
-      var result = new APIBaseResponse(0);
+      var result = new APIBaseResponse(GlobalConst.E_SUCCESS);
       // Exactly eight rates are required. Each is sent as 2 bytes, so the value for parameter 16
       // is always 16 bytes long.
       if (items == null || items.Length != 8) {
-        result = new APIBaseResponse(3) { ErrorDescription = "items null or out of bound" };
+        result = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "items null or out of bound" };
       }
-      if (result.ErrorCode == 0) {
+      if (result.ErrorCode == GlobalConst.E_SUCCESS) {
         List<byte> data = new List<byte>();
         for (int i = 0; i < items.Length; i++) {
           // ConvertIntToByteArray with length 2 sets the width of each rate on the wire. Changing
@@ -321,32 +321,32 @@ namespace Custom.Fiscal.RUSProtocolAPI {
       return result;
     }
     public APIBaseResponse SetPrinterParameters(string operatorPassword, int printEnergy, int printSpeed, int bottomLineFeed, int interlineCompression, UInt32 ticketFormat, int cutterEnabled) {
-      var result = new APIBaseResponse(0);
+      var result = new APIBaseResponse(GlobalConst.E_SUCCESS);
       if (printEnergy < 0 || printEnergy > 12) {
-        result = new APIBaseResponse(3) { ErrorDescription = "printEnergy out of bound" };
+        result = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "printEnergy out of bound" };
       }
-      if (result.ErrorCode == 0) {
+      if (result.ErrorCode == GlobalConst.E_SUCCESS) {
         // Speed is not a range. Only the three discrete values 55, 70 and 100 are accepted.
         if (printSpeed != 55 && printSpeed != 70 && printSpeed != 100) {
-          result = new APIBaseResponse(3) { ErrorDescription = "printSpeed out of bound" };
+          result = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "printSpeed out of bound" };
         }
       }
-      if (result.ErrorCode == 0) {
+      if (result.ErrorCode == GlobalConst.E_SUCCESS) {
         if (bottomLineFeed < 0 || bottomLineFeed > 20) {
-          result = new APIBaseResponse(3) { ErrorDescription = "bottomLineFeed out of bound" };
+          result = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "bottomLineFeed out of bound" };
         }
       }
-      if (result.ErrorCode == 0) {
+      if (result.ErrorCode == GlobalConst.E_SUCCESS) {
         if (interlineCompression < 0 || interlineCompression > 2) {
-          result = new APIBaseResponse(3) { ErrorDescription = "interlineCompression out of bound" };
+          result = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "interlineCompression out of bound" };
         }
       }
-      if (result.ErrorCode == 0) {
+      if (result.ErrorCode == GlobalConst.E_SUCCESS) {
         if (cutterEnabled < 0 || cutterEnabled > 1) {
-          result = new APIBaseResponse(3) { ErrorDescription = "cutterEnabled out of bound" };
+          result = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "cutterEnabled out of bound" };
         }
       }
-      if (result.ErrorCode == 0) {
+      if (result.ErrorCode == GlobalConst.E_SUCCESS) {
         List<byte> data = new List<byte>();
         data.Add(Convert.ToByte(printEnergy));
         // 100, the largest accepted speed, still fits in one byte.
@@ -367,26 +367,26 @@ namespace Custom.Fiscal.RUSProtocolAPI {
     /// bytes, giving 11 bytes. The device decides which layout it accepts.
     /// </summary>
     public APIBaseResponse SetPrinterParameters(string operatorPassword, int printEnergy, int printSpeed, int bottomLineFeed, int interlineCompression, UInt32 ticketFormat, Enums.DirectoryConfigurationEnum directoryConfiguration, Enums.FilenameConfigurationEnum filenameConfiguration, Enums.FilenameExtensionEnum filenameExtension) {
-      var result = new APIBaseResponse(0);
+      var result = new APIBaseResponse(GlobalConst.E_SUCCESS);
       if (printEnergy < 0 || printEnergy > 12) {
-        result = new APIBaseResponse(3) { ErrorDescription = "printEnergy out of bound" };
+        result = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "printEnergy out of bound" };
       }
-      if (result.ErrorCode == 0) {
+      if (result.ErrorCode == GlobalConst.E_SUCCESS) {
         if (printSpeed != 55 && printSpeed != 70 && printSpeed != 100) {
-          result = new APIBaseResponse(3) { ErrorDescription = "printSpeed out of bound" };
+          result = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "printSpeed out of bound" };
         }
       }
-      if (result.ErrorCode == 0) {
+      if (result.ErrorCode == GlobalConst.E_SUCCESS) {
         if (bottomLineFeed < 0 || bottomLineFeed > 20) {
-          result = new APIBaseResponse(3) { ErrorDescription = "bottomLineFeed out of bound" };
+          result = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "bottomLineFeed out of bound" };
         }
       }
-      if (result.ErrorCode == 0) {
+      if (result.ErrorCode == GlobalConst.E_SUCCESS) {
         if (interlineCompression < 0 || interlineCompression > 2) {
-          result = new APIBaseResponse(3) { ErrorDescription = "interlineCompression out of bound" };
+          result = new APIBaseResponse(GlobalConst.E_INVALID_VALUE) { ErrorDescription = "interlineCompression out of bound" };
         }
       }
-      if (result.ErrorCode == 0) {
+      if (result.ErrorCode == GlobalConst.E_SUCCESS) {
         List<byte> data = new List<byte>();
         data.Add(Convert.ToByte(printEnergy));
         data.Add(Convert.ToByte(printSpeed));
