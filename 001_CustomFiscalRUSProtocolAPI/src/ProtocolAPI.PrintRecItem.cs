@@ -462,15 +462,13 @@ namespace Custom.Fiscal.RUSProtocolAPI
                     if (goodsType == CodeOfGoodsEnum.ofd_data)
                     {
                         
-                        int tmpData2Count = tmpData2.Count;
-                        tmpData.AddRange(BeldaZa.BeldaZaProtocolParser.ConvertIntToByteArray(tmpData2Count, 2));
+                        tmpData.AddRange(BeldaZa.BeldaZaProtocolParser.ConvertIntToByteArray(tmpData2.Count, 2));
                         tmpData.AddRange(tmpData2);
                     }
                     else
                     {
                         
-                        int tmpData2Count = tmpData2.Count;
-                        tmpData.AddRange(BeldaZa.BeldaZaProtocolParser.ConvertIntToByteArray(tmpData2Count, 2));
+                        tmpData.AddRange(BeldaZa.BeldaZaProtocolParser.ConvertIntToByteArray(tmpData2.Count, 2));
                         tmpData.AddRange(tmpData2);
                     }
                 }

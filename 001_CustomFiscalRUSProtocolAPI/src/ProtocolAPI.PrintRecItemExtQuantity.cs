@@ -577,15 +577,13 @@ namespace Custom.Fiscal.RUSProtocolAPI
                     {
                         // The 2-byte length counts the whole tmpData2 block, including the leading
                         // format byte, so a 20-byte OFD payload is announced as 21.
-                        int lenTMPData2 = tmpData2.Count;
-                        tmpData.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(lenTMPData2, 2));
+                        tmpData.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(tmpData2.Count, 2));
                         tmpData.AddRange(tmpData2);
 
                     }
                     else  
                     {
-                        int lenTMPData2 = tmpData2.Count;
-                        tmpData.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(lenTMPData2, 2));
+                        tmpData.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(tmpData2.Count, 2));
                         tmpData.AddRange(tmpData2);
                     }
                 }

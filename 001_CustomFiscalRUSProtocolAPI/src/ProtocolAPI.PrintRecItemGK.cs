@@ -483,14 +483,12 @@ namespace Custom.Fiscal.RUSProtocolAPI
                     // Both branches produce the same framing: a 2-byte length, then the body.
                     if (goodsType == CodeOfGoodsEnum.ofd_data)
                     {
-                        int data2Count = tmpData2.Count;
-                        tmpData.AddRange(ConvertIntToByteArray(data2Count, 2));
+                        tmpData.AddRange(ConvertIntToByteArray(tmpData2.Count, 2));
                         tmpData.AddRange(tmpData2);
                     }
                     else
                     {
-                        int data2Count = tmpData2.Count;
-                        tmpData.AddRange(ConvertIntToByteArray(data2Count, 2));
+                        tmpData.AddRange(ConvertIntToByteArray(tmpData2.Count, 2));
                         tmpData.AddRange(tmpData2);
                     }
                 }

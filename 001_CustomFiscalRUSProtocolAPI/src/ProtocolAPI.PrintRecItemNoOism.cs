@@ -475,14 +475,12 @@ namespace Custom.Fiscal.RUSProtocolAPI
                     // Both branches write the same 2-byte length prefix before the marking block.
                     if (goodsType == CodeOfGoodsEnum.ofd_data)
                     {
-                        var length = tmpData2.Count;
-                        tmpData.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(length, 2));
+                        tmpData.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(tmpData2.Count, 2));
                         tmpData.AddRange(tmpData2);
                     }
                     else
                     {
-                        var length = tmpData2.Count;
-                        tmpData.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(length, 2));
+                        tmpData.AddRange(BeldaZaProtocolParser.ConvertIntToByteArray(tmpData2.Count, 2));
                         tmpData.AddRange(tmpData2);
                     }
                 }
